@@ -97,6 +97,10 @@ public class Counting_Test : GameLogicBase
 		    // press that came too early.
 		    if( m_fChallengeTime >= 300.0f ) {
 		        m_bFailure = true;
+		        m_TextAnnounce.renderer.enabled = false;
+		        m_DoneButton.SetTrueFalseTex( false );
+		        m_ResultBox.renderer.enabled = true;
+		        m_ResultText.text = HelperFunctions.GetLocalization().GetLocalized( "too_fast_message", m_strGameIdent );
 		    }
 		}
 	}

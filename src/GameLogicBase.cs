@@ -5,7 +5,7 @@ using System.Globalization;
 
 /// <summary>
 /// Runs the shared challenge loop: timing, the transition after each result, adaptive difficulty
-/// and score totals. Subclasses must call UpdateBase every frame for any of it to run.
+/// and score totals. GameMgr calls UpdateBase every frame to run it.
 /// </summary>
 public abstract class GameLogicBase : CBGInterface
 {

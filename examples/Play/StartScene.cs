@@ -1,0 +1,237 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// The start: does the engine's part and no more. It builds what the start scene would hold, as
+/// blank placeholders (the objects the code finds by name), registers the games' prefabs, runs
+/// frames, and carries out the player's commands: click, hover, leave, type, wait, show, quit.
+/// </summary>
+public static class StartScene
+{
+    public const float FRAME_TIME = 0.05f;
+
+    public static WS_ControlCenter m_ControlCenter;
+    public static GameMgr m_GameMgr;
+
+    public static void Build( string[] args )
+    {
+        Environment.CurrentDirectory = AppContext.BaseDirectory;
+        Host.Reset();
+
+        GameObject goControlCenter = new GameObject( "WS_ControlCenter" );
+        MouseScript mouse = ( MouseScript )goControlCenter.AddComponent( typeof( MouseScript ) );
+        m_ControlCenter = ( WS_ControlCenter )goControlCenter.AddComponent( typeof( WS_ControlCenter ) );
+
+        GameObject goTimer = new GameObject( "WS_Timer" );
+        WS_Timer timer = ( WS_Timer )goTimer.AddComponent( typeof( WS_Timer ) );
+        Host.Blank( timer );
+        timer.ShowTimer( false );
+
+        GameObject goGameRoot = new GameObject( "GameRootPrefab" );
+        m_GameMgr = ( GameMgr )goGameRoot.AddComponent( typeof( GameMgr ) );
+        m_GameMgr.m_ControlCenter = m_ControlCenter;
+        Host.Blank( m_GameMgr );
+        AddChild( m_GameMgr.m_RightWrongIcon, "Icon_TimeOut" ).AddComponent( typeof( MeshRenderer ) );
+        m_GameMgr.m_RightAnswerDisplay.gameObject.AddComponent( typeof( TextMesh ) );
+        AddChild( m_GameMgr.transform, "TextProgression" ).AddComponent( typeof( TextMesh ) );
+        WireAnim( m_GameMgr.m_FadeInScript, m_GameMgr.m_RightWrongIcon, false );
+        WireAnim( m_GameMgr.m_ScaleInScript, m_GameMgr.m_RightWrongIcon, false );
+        WireAnim( m_GameMgr.m_FadeOutScript, m_GameMgr.m_RightWrongIcon, true );
+
+        m_ControlCenter.m_MouseScript = mouse;
+        m_ControlCenter.m_GameMgr = m_GameMgr;
+        m_ControlCenter.m_GameList = AddChild( goControlCenter.transform, "GameList" ).transform;
+        Host.Blank( m_ControlCenter, ( "m_SceneRoot", -1 ) );
+        m_ControlCenter.m_ToolTip.renderer.enabled = false;
+
+        new GameObject( "a_whitespace_gamewindow" ).AddComponent( typeof( MeshRenderer ) );
+        new GameObject( "Directional light" ).AddComponent( typeof( Light ) );
+
+        GameObject goRobo = new GameObject( "Robo" );
+        AddButton( goRobo, "Robo" );
+        Host.Blank( goRobo.AddComponent( typeof( RoboControl ) ), ( "m_SceneRoot", -1 ) );
+        AddButton( AddChild( goRobo.transform, "GAMESLIST" ), "GAMESLIST" );
+        AddButton( new GameObject( "Prof" ), "Prof" );
+
+        GamePrefabs.Register();
+        Host.Frame( 0f );
+    }
+
+    /// <summary>
+    /// Carries out one command; false after quit.
+    /// </summary>
+    public static bool Execute( string strLine, TextWriter output )
+    {
+        string[] words = strLine.Trim().Split( new char[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries );
+        if( words.Length == 0 )
+        {
+            return true;
+        }
+        string strArg = words.Length > 1 ? words[ 1 ] : "";
+        switch( words[ 0 ] )
+        {
+        case "click":
+        case "hover":
+        case "leave":
+            GameObject go = FindClickable( strArg );
+            if( go == null )
+            {
+                output.WriteLine( "nothing visible called " + strArg );
+            }
+            else if( words[ 0 ] == "click" )
+            {
+                Host.Click( go );
+            }
+            else if( words[ 0 ] == "hover" )
+            {
+                Host.Hover( go );
+            }
+            else
+            {
+                Host.Leave( go );
+            }
+            Host.Frame( 0f );
+            break;
+        case "type":
+            Host.Type( strArg.Replace( "\\n", "\n" ).Replace( "\\b", "\b" ) );
+            Host.Frame( 0f );
+            break;
+        case "wait":
+            Wait( float.Parse( strArg, CultureInfo.InvariantCulture ) );
+            break;
+        case "show":
+            foreach( string strShown in Show() )
+            {
+                output.WriteLine( strShown );
+            }
+            break;
+        case "quit":
+            return false;
+        default:
+            output.WriteLine( "commands: click NAME, hover NAME, leave NAME, type TEXT, wait SECONDS, show, quit" );
+            break;
+        }
+        return true;
+    }
+
+    public static void Wait( float fSeconds )
+    {
+        while( fSeconds > 1e-4f )
+        {
+            float fStep = Math.Min( FRAME_TIME, fSeconds );
+            Host.Frame( fStep );
+            fSeconds -= fStep;
+        }
+    }
+
+    /// <summary>
+    /// What is on screen: the control center's state, each visible text with its colour, each
+    /// visible button with its ident and callback, and each other visible object's texture.
+    /// </summary>
+    public static List<string> Show()
+    {
+        List<string> lines = new List<string>();
+        lines.Add( "state: " + m_ControlCenter.GetState() + ( m_ControlCenter.IsGameState() ? " (game " + m_GameMgr.m_strGameIdent + ")" : "" ) );
+        foreach( GameObject go in UnityEngine.Object.FindObjectsOfType( typeof( GameObject ) ) )
+        {
+            if( !IsVisible( go ) )
+            {
+                continue;
+            }
+            TextMesh text = ( TextMesh )go.GetComponent( typeof( TextMesh ) );
+            ButtonScript button = ( ButtonScript )go.GetComponent( typeof( ButtonScript ) );
+            Texture tex = go.renderer.material.mainTexture;
+            if( text != null && text.text != "" )
+            {
+                lines.Add( "text " + go.name + ": \"" + text.text.Replace( "\n", "\\n" ) + "\" " + ColourName( text.color )
+                    + ( go.renderer.material.name != "" ? " " + go.renderer.material.name : "" ) );
+            }
+            else if( button != null )
+            {
+                lines.Add( "button " + go.name + ": ident=" + button.m_strIdent + " callback=" + button.m_strCallbackParam
+                    + ( tex != null ? " texture=" + tex.name : "" ) );
+            }
+            else if( text == null && tex != null )
+            {
+                lines.Add( "object " + go.name + ": " + tex.name );
+            }
+        }
+        return lines;
+    }
+
+    /// <summary>
+    /// A visible object by name, else a visible button by ident, else by callback; "IDENT CALLBACK"
+    /// names a button by both.
+    /// </summary>
+    public static GameObject FindClickable( string strName )
+    {
+        UnityEngine.Object[] objects = UnityEngine.Object.FindObjectsOfType( typeof( GameObject ) );
+        string[] parts = strName.Split( ' ' );
+        for( int iPass = 0; iPass < 3; iPass++ )
+        {
+            foreach( GameObject go in objects )
+            {
+                ButtonScript button = ( ButtonScript )go.GetComponent( typeof( ButtonScript ) );
+                bool bMatch = iPass == 0 ? go.name == strName
+                    : button != null && ( parts.Length == 2 ? button.m_strIdent == parts[ 0 ] && button.m_strCallbackParam == parts[ 1 ]
+                    : ( iPass == 1 ? button.m_strIdent : button.m_strCallbackParam ) == strName );
+                if( bMatch && IsVisible( go ) )
+                {
+                    return go;
+                }
+            }
+        }
+        return null;
+    }
+
+    public static bool IsVisible( GameObject go )
+    {
+        return go.activeInHierarchy && go.renderer != null && go.renderer.enabled && go.renderer.material.color.a > 0f;
+    }
+
+    public static GameObject AddChild( Transform parent, string strName )
+    {
+        GameObject go = new GameObject( strName );
+        go.transform.parent = parent;
+        return go;
+    }
+
+    public static ButtonScript AddButton( GameObject go, string strIdent )
+    {
+        ButtonScript button = ( ButtonScript )go.AddComponent( typeof( ButtonScript ) );
+        button.m_strIdent = strIdent;
+        button.m_strCallbackParam = "";
+        go.renderer.material.mainTexture = Host.BlankTexture( go.name );
+        return button;
+    }
+
+    /// <summary>
+    /// Hangs an animation script from the object it animates, as a prefab has it; an out-animation
+    /// goes from visible and full size to nothing.
+    /// </summary>
+    public static void WireAnim( AnimBase anim, Transform target, bool bOut )
+    {
+        anim.transform.parent = target;
+        if( bOut && anim is AnimFading )
+        {
+            ( ( AnimFading )anim ).m_fStartTransp = 1f;
+            ( ( AnimFading )anim ).m_fEndTransp = 0f;
+        }
+        if( bOut && anim is AnimScaling )
+        {
+            ( ( AnimScaling )anim ).m_fScaleStart = 1f;
+            ( ( AnimScaling )anim ).m_fScaleEnd = 0f;
+        }
+    }
+
+    private static string ColourName( Color color )
+    {
+        string[] strNames = { "white", "black", "red", "green", "blue", "yellow", "grey" };
+        Color[] colors = { Color.white, Color.black, Color.red, Color.green, Color.blue, Color.yellow, Color.grey };
+        int i = Array.IndexOf( colors, color );
+        return i >= 0 ? strNames[ i ] : color.ToString();
+    }
+}

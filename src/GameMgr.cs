@@ -1,0 +1,166 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// On GameRootPrefab: runs one game from its prefab to the score. It starts a game by ident, drives
+/// its challenge loop every frame, counts the challenges against the game's challenge count, shows
+/// the right/wrong icon and the right answer, and at the end shows the score and lets the game
+/// leave to the control center.
+/// </summary>
+public class GameMgr : MonoBehaviour
+{
+    public WS_ControlCenter m_ControlCenter;
+    public string m_strGameIdent;
+
+    // The right/wrong icon, with its child Icon_TimeOut for a time-out.
+    public Transform m_RightWrongIcon;
+    public Transform m_RightAnswerDisplay;
+    public Texture m_TexSuccess;
+    public Texture m_TexFailed;
+    public AnimFading m_FadeInScript;
+    public AnimScaling m_ScaleInScript;
+    public AnimFading m_FadeOutScript;
+
+    private GameLogicBase m_Game;
+    private int m_iQuantity = 1;
+    private int m_iChallengesDone = 0;
+    private int m_iProgression = 0;
+
+    void Start()
+    {
+        if( m_RightWrongIcon != null )
+        {
+            m_RightWrongIcon.renderer.enabled = false;
+            m_RightWrongIcon.Find( "Icon_TimeOut" ).renderer.enabled = false;
+        }
+        SetRightAnswer( "" );
+    }
+
+    void Update()
+    {
+        if( m_Game != null )
+        {
+            m_Game.UpdateBase();
+        }
+    }
+
+    /// <summary>
+    /// Loads the game's prefab (Resources "Games/&lt;ident&gt;"), makes it and starts its first
+    /// challenge; false when there is no such game.
+    /// </summary>
+    public bool StartGame( string strIdent )
+    {
+        GameObject prefab = ( GameObject )Resources.Load( "Games/" + strIdent );
+        if( prefab == null )
+        {
+            Debug.LogError( "No prefab for game " + strIdent );
+            return false;
+        }
+        m_strGameIdent = strIdent;
+        m_iQuantity = Convert.ToInt32( GameConfigContainer.GetGameInfo( strIdent, "challenges" ) );
+        m_iChallengesDone = 0;
+        m_iProgression = 0;
+        UpdateProgressionDisplay( 0 );
+
+        GameObject go = ( GameObject )Instantiate( prefab );
+        m_Game = ( GameLogicBase )go.GetComponent( GameConfigContainer.GetGameInfo( strIdent, "class" ) );
+        m_Game.SetGameMgr( this );
+        m_Game.SetGameIdent( strIdent );
+        m_Game.SetDifficulty( 2, 2 );
+        m_Game.PrepareGame();
+        m_Game.StartGame();
+        return true;
+    }
+
+    public GameLogicBase GetGame()
+    {
+        return m_Game;
+    }
+
+    // The control center has taken the game back.
+    public void GameLeft()
+    {
+        m_Game = null;
+        ( ( TextMesh )transform.Find( "TextProgression" ).GetComponent( "TextMesh" ) ).text = "";
+        SetRightAnswer( "" );
+        DisplayChallengeCompleted( false, false );
+    }
+
+    /// <summary>
+    /// Counts a finished challenge; after the last one the game is marked to show its score.
+    /// Answers whether another challenge follows.
+    /// </summary>
+    public bool ChallengeCompleted( float fTime, bool bCorrect )
+    {
+        m_iChallengesDone++;
+        UpdateProgressionDisplay( 1 );
+        if( m_iChallengesDone >= m_iQuantity )
+        {
+            m_Game.MarkForExit( true );
+            return false;
+        }
+        return true;
+    }
+
+    public void DisplayChallengeCompleted( bool bShow, bool bCorrect )
+    {
+        if( m_RightWrongIcon == null )
+        {
+            return;
+        }
+        m_RightWrongIcon.renderer.enabled = bShow;
+        if( bShow )
+        {
+            m_RightWrongIcon.renderer.material.mainTexture = bCorrect ? m_TexSuccess : m_TexFailed;
+            SoundManager.Play( bCorrect ? "bg_sfx_13_ui_correctanswer" : "bg_sfx_14_ui_wronganswer" );
+            m_FadeInScript.StartAnimation();
+            m_ScaleInScript.StartAnimation();
+        }
+    }
+
+    public void FadeOutCorrectFalseTex()
+    {
+        m_FadeOutScript.StartAnimation();
+    }
+
+    /// <summary>
+    /// Shows the game's total on the result screen, and lets the game leave.
+    /// </summary>
+    public void DisplayScore()
+    {
+        bg_ScoreData score = new bg_ScoreData();
+        int iScore = m_Game.RetrieveHighscore( ref score );
+        GetResultScreenScript().ShowScreen( iScore );
+        m_Game.MarkForExit( false );
+    }
+
+    public void UpdateProgressionDisplay( int iAdd )
+    {
+        m_iProgression += iAdd;
+        ( ( TextMesh )transform.Find( "TextProgression" ).GetComponent( "TextMesh" ) ).text = m_iProgression + "/" + m_iQuantity;
+    }
+
+    public int GetQuantity()
+    {
+        return m_iQuantity;
+    }
+
+    // Shows the right answer after a wrong one; "" clears it.
+    public void SetRightAnswer( string strAnswer )
+    {
+        if( m_RightAnswerDisplay != null )
+        {
+            ( ( TextMesh )m_RightAnswerDisplay.GetComponent( "TextMesh" ) ).text = strAnswer;
+        }
+    }
+
+    public WS_ResultScreen GetResultScreenScript()
+    {
+        return m_ControlCenter.m_ResultScreen;
+    }
+
+    public WS_ControlCenter GetControlCenter()
+    {
+        return m_ControlCenter;
+    }
+}

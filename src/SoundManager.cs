@@ -1,0 +1,30 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Keeps which sounds play. There is no audio device: a sound plays from Play until StopSound,
+/// or, when not looped, until the next sound of the same name.
+/// </summary>
+public static class SoundManager
+{
+    private static HashSet<string> s_Playing = new HashSet<string>();
+
+    public static void Play( string strSound )
+    {
+        Play( strSound, false );
+    }
+
+    public static void Play( string strSound, bool bLoop )
+    {
+        s_Playing.Add( strSound );
+    }
+
+    public static void StopSound( string strSound )
+    {
+        s_Playing.Remove( strSound );
+    }
+
+    public static bool IsPlaying( string strSound )
+    {
+        return s_Playing.Contains( strSound );
+    }
+}

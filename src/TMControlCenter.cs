@@ -1,0 +1,35 @@
+using UnityEngine;
+
+namespace Neutron
+{
+    /// <summary>
+    /// The control center as the menu characters see it: its state, and the screens their bubbles
+    /// open. CS_INQUEUE means waiting in an online queue.
+    /// </summary>
+    public abstract class TMControlCenter : CBGInterface
+    {
+        public enum CONTROLCENTER_STATE
+        {
+            CS_IDLE,
+            CS_INQUEUE
+        }
+
+        public WS_OnlineSession m_OnlineSession;
+
+        protected CONTROLCENTER_STATE m_eControlCenterState = CONTROLCENTER_STATE.CS_IDLE;
+
+        public CONTROLCENTER_STATE GetState()
+        {
+            return m_eControlCenterState;
+        }
+
+        public abstract bool IsSequenceState();
+        public abstract bool IsGameState();
+        public abstract void TriggerEvent( string strEvent );
+        public abstract void EnterCategorylist();
+        public abstract void EnterBuddyList();
+        public abstract void EnterTrophyRoom();
+        public abstract void EnterCasualGame();
+        public abstract void EnterBuddyInvitationList();
+    }
+}

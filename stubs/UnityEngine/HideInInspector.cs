@@ -1,0 +1,9 @@
+// Stand-in for the Unity engine: an editor attribute; does nothing here.
+using System;
+
+namespace UnityEngine
+{
+    public class HideInInspector : Attribute
+    {
+    }
+}

@@ -1,0 +1,64 @@
+// Stand-in for the Unity engine: a shader's values (textures, colours, floats, vectors); draws nothing.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Material : Object
+    {
+        private Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
+        private Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
+        private Dictionary<string, float> m_Floats = new Dictionary<string, float>();
+        private Dictionary<string, Vector4> m_Vectors = new Dictionary<string, Vector4>();
+
+        public Shader shader;
+
+        public Material( Shader shader )
+        {
+            this.shader = shader;
+            name = shader != null ? shader.name : "";
+        }
+
+        public Material( Material source )
+        {
+            CopyValues( source );
+        }
+
+        public Texture mainTexture
+        {
+            get { return GetTexture( "_MainTex" ); }
+            set { SetTexture( "_MainTex", value ); }
+        }
+
+        public Color color
+        {
+            get { return GetColor( "_Color" ); }
+            set { SetColor( "_Color", value ); }
+        }
+
+        public void SetTexture( string strName, Texture tex ) { m_Textures[ strName ] = tex; }
+        public Texture GetTexture( string strName ) { Texture tex; return m_Textures.TryGetValue( strName, out tex ) ? tex : null; }
+        public void SetColor( string strName, Color c ) { m_Colors[ strName ] = c; }
+        public Color GetColor( string strName ) { Color c; return m_Colors.TryGetValue( strName, out c ) ? c : Color.white; }
+        public void SetFloat( string strName, float f ) { m_Floats[ strName ] = f; }
+        public float GetFloat( string strName ) { float f; return m_Floats.TryGetValue( strName, out f ) ? f : 0f; }
+        public void SetVector( string strName, Vector4 v ) { m_Vectors[ strName ] = v; }
+        public Vector4 GetVector( string strName ) { Vector4 v; return m_Vectors.TryGetValue( strName, out v ) ? v : new Vector4(); }
+
+        internal override Object CloneObject()
+        {
+            Material copy = new Material( this );
+            return copy;
+        }
+
+        private void CopyValues( Material source )
+        {
+            name = source.name;
+            shader = source.shader;
+            hideFlags = source.hideFlags;
+            m_Textures = new Dictionary<string, Texture>( source.m_Textures );
+            m_Colors = new Dictionary<string, Color>( source.m_Colors );
+            m_Floats = new Dictionary<string, float>( source.m_Floats );
+            m_Vectors = new Dictionary<string, Vector4>( source.m_Vectors );
+        }
+    }
+}
