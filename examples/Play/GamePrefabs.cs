@@ -1,26 +1,26 @@
-using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
 /// One blank prefab per game, as Unity's asset database would hold it: the game's logic class on a
 /// root object, what the prefab wires into its public fields as blank placeholders (with the array
-/// sizes the game's code indexes), and the few children and settings its code relies on.
+/// sizes the game's code indexes), and the few children and settings its code relies on. Each
+/// game's prefab is built by the method named after its logic class (Prefabs/).
 /// </summary>
-public static class GamePrefabs
+public static partial class GamePrefabs
 {
-    private static Dictionary<string, Action<GameObject>> s_Builders = new Dictionary<string, Action<GameObject>>()
-    {
-        { "06_daily_counting_test", CountingTest },
-    };
-
     public static void Register()
     {
-        foreach( KeyValuePair<string, Action<GameObject>> builder in s_Builders )
+        foreach( string strIdent in GameConfigContainer.ReadGameIdents( "" ) )
         {
-            GameObject root = new GameObject( builder.Key );
-            builder.Value( root );
-            Host.Register( "Games/" + builder.Key, root );
+            MethodInfo builder = typeof( GamePrefabs ).GetMethod( GameConfigContainer.GetGameInfo( strIdent, "class" ), BindingFlags.Static | BindingFlags.NonPublic );
+            if( builder != null )
+            {
+                GameObject root = new GameObject( strIdent );
+                builder.Invoke( null, new object[] { root } );
+                Host.Register( "Games/" + strIdent, root );
+            }
         }
     }
 
@@ -37,18 +37,5 @@ public static class GamePrefabs
         all.Add( ( "m_SceneRoot", -1 ) );
         Host.Blank( game, all.ToArray() );
         return game;
-    }
-
-    private static void CountingTest( GameObject root )
-    {
-        Counting_Test game = AddGame<Counting_Test>( root );
-        game.m_DoneButton.m_strIdent = "Done";
-        StartScene.WireAnim( game.m_CounterPulsating, game.m_Timer.transform, false );
-        StartScene.WireAnim( game.m_CounterScaleIn, game.m_Timer.transform, false );
-        StartScene.WireAnim( game.m_CounterScaleOut, game.m_Timer.transform, true );
-        StartScene.WireAnim( game.m_ButtonScaleIn, game.m_DoneButton.transform, false );
-        StartScene.WireAnim( game.m_ButtonFadingIn, game.m_DoneButton.transform, false );
-        StartScene.WireAnim( game.m_ButtonScaleOut, game.m_DoneButton.transform, true );
-        StartScene.WireAnim( game.m_ButtonFadingOut, game.m_DoneButton.transform, true );
     }
 }

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public static partial class GamePrefabs
+{
+    // The Done button; the timer pulses and scales, the button scales and fades.
+    private static void Counting_Test( GameObject root )
+    {
+        Counting_Test game = AddGame<Counting_Test>( root );
+        game.m_DoneButton.m_strIdent = "Done";
+        StartScene.WireAnim( game.m_CounterPulsating, game.m_Timer.transform, false );
+        StartScene.WireAnim( game.m_CounterScaleIn, game.m_Timer.transform, false );
+        StartScene.WireAnim( game.m_CounterScaleOut, game.m_Timer.transform, true );
+        StartScene.WireAnim( game.m_ButtonScaleIn, game.m_DoneButton.transform, false );
+        StartScene.WireAnim( game.m_ButtonFadingIn, game.m_DoneButton.transform, false );
+        StartScene.WireAnim( game.m_ButtonScaleOut, game.m_DoneButton.transform, true );
+        StartScene.WireAnim( game.m_ButtonFadingOut, game.m_DoneButton.transform, true );
+    }
+}
