@@ -8,7 +8,7 @@ public static class Program
     public static void Main( string[] args )
     {
         StartScene.Build( args );
-        Console.WriteLine( "commands: click NAME, hover NAME, leave NAME, type TEXT, wait SECONDS, show, quit" );
+        Console.WriteLine( "commands: click NAME, hover NAME, leave NAME, type TEXT, wait SECONDS, effect NAME on|off, show, quit" );
         string strLine;
         while( ( strLine = Console.ReadLine() ) != null && StartScene.Execute( strLine, Console.Out ) )
         {

@@ -7,7 +7,7 @@ using UnityEngine;
 /// <summary>
 /// The start: does the engine's part and no more. It builds what the start scene would hold, as
 /// blank placeholders (the objects the code finds by name), registers the games' prefabs, runs
-/// frames, and carries out the player's commands: click, hover, leave, type, wait, show, quit.
+/// frames, and carries out the player's commands: click, hover, leave, type, wait, effect, show, quit.
 /// </summary>
 public static class StartScene
 {
@@ -55,6 +55,20 @@ public static class StartScene
         Host.Blank( goRobo.AddComponent( typeof( RoboControl ) ), ( "m_SceneRoot", -1 ) );
         AddButton( AddChild( goRobo.transform, "GAMESLIST" ), "GAMESLIST" );
         AddButton( new GameObject( "Prof" ), "Prof" );
+
+        // The camera's image effects, off as the scene has them, each with a blank shader named as
+        // the command effect calls it.
+        GameObject goCamera = new GameObject( "Main Camera" );
+        goCamera.AddComponent( typeof( Camera ) );
+        string[] strEffects = { "sepia", "twirl", "vortex" };
+        Type[] effectTypes = { typeof( SepiaToneEffect ), typeof( TwirlEffect ), typeof( VortexEffect ) };
+        for( int i = 0; i < effectTypes.Length; i++ )
+        {
+            ImageEffectBase effect = ( ImageEffectBase )goCamera.AddComponent( effectTypes[ i ] );
+            effect.shader = new Shader();
+            effect.shader.name = strEffects[ i ];
+            effect.enabled = false;
+        }
 
         GamePrefabs.Register();
         Host.Frame( 0f );
@@ -108,10 +122,29 @@ public static class StartScene
                 output.WriteLine( strShown );
             }
             break;
+        case "effect":
+            // effect NAME on|off: switches the camera's effect on or off, as the editor would.
+            string[] strParts = strArg.Split( ' ' );
+            ImageEffectBase found = null;
+            foreach( ImageEffectBase effect in GameObject.Find( "Main Camera" ).GetComponents( typeof( ImageEffectBase ) ) )
+            {
+                if( strParts.Length == 2 && effect.GetType().Name.StartsWith( strParts[ 0 ], StringComparison.OrdinalIgnoreCase ) )
+                {
+                    found = effect;
+                }
+            }
+            if( found == null || strParts[ 1 ] != "on" && strParts[ 1 ] != "off" )
+            {
+                output.WriteLine( "effect NAME on|off (NAME: sepia, twirl, vortex)" );
+                break;
+            }
+            found.enabled = strParts[ 1 ] == "on";
+            Host.Frame( 0f );
+            break;
         case "quit":
             return false;
         default:
-            output.WriteLine( "commands: click NAME, hover NAME, leave NAME, type TEXT, wait SECONDS, show, quit" );
+            output.WriteLine( "commands: click NAME, hover NAME, leave NAME, type TEXT, wait SECONDS, effect NAME on|off, show, quit" );
             break;
         }
         return true;
@@ -129,7 +162,8 @@ public static class StartScene
 
     /// <summary>
     /// What is on screen: the control center's state, each visible text with its colour, each
-    /// visible button with its ident and callback, and each other visible object's texture.
+    /// visible button with its ident and callback, each other visible object's texture, and the
+    /// image effects of the last frame (their material, and a distortion's angle, center and radius).
     /// </summary>
     public static List<string> Show()
     {
@@ -158,6 +192,20 @@ public static class StartScene
             {
                 lines.Add( "object " + go.name + ": " + tex.name );
             }
+        }
+        foreach( (Texture source, RenderTexture destination, Material material) blit in Graphics.s_Blits )
+        {
+            string strLine = "image effect " + blit.material.name + ": " + blit.source.name + " -> "
+                + ( blit.destination != null ? blit.destination.name : "screen" );
+            if( blit.material.HasProperty( "_RotationMatrix" ) )
+            {
+                Matrix4x4 rotation = blit.material.GetMatrix( "_RotationMatrix" );
+                Vector4 centerRadius = blit.material.GetVector( "_CenterRadius" );
+                strLine += string.Format( CultureInfo.InvariantCulture, " angle={0:F1} center={1} radius={2}",
+                    Math.Atan2( rotation.m10, rotation.m00 ) * 180.0 / Math.PI,
+                    new Vector2( centerRadius.x, centerRadius.y ), new Vector2( centerRadius.z, centerRadius.w ) );
+            }
+            lines.Add( strLine );
         }
         return lines;
     }

@@ -21,6 +21,7 @@ namespace UnityEngine
             GameObject.s_Scene.Clear();
             Resources.s_Assets.Clear();
             s_PendingDestroy.Clear();
+            Graphics.s_Blits.Clear();
             Time.time = 0f;
             Time.deltaTime = 0f;
             Event.current = null;
@@ -57,6 +58,7 @@ namespace UnityEngine
             Event repaint = new Event();
             repaint.type = EventType.Repaint;
             SendGUI( repaint );
+            RenderImageEffects();
             DestroyPending();
         }
 
@@ -263,6 +265,41 @@ namespace UnityEngine
                 }
             }
             Event.current = null;
+        }
+
+        // Each active camera's image, through its running scripts with OnRenderImage in their order:
+        // each gets what the one before made, the last draws to the screen (destination null).
+        private static void RenderImageEffects()
+        {
+            Graphics.s_Blits.Clear();
+            foreach( Camera cam in Object.FindObjectsOfType( typeof( Camera ) ) )
+            {
+                if( !cam.enabled )
+                {
+                    continue;
+                }
+                List<MonoBehaviour> effects = new List<MonoBehaviour>();
+                foreach( MonoBehaviour script in cam.gameObject.GetComponents( typeof( MonoBehaviour ) ) )
+                {
+                    if( IsRunning( script ) && script.RenderImageMethod() != null )
+                    {
+                        effects.Add( script );
+                    }
+                }
+                RenderTexture source = new RenderTexture();
+                source.name = cam.name;
+                for( int i = 0; i < effects.Count; i++ )
+                {
+                    RenderTexture destination = null;
+                    if( i < effects.Count - 1 )
+                    {
+                        destination = new RenderTexture();
+                        destination.name = cam.name + " " + ( i + 1 );
+                    }
+                    effects[ i ].InvokeRenderImage( source, destination );
+                    source = destination;
+                }
+            }
         }
 
         private static void DestroyPending()

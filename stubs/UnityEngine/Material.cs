@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: a shader's values (textures, colours, floats, vectors); draws nothing.
+// Stand-in for the Unity engine: a shader's values (textures, colours, floats, vectors, matrices);
+// draws nothing.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,6 +10,7 @@ namespace UnityEngine
         private Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
         private Dictionary<string, float> m_Floats = new Dictionary<string, float>();
         private Dictionary<string, Vector4> m_Vectors = new Dictionary<string, Vector4>();
+        private Dictionary<string, Matrix4x4> m_Matrices = new Dictionary<string, Matrix4x4>();
 
         public Shader shader;
 
@@ -43,6 +45,15 @@ namespace UnityEngine
         public float GetFloat( string strName ) { float f; return m_Floats.TryGetValue( strName, out f ) ? f : 0f; }
         public void SetVector( string strName, Vector4 v ) { m_Vectors[ strName ] = v; }
         public Vector4 GetVector( string strName ) { Vector4 v; return m_Vectors.TryGetValue( strName, out v ) ? v : new Vector4(); }
+        public void SetMatrix( string strName, Matrix4x4 m ) { m_Matrices[ strName ] = m; }
+        public Matrix4x4 GetMatrix( string strName ) { Matrix4x4 m; return m_Matrices.TryGetValue( strName, out m ) ? m : Matrix4x4.identity; }
+
+        // Whether the material holds a value of that name (it has no shader to ask).
+        public bool HasProperty( string strName )
+        {
+            return m_Textures.ContainsKey( strName ) || m_Colors.ContainsKey( strName ) || m_Floats.ContainsKey( strName )
+                || m_Vectors.ContainsKey( strName ) || m_Matrices.ContainsKey( strName );
+        }
 
         internal override Object CloneObject()
         {
@@ -59,6 +70,7 @@ namespace UnityEngine
             m_Colors = new Dictionary<string, Color>( source.m_Colors );
             m_Floats = new Dictionary<string, float>( source.m_Floats );
             m_Vectors = new Dictionary<string, Vector4>( source.m_Vectors );
+            m_Matrices = new Dictionary<string, Matrix4x4>( source.m_Matrices );
         }
     }
 }

@@ -28,6 +28,24 @@ namespace UnityEngine
             {
                 args[ 0 ] = value != null ? value : ( parameters[ 0 ].ParameterType.IsValueType ? Activator.CreateInstance( parameters[ 0 ].ParameterType ) : null );
             }
+            Call( method, args );
+            return true;
+        }
+
+        // An image effect's OnRenderImage( source, destination ), which the engine calls on its
+        // camera; null when the script has none.
+        internal MethodInfo RenderImageMethod()
+        {
+            return GetType().GetMethod( "OnRenderImage", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic );
+        }
+
+        internal void InvokeRenderImage( RenderTexture source, RenderTexture destination )
+        {
+            Call( RenderImageMethod(), new object[] { source, destination } );
+        }
+
+        private void Call( MethodInfo method, object[] args )
+        {
             try
             {
                 method.Invoke( this, args );
@@ -36,7 +54,6 @@ namespace UnityEngine
             {
                 System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture( e.InnerException ).Throw();
             }
-            return true;
         }
 
         private static Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
