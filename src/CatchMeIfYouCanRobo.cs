@@ -131,7 +131,7 @@ public class CatchMeIfYouCanRobo
 					    m_fWaitTillNextMove = m_fWaitTime;
 				    }
 				}
-				else if (!m_bCompleted)
+				else if (!m_bCompleted && !bIsPaused)
 				{
 					_StartPos.x -= 6.6f * m_End.m_X;
 					_StartPos.y += 6.6f * m_End.m_Y;
@@ -146,7 +146,7 @@ public class CatchMeIfYouCanRobo
 					m_bCompleted = true;
 				    m_fWaitTillNextMove = m_fWaitTime;
 				}
-				else
+				else if (!bIsPaused)
 				{
 					m_bRunning = false;
 					// Returns false only on the frame the robot finishes. Later calls do nothing

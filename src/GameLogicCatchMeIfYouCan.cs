@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using ReminderPlugin;
 
 /// <summary>
 /// Minigame where a robot walks a hidden route and the player redraws it tile by tile; a drawn
@@ -536,7 +535,7 @@ public class GameLogicCatchMeIfYouCan : GameLogicBase
 
 		if (m_TimerScript != null)
 		{
-			m_TimerScript.StopTimer();
+			m_TimerScript.PauseTimer();
 		}
 
 		m_bIsPaused = true;
@@ -544,14 +543,11 @@ public class GameLogicCatchMeIfYouCan : GameLogicBase
 
 
 
-	/// <summary>
-	/// The timer is stopped here just as in Pause; only the pause flag changes.
-	/// </summary>
 	public override void Resume()
 	{
 		if (m_TimerScript != null)
 		{
-			m_TimerScript.StopTimer();
+			m_TimerScript.ResumeTimer();
 		}
 
 		m_bIsPaused = false;
@@ -936,8 +932,8 @@ public class GameLogicCatchMeIfYouCan : GameLogicBase
 	private bool m_bIsFirstGameStarted = false;
 
 	/// <summary>
-	/// Tiles animate out only after a challenge was completed at least once, but they are always
-	/// destroyed.
+	/// Tiles animate out only after a challenge was completed at least once; they are always
+	/// destroyed once the fade-out time has passed.
 	/// </summary>
 	public override void CleanupChallenge(float fFadeoutTime)
 	{
@@ -975,7 +971,7 @@ public class GameLogicCatchMeIfYouCan : GameLogicBase
 			m_iCurrentTileY = 0;
 			while (m_iCurrentTileY < m_iGridSize)
 			{
-				Destroy(m_Tiles[m_iCurrentTileX][m_iCurrentTileY].gameObject);
+				Destroy(m_Tiles[m_iCurrentTileX][m_iCurrentTileY].gameObject, fFadeoutTime);
 				m_iCurrentTileY++;
 			}
 			m_iCurrentTileX++;

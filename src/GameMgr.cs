@@ -25,6 +25,7 @@ public class GameMgr : MonoBehaviour
     private int m_iQuantity = 1;
     private int m_iChallengesDone = 0;
     private int m_iProgression = 0;
+    private bool m_bStartPending = false;
 
     void Start()
     {
@@ -40,6 +41,12 @@ public class GameMgr : MonoBehaviour
     {
         if( m_Game != null )
         {
+            // The first challenge comes once the game's scripts have had their Start.
+            if( m_bStartPending )
+            {
+                m_bStartPending = false;
+                m_Game.StartGame();
+            }
             m_Game.UpdateBase();
         }
     }
@@ -68,7 +75,7 @@ public class GameMgr : MonoBehaviour
         m_Game.SetGameIdent( strIdent );
         m_Game.SetDifficulty( 2, 2 );
         m_Game.PrepareGame();
-        m_Game.StartGame();
+        m_bStartPending = true;
         return true;
     }
 

@@ -10,6 +10,7 @@ namespace UnityEngine
     public static class Host
     {
         internal static List<Object> s_PendingDestroy = new List<Object>();
+        internal static List<KeyValuePair<Object, float>> s_TimedDestroy = new List<KeyValuePair<Object, float>>();
 
         // An empty scene with no assets, at time 0.
         public static void Reset()
@@ -21,13 +22,14 @@ namespace UnityEngine
             GameObject.s_Scene.Clear();
             Resources.s_Assets.Clear();
             s_PendingDestroy.Clear();
+            s_TimedDestroy.Clear();
             Time.time = 0f;
             Time.deltaTime = 0f;
             Event.current = null;
         }
 
         // One frame: Start once before a script's first Update, then Update, the animations, OnGUI,
-        // the image effects of the cameras, and what was destroyed during the frame goes.
+        // the image effects of the cameras, and what was destroyed during the frame, or is due, goes.
         public static void Frame( float fSeconds )
         {
             Time.deltaTime = fSeconds;
@@ -267,6 +269,14 @@ namespace UnityEngine
 
         private static void DestroyPending()
         {
+            foreach( KeyValuePair<Object, float> timed in s_TimedDestroy.ToArray() )
+            {
+                if( timed.Value <= Time.time + 1e-4f )
+                {
+                    s_PendingDestroy.Add( timed.Key );
+                    s_TimedDestroy.Remove( timed );
+                }
+            }
             while( s_PendingDestroy.Count > 0 )
             {
                 Object obj = s_PendingDestroy[ 0 ];

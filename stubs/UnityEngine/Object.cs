@@ -158,6 +158,16 @@ namespace UnityEngine
             Host.s_PendingDestroy.Add( obj );
         }
 
+        // Destroys it once fSeconds have passed.
+        public static void Destroy( Object obj, float fSeconds )
+        {
+            if( IsNull( obj ) )
+            {
+                return;
+            }
+            Host.s_TimedDestroy.Add( new KeyValuePair<Object, float>( obj, Time.time + fSeconds ) );
+        }
+
         public static void DestroyImmediate( Object obj )
         {
             if( IsNull( obj ) )
