@@ -52,8 +52,8 @@ public class GameMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// Loads the game's prefab (Resources "Games/&lt;ident&gt;"), makes it and starts its first
-    /// challenge; false when there is no such game.
+    /// Loads the game's prefab (Resources "Games/&lt;ident&gt;") and makes it; its first challenge
+    /// starts on the next frame. False when there is no such game.
     /// </summary>
     public bool StartGame( string strIdent )
     {
