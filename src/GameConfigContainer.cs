@@ -3,7 +3,7 @@ using System.Xml;
 
 /// <summary>
 /// The game list, Assets/Games/Config_Files/game_list.xml: each game's ident, logic class, category
-/// and challenge count, and its gameplay parameters per level.
+/// and challenge count, and its gameplay parameters per level; and the thresholds of the trophies.
 /// </summary>
 public static class GameConfigContainer
 {
@@ -51,5 +51,13 @@ public static class GameConfigContainer
         XmlElement game = GetGame( strIdent );
         XmlElement level = game == null ? null : ( XmlElement )game.SelectSingleNode( "level[@value='" + iLevel + "']" );
         return level == null ? "" : level.GetAttribute( strKey );
+    }
+
+    // The bronze, silver and gold thresholds of a trophy's counter.
+    public static int[] GetTrophyThresholds( string strKey )
+    {
+        GetGame( "" );
+        XmlElement trophy = ( XmlElement )s_GameList.DocumentElement.SelectSingleNode( "trophy[@key='" + strKey + "']" );
+        return new int[] { int.Parse( trophy.GetAttribute( "bronze" ) ), int.Parse( trophy.GetAttribute( "silver" ) ), int.Parse( trophy.GetAttribute( "gold" ) ) };
     }
 }

@@ -2,10 +2,10 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// On GameRootPrefab: runs one game from its prefab to the score. It starts a game by ident, drives
-/// its challenge loop every frame, counts the challenges against the game's challenge count, shows
-/// the right/wrong icon and the right answer, and at the end shows the score and lets the game
-/// leave to the control center.
+/// On GameRootPrefab: runs one game from its prefab to the score. It starts a game by ident at the
+/// difficulty the profile holds, drives its challenge loop every frame, counts the challenges against
+/// the game's challenge count, shows the right/wrong icon and the right answer, and at the end books
+/// the score and difficulty in the profile, shows them and lets the game leave to the control center.
 /// </summary>
 public class GameMgr : MonoBehaviour
 {
@@ -66,7 +66,7 @@ public class GameMgr : MonoBehaviour
         m_Game = ( GameLogicBase )go.GetComponent( GameConfigContainer.GetGameInfo( strIdent, "class" ) );
         m_Game.SetGameMgr( this );
         m_Game.SetGameIdent( strIdent );
-        m_Game.SetDifficulty( 2, 2 );
+        m_Game.SetDifficulty( m_ControlCenter.m_ProfileHandler.GetDifficultyArea( strIdent ), m_ControlCenter.m_ProfileHandler.GetHighestDA( strIdent ) );
         m_Game.PrepareGame();
         m_Game.StartGame();
         return true;
@@ -124,13 +124,19 @@ public class GameMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the game's total on the result screen, and lets the game leave.
+    /// Books the game's total and the difficulty reached in the profile, shows them on the result
+    /// screen, and lets the game leave.
     /// </summary>
     public void DisplayScore()
     {
         bg_ScoreData score = new bg_ScoreData();
         int iScore = m_Game.RetrieveHighscore( ref score );
-        GetResultScreenScript().ShowScreen( iScore );
+        WS_ProfileHandler profile = m_ControlCenter.m_ProfileHandler;
+        profile.SetScore( m_strGameIdent, iScore );
+        profile.SetDifficultyArea( m_strGameIdent, m_Game.GetDifficulty() );
+        profile.SetHighestDA( m_strGameIdent, m_Game.m_iHighestDA );
+        profile.SetGamePlayed( m_strGameIdent );
+        GetResultScreenScript().ShowScreen( iScore, m_strGameIdent );
         m_Game.MarkForExit( false );
     }
 

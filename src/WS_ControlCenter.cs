@@ -9,10 +9,12 @@ using Neutron;
 public class WS_ControlCenter : TMControlCenter
 {
     private const string GAME_BUTTON = "GAME";
+    private const string NEW_PROFILE_NAME = "Player";
 
     public GameMgr m_GameMgr;
     public MouseScript m_MouseScript;
     public WS_ResultScreen m_ResultScreen;
+    public WS_ProfileHandler m_ProfileHandler;
     // Parent of the game list's buttons.
     public Transform m_GameList;
     // The text of the open screen, and of the tooltip under the pointer.
@@ -24,6 +26,35 @@ public class WS_ControlCenter : TMControlCenter
     public new WS_STATE GetState()
     {
         return m_eState;
+    }
+
+    /// <summary>
+    /// Logs the player in: the named profile (created when it does not exist), else the one played
+    /// last, else a new one.
+    /// </summary>
+    public void LogIn( string strName )
+    {
+        int iLast = -1;
+        for( int i = 0; i < m_ProfileHandler.GetProfileQuantity(); i++ )
+        {
+            if( iLast < 0 || m_ProfileHandler.GetLastPlayed( i ) > m_ProfileHandler.GetLastPlayed( iLast ) )
+            {
+                iLast = i;
+            }
+        }
+        if( strName == null )
+        {
+            strName = iLast >= 0 ? m_ProfileHandler.GetProfileStringByIdx( iLast ) : NEW_PROFILE_NAME;
+        }
+        if( m_ProfileHandler.ProfileExists( strName ) )
+        {
+            m_ProfileHandler.SetActiveProfile( strName );
+        }
+        else
+        {
+            m_ProfileHandler.CreateProfile( strName );
+        }
+        m_ProfileHandler.UserLoggedIn();
     }
 
     public override bool IsGameState()

@@ -594,15 +594,15 @@ public class WS_ProfileHandler : UnityEngine.MonoBehaviour
                 }
                 else if ( strAtrib.Equals( "top1" ) )
                 {
-                    return ( gameInfo.top3[0] ).ToString();
+                    return ( gameInfo.top3[0] ).score.ToString();
                 }
                 else if( strAtrib.Equals( "top2" ) )
                 {
-                    return ( gameInfo.top3[1] ).ToString();
+                    return ( gameInfo.top3[1] ).score.ToString();
                 }
                 else if( strAtrib.Equals( "top3" ) )
                 {
-                    return ( gameInfo.top3[2] ).ToString();
+                    return ( gameInfo.top3[2] ).score.ToString();
                 }
             }
         }
@@ -975,6 +975,10 @@ public class WS_ProfileHandler : UnityEngine.MonoBehaviour
 		
 		// write the list xml gain
         WS_ProfileIO.WriteProfileXML(m_strProfileNamesList, m_LastPlayedList);
+
+        // no profile is active until one is selected or created
+        m_Profile = new Profile();
+        m_iActiveProfileIndex = 0;
 	}
 
     private GameInfo GameInfoByIdent( string ident )
@@ -1815,6 +1819,7 @@ public class WS_ProfileHandler : UnityEngine.MonoBehaviour
         }
         else
         {
+            m_BuddyProfile = null;
             UnityEngine.Debug.LogError( "Could not load buddy profile " + strProfile );
         }
     }
@@ -1981,13 +1986,15 @@ public class WS_ProfileHandler : UnityEngine.MonoBehaviour
 
         // buddy file name player_buddy + number
         string filename = "buddy";
-        // Picks the first unused file name in the profile's folder. The first loop pass builds
+        // Picks the first file name neither in the profile's folder nor given to a buddy whose
+        // file has not arrived yet. The first loop pass builds
         // buddy000 again, because cnt2 starts at 0. With buddy000 and buddy001 present, the loop
         // ends at buddy002. From 1000 on, the number has four digits.
         string fullname = filename + "000.sav";
 
         int cnt2 = 0;
-        while( System.IO.File.Exists( WS_ProfileHelper.PROFILES_DIR + m_Profile.m_name + "/" + fullname) )
+        while( System.IO.File.Exists( WS_ProfileHelper.PROFILES_DIR + m_Profile.m_name + "/" + fullname) ||
+               m_Profile.m_buddies.Exists( b => b.filename == fullname ) )
         {
             string buddyNumber = "";
 

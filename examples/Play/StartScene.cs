@@ -16,10 +16,30 @@ public static class StartScene
     public static WS_ControlCenter m_ControlCenter;
     public static GameMgr m_GameMgr;
 
+    /// <summary>
+    /// The command line: "--profiles DIR" names the profiles folder, any other word the profile to
+    /// log in with.
+    /// </summary>
     public static void Build( string[] args )
     {
+        string strProfile = null;
+        for( int i = 0; i < args.Length; i++ )
+        {
+            if( args[ i ] == "--profiles" )
+            {
+                WS_ProfileHelper.PROFILES_DIR = Path.GetFullPath( args[ ++i ] ) + "/";
+            }
+            else
+            {
+                strProfile = args[ i ];
+            }
+        }
         Environment.CurrentDirectory = AppContext.BaseDirectory;
         Host.Reset();
+
+        GameObject goProfileHandler = new GameObject( "WS_ProfileHandler" );
+        WS_ProfileHandler profileHandler = ( WS_ProfileHandler )goProfileHandler.AddComponent( typeof( WS_ProfileHandler ) );
+        Host.Blank( profileHandler, ( "m_PlayerRankIcons", 16 ), ( "m_PlayerIcons", 8 ) );
 
         GameObject goControlCenter = new GameObject( "WS_ControlCenter" );
         MouseScript mouse = ( MouseScript )goControlCenter.AddComponent( typeof( MouseScript ) );
@@ -43,8 +63,10 @@ public static class StartScene
 
         m_ControlCenter.m_MouseScript = mouse;
         m_ControlCenter.m_GameMgr = m_GameMgr;
+        m_ControlCenter.m_ProfileHandler = profileHandler;
         m_ControlCenter.m_GameList = AddChild( goControlCenter.transform, "GameList" ).transform;
         Host.Blank( m_ControlCenter, ( "m_SceneRoot", -1 ) );
+        Host.Blank( m_ControlCenter.m_ResultScreen );
         m_ControlCenter.m_ToolTip.renderer.enabled = false;
 
         new GameObject( "a_whitespace_gamewindow" ).AddComponent( typeof( MeshRenderer ) );
@@ -58,6 +80,7 @@ public static class StartScene
 
         GamePrefabs.Register();
         Host.Frame( 0f );
+        m_ControlCenter.LogIn( strProfile );
     }
 
     /// <summary>

@@ -5,13 +5,20 @@ using Xunit;
 [assembly: CollectionBehavior( DisableTestParallelization = true )]
 
 /// <summary>
-/// The start as a player meets it: each test builds it anew and gives it the player's commands.
+/// The start as a player meets it: each test builds it anew, with its profiles in a fresh
+/// temporary folder, and gives it the player's commands.
 /// </summary>
-public abstract class PlayTest
+public abstract class PlayTest : System.IDisposable
 {
     protected PlayTest()
     {
+        WS_ProfileHelper.PROFILES_DIR = Directory.CreateTempSubdirectory( "profiles" ).FullName + "/";
         StartScene.Build( new string[ 0 ] );
+    }
+
+    public void Dispose()
+    {
+        Directory.Delete( WS_ProfileHelper.PROFILES_DIR, true );
     }
 
     protected string Do( params string[] commands )
