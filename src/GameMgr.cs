@@ -33,6 +33,7 @@ public class GameMgr : MonoBehaviour
             m_RightWrongIcon.renderer.enabled = false;
             m_RightWrongIcon.Find( "Icon_TimeOut" ).renderer.enabled = false;
         }
+        m_RightAnswerDisplay.renderer.enabled = false;
         SetRightAnswer( "" );
     }
 
@@ -109,6 +110,7 @@ public class GameMgr : MonoBehaviour
             return;
         }
         m_RightWrongIcon.renderer.enabled = bShow;
+        m_RightAnswerDisplay.renderer.enabled = bShow && !bCorrect;
         if( bShow )
         {
             m_RightWrongIcon.renderer.material.mainTexture = bCorrect ? m_TexSuccess : m_TexFailed;
@@ -145,7 +147,7 @@ public class GameMgr : MonoBehaviour
         return m_iQuantity;
     }
 
-    // Shows the right answer after a wrong one; "" clears it.
+    // The right answer, shown with the icon of a wrong result; "" clears it.
     public void SetRightAnswer( string strAnswer )
     {
         if( m_RightAnswerDisplay != null )

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /*
 * This script provides controllable mesh-planes, which shows strings.
-* Each slot draws its textures at random from a pool and refills the pool once all of them have been shown.
+* Each slot draws its textures at random from a pool and refills the pool once all of them have been shown, or the limits change.
 */
 public class Vis_Guardian_Knot : GameLogicBase
 {
@@ -53,6 +53,8 @@ public class Vis_Guardian_Knot : GameLogicBase
         public int m_iMediumRopes;
         public int m_iHardRopes;
         public bool m_bIsSet;
+        public int m_iLowerLimit;
+        public int m_iUpperLimit;
 
         public Guardian_Slot(Texture[] correctRopeTex, Texture[] falseRopeTex, int iEasyRopes, int iMediumRopes, int iHardRopes)
         {
@@ -75,6 +77,8 @@ public class Vis_Guardian_Knot : GameLogicBase
         /// </summary>
         public void FillVisitedRopes(bool bCorrectRopes, int iLowerLimit, int iUpperLimit)
         {// insert into list of all possible ropes
+            m_iLowerLimit = iLowerLimit;
+            m_iUpperLimit = iUpperLimit;
             if (bCorrectRopes){
                 m_SlotRopesCorrectVisited = new List<int>();
                 for (int i = iLowerLimit; i < iUpperLimit; i++){
@@ -89,19 +93,21 @@ public class Vis_Guardian_Knot : GameLogicBase
             }
         }
         /// <summary>
-        /// Draws a random texture index without repeats. Once a pool is empty it is refilled from
-        /// [iLowerLimit, iUpperLimit). Each index in the range must be a valid position in the
+        /// Draws a random texture index without repeats. Once a pool is empty, or the limits
+        /// change, it is refilled from [iLowerLimit, iUpperLimit). Each index in the range must be a valid position in the
         /// matching texture array.
         /// </summary>
         public Texture GetRope(bool bCorrectRope, int iLowerLimit, int iUpperLimit)
         {// get and remove visited textures from list
             Texture m_CurTexture = null;
-            // Both pools are refilled here, whichever kind is requested. An empty range (lower >=
-            // upper) leaves the pool empty, and the indexing below then fails.
-            if(m_SlotRopesCorrectVisited.Count <= 0){
+            // Both pools are refilled here, whichever kind is requested, when empty or when the
+            // limits have changed with the level. An empty range (lower >= upper) leaves the pool
+            // empty, and the indexing below then fails.
+            bool bNewLimits = iLowerLimit != m_iLowerLimit || iUpperLimit != m_iUpperLimit;
+            if(m_SlotRopesCorrectVisited.Count <= 0 || bNewLimits){
                  FillVisitedRopes(true, iLowerLimit, iUpperLimit);
             }
-            if(m_SlotRopesFalseVisited.Count <= 0){
+            if(m_SlotRopesFalseVisited.Count <= 0 || bNewLimits){
                 FillVisitedRopes(false, iLowerLimit, iUpperLimit);
             }
             int iRandomNo = 0;
@@ -156,14 +162,11 @@ public class Vis_Guardian_Knot : GameLogicBase
         }
     }
 
-    /// <summary>
-    /// Resume calls StopTimer, not a matching resume call.
-    /// </summary>
     public override void Resume()
     {
         if (m_TimerScript != null)
         {
-            m_TimerScript.StopTimer();
+            m_TimerScript.ResumeTimer();
         }
     }
 

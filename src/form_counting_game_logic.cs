@@ -306,8 +306,7 @@ public class form_counting_game_logic : GameLogicBase
 	}
 	public void InitObjects()
 	{
-		// m_iDA is never assigned in this class, so xor questions depend on its default value.
-		if(m_iDA >= 4 && HelperFunctions.GetRandomNumber(0,3) == 0)
+		if(GetDifficulty() >= 4 && HelperFunctions.GetRandomNumber(0,3) == 0)
 		{
 			m_XorQuestion = true;
 		}
