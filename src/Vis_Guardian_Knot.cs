@@ -4,7 +4,8 @@ using UnityEngine;
 
 /*
 * This script provides controllable mesh-planes, which shows strings.
-* Each slot draws its textures at random from a pool and refills the pool once all of them have been shown, or the limits change.
+* Each slot draws its textures at random from a pool and refills the pool once all of them have been shown,
+* or once the limits change.
 */
 public class Vis_Guardian_Knot : GameLogicBase
 {
@@ -94,8 +95,8 @@ public class Vis_Guardian_Knot : GameLogicBase
         }
         /// <summary>
         /// Draws a random texture index without repeats. Once a pool is empty, or the limits
-        /// change, it is refilled from [iLowerLimit, iUpperLimit). Each index in the range must be a valid position in the
-        /// matching texture array.
+        /// change, it is refilled from [iLowerLimit, iUpperLimit). Each index in the range must be
+        /// a valid position in the matching texture array.
         /// </summary>
         public Texture GetRope(bool bCorrectRope, int iLowerLimit, int iUpperLimit)
         {// get and remove visited textures from list

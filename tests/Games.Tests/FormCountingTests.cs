@@ -52,6 +52,7 @@ public class FormCountingTests : PlayTest
         Assert.True( Shows( "object m_RightWrongIcon: m_TexSuccess" ) );
 
         Do( "wait 1.5" );
+        Assert.False( Shows( "m_RightAnswerDisplay" ) );
         int iRight = Count( out iSum );
         Type( ( iRight + 1 ) % 10 );
         Assert.True( Shows( "object m_RightWrongIcon: m_TexFailed" ) );
