@@ -513,7 +513,7 @@ public class Calc_Change : GameLogicBase
 		
 		if( m_bPriceDisplay )
 		{
-			m_fPriceDisplayTime += m_fChallengeTime;
+			m_fPriceDisplayTime += Time.deltaTime;
 			if( m_fPriceDisplayTime >= 0.05 )
 			{
 				if( !m_bRing )

@@ -190,14 +190,13 @@ public class Calc_Empty_Equations : GameLogicBase
             tmLastButtonKlicked = (TextMesh)m_EquationBoxes[(m_ButtonQueue.Count-1)*2].m_Field.Find("Number").GetComponent("TextMesh");
             tmLastButtonKlicked.text = "";
             m_iFilledFields--; //Remove one filled field
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < m_EquationBoxes.Length; i++)
             {
                 tmLastButtonKlicked = (TextMesh)m_EquationBoxes[i].m_Field.Find("Number").GetComponent("TextMesh");
                 if(tmLastButtonKlicked.text == "")
                 {
                     m_EquationBoxes[i].m_Field.renderer.material.SetTexture("_MainTex", m_EquationQuestionmark);
                 }
-                m_EquationBoxes[m_EquationBoxes.Length-1].m_Field.renderer.material.SetTexture("_MainTex", m_EquationNormal); //Hover over back on plus 
             }
             // The queue is popped last because the slot index above is derived from its count.
             m_ButtonQueue.RemoveAt(m_ButtonQueue.Count-1); //Remove from Queue of pressed buttons
@@ -494,7 +493,7 @@ public class Calc_Empty_Equations : GameLogicBase
             // signs and the result were counted when the board was built.
             if(m_iFilledFields == m_iEquationFields) //Go and check if won
             {
-                m_EquationBoxes[m_iCntClickBtn].m_Field.renderer.material.SetTexture("_MainTex", m_EquationNormal);
+                m_EquationBoxes[m_iCntClickBtn].m_Field.renderer.material.SetTexture("_MainTex", m_TextureDone);
                 for (int i = 0; i < m_iEquationFields; i++)
                 {
                     tmNaviBtn = (TextMesh)m_EquationBoxes[i].m_Field.Find("Number").GetComponent("TextMesh");

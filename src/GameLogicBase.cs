@@ -389,6 +389,12 @@ public abstract class GameLogicBase : CBGInterface
 		// The challenge time is returned after scoring, which has usually set it to zero already.
 		return m_fChallengeTime;
 	}
+
+	// Ends the challenge and waits for the icon display before the next one.
+	public float ChallengeCompleted( bool correct )
+	{
+		return ChallengeCompleted( correct, true );
+	}
 	
     private void AdjustDifficulty( bool correct )
     {

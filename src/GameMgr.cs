@@ -30,9 +30,9 @@ public class GameMgr : MonoBehaviour
     {
         if( m_RightWrongIcon != null )
         {
-            m_RightWrongIcon.renderer.enabled = false;
             m_RightWrongIcon.Find( "Icon_TimeOut" ).renderer.enabled = false;
         }
+        DisplayChallengeCompleted( false, false );
         SetRightAnswer( "" );
     }
 
@@ -104,6 +104,11 @@ public class GameMgr : MonoBehaviour
 
     public void DisplayChallengeCompleted( bool bShow, bool bCorrect )
     {
+        // The right answer shows with the icon only.
+        if( m_RightAnswerDisplay != null )
+        {
+            m_RightAnswerDisplay.renderer.enabled = bShow;
+        }
         if( m_RightWrongIcon == null )
         {
             return;

@@ -139,7 +139,7 @@ public class Logic_count_cubes : GameLogicBase {
 		InitGridGenerator(iDA);
 		m_Numpad.ResetInput();
 		m_Numpad.SetBlock(false, 0);
-		m_fAnimTimeCounter = (0.5f / m_iCubeCnt);
+		m_fAnimationDelay = (0.5f / m_iCubeCnt);
 		m_Numpad.SetCorrectResult(m_iCubeCnt, m_iCubeCnt.ToString().Length);
 		SetRightAnswer(m_iCubeCnt.ToString());
 	}
@@ -405,7 +405,7 @@ public class Logic_count_cubes : GameLogicBase {
 		iCounter = 0;
 		int iFieldX;
 		int iFieldY;
-		do
+		while(iNumStones > 0 && iCounter <= 1000)
 		{
 			iFieldX = HelperFunctions.GetRandomNumber(0, iGridSize);
 			iFieldY = HelperFunctions.GetRandomNumber(0, iGridSize);
@@ -420,7 +420,6 @@ public class Logic_count_cubes : GameLogicBase {
 			}
 			iCounter ++;
 		}
-		while(iNumStones > 0 && iCounter <= 1000);
 		
 		if(iCounter >= 1000)
 		{

@@ -1,7 +1,4 @@
 using System;
-using Neutronium.Core;
-using Neutronium.Core.ReminderCVA;
-using Neutronium.MiniJSON;
 using UnityEngine;
 
 public class PosNegZeroGameLogic : GameLogicBase
@@ -393,7 +390,7 @@ public class PosNegZeroGameLogic : GameLogicBase
 				button = "zero";
 			}
 
-			ButtonRelease("", button);
+			ButtonDown("", button);
 		}
 	}
 

@@ -94,6 +94,8 @@ public class WS_ControlCenter : TMControlCenter
     public void StartGame( string strIdent )
     {
         ShowScreen( m_eState == WS_STATE.WS_ONLINE_SESSION ? m_eState : WS_STATE.WS_GAME, "" );
+        // The last game's final challenge left the answer buttons off.
+        m_MouseScript.SetAnswerButtonsActive( true );
         m_GameMgr.StartGame( strIdent );
     }
 
