@@ -31,10 +31,9 @@ public class GameMgr : MonoBehaviour
     {
         if( m_RightWrongIcon != null )
         {
-            m_RightWrongIcon.renderer.enabled = false;
             m_RightWrongIcon.Find( "Icon_TimeOut" ).renderer.enabled = false;
         }
-        m_RightAnswerDisplay.renderer.enabled = false;
+        DisplayChallengeCompleted( false, false );
         SetRightAnswer( "" );
     }
 
@@ -112,12 +111,16 @@ public class GameMgr : MonoBehaviour
 
     public void DisplayChallengeCompleted( bool bShow, bool bCorrect )
     {
+        // The right answer shows with the icon of a wrong result only.
+        if( m_RightAnswerDisplay != null )
+        {
+            m_RightAnswerDisplay.renderer.enabled = bShow && !bCorrect;
+        }
         if( m_RightWrongIcon == null )
         {
             return;
         }
         m_RightWrongIcon.renderer.enabled = bShow;
-        m_RightAnswerDisplay.renderer.enabled = bShow && !bCorrect;
         if( bShow )
         {
             m_RightWrongIcon.renderer.material.mainTexture = bCorrect ? m_TexSuccess : m_TexFailed;
