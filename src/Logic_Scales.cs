@@ -268,6 +268,8 @@ public class Logic_Scales : GameLogicBase
 		do	// If we find two identicial scales we recalculate
 		{
 			bSameScales = false;
+			for (int i = 0; i < m_Scales.Length; i++)
+				m_Scales[i].ClearObjects();
 			DivideObjects();
 			if (m_iNumScales == 2 || m_iNumScales == 3)	// Compare scale 1 and scale 2
 			{
@@ -507,7 +509,7 @@ public class Logic_Scales : GameLogicBase
                         }
                         else
                         {
-                            aRightSide = TakeFromPool(1, aPoolIdx, false, false);   // take one more from the pool
+                            aRightSide = TakeFromPool(1, aPoolIdx, false, false, aLeftSide);   // take one more from the pool
                             PlaceObjectsOnScale(1, aRightSide, false, aLeftSide);
                         }
                         
@@ -570,7 +572,7 @@ public class Logic_Scales : GameLogicBase
 					aRightSide = TakeFromPool(1, aPoolIdx, false, false);
 					aRes = PlaceObjectsOnScale(1, aRightSide, false, aLeftSide);
 
-					aRightSide = TakeFromPool(1, aPoolIdx, false, false);
+					aRightSide = TakeFromPool(1, aPoolIdx, false, false, aRes);
 					aRes = PlaceObjectsOnScale(2, aRightSide, false, aRes);
 				}while(!m_Scales[0].AllowCombination() || !m_Scales[1].AllowCombination() || !m_Scales[2].AllowCombination());
 				break;
@@ -621,14 +623,14 @@ public class Logic_Scales : GameLogicBase
 				aResLeft2[0] = aLeftSide[0];
 
                 // bUseTwice lets the first pick be drawn again for scale 1.
-                aRightSide = TakeFromPool(3, aPoolIdx, false, true); 
+                aRightSide = TakeFromPool(3, aPoolIdx, false, true, aLeftSide); 
 				aRes = PlaceObjectsOnScale(1, aRightSide, false, aLeftSide);
 
                 // A single returned index means scale 1 had no balanced double. The third scale
                 // then adds one new object to it.
                 if (aRes.Length == 1) // didn't take twice
                 {
-                    aRightSide = TakeFromPool(1, aPoolIdx, false, false);
+                    aRightSide = TakeFromPool(1, aPoolIdx, false, false, aRes);
                     PlaceObjectsOnScale(2, aRightSide, false, aRes);
                 }
                 else // was placed right of what was left
@@ -1134,9 +1136,9 @@ public class Logic_Scales : GameLogicBase
         }
 
         int[] iRes;
-        // A single index is returned when there is no second weight, or when the second value
-        // equals the first index found.
-        if (iNonMatchingWeight == -1 || iNonMatchingWeight == iRetIdx)
+        // A single index is returned when there is no second weight, or when the second weight
+        // equals the first.
+        if (iNonMatchingWeight == -1 || iNonMatchingWeight == iWeight)
         {
             iRes = new int[1];
             iRes[0] = iRetIdx;

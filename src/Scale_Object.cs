@@ -1,7 +1,4 @@
 using System;
-using Neutronium.Core;
-using Neutronium.Core.ReminderCVA;
-using Neutronium.MiniJSON;
 using UnityEngine;
 
 public class Scale_Object : MonoBehaviour {

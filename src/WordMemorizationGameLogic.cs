@@ -748,7 +748,7 @@ public class WordMemorizationGameLogic : GameLogicBase
 					m_bTicker = true;
 					}
 			// Time is over !
-			if (iCurrTime <= 0)
+			if (m_fTimeLeft < 0)
 					{
 					SoundManager.StopSound("bg_sfx_19_ui_ticktack");
 					SoundManager.Play("bg_sfx_20_ui_timeup");
@@ -756,10 +756,6 @@ public class WordMemorizationGameLogic : GameLogicBase
 					if (m_bMemoPhase)
 						{
 						FadeOutMemoScene();
-						}
-					else if (m_bDisplayPhase)
-						{
-						EndGame();
 						}
 					else
 						{
@@ -776,7 +772,7 @@ public class WordMemorizationGameLogic : GameLogicBase
 				m_TimeLeft.text = m_strLocaTimeLeft + " " + (iCurrTime / 60) + ":" + (iCurrTime % 60).ToString("00");
 				return true;
 			}
-		else if(!m_bDisplayPhase && !m_bMemoPhase)
+		else
 			{
 			m_fTimeLeft += -Time.deltaTime;
 			int iCurrTime = (int)m_fTimeLeft;
@@ -788,10 +784,12 @@ public class WordMemorizationGameLogic : GameLogicBase
 				m_bTicker = true;
 				}
 			// Time is over !
-			if (iCurrTime <= 0)
+			if (m_fTimeLeft < 0)
 				{
 				SoundManager.StopSound("bg_sfx_19_ui_ticktack");
 				SoundManager.Play("bg_sfx_20_ui_timeup");
+				EndGame();
+				return false;
 				}
 			}
 
@@ -817,6 +815,7 @@ public class WordMemorizationGameLogic : GameLogicBase
 		m_fTimeLeft = m_TimerDuration;
 		
 		m_bMemoPhase = false;
+		m_bTicker = false;
 
 		m_InputText.text = "";
 
@@ -882,6 +881,7 @@ public class WordMemorizationGameLogic : GameLogicBase
 
 	private int IsInputInWordList()
 	{
+		int iResult = -2;
 		for(int i = 0; i < GridSize; i++)
 			{
 				// Words already found are skipped, so a repeat of a found word falls through to -2
@@ -904,11 +904,11 @@ public class WordMemorizationGameLogic : GameLogicBase
 						else if ((j + 1) == currInList.Length)
 							return i;
 						else if ((j + 1) == currInput.Length)
-							return -1;
+							iResult = -1;
 					}
 			}
 
-		return -2;
+		return iResult;
 	}
 
 
@@ -1085,6 +1085,7 @@ public class WordMemorizationGameLogic : GameLogicBase
 	{
 		// Corner case: "Sword", but "Wo" is input and clear button is pressed after
 		m_bWrongSpelling = false;
+		m_bIncomplete = false;
 
 		// Remove the last char
 		if (m_InputText.text.Length > 0)

@@ -128,8 +128,9 @@ public static class StartScene
     }
 
     /// <summary>
-    /// What is on screen: the control center's state, each visible text with its colour, each
-    /// visible button with its ident and callback, and each other visible object's texture.
+    /// What is on screen: the control center's state, each visible text with its colour (its own
+    /// tinted by its material's, as the text shader draws it), each visible button with its ident
+    /// and callback, and each other visible object's texture.
     /// </summary>
     public static List<string> Show()
     {
@@ -146,7 +147,7 @@ public static class StartScene
             Texture tex = go.renderer.material.mainTexture;
             if( text != null && text.text != "" )
             {
-                lines.Add( "text " + go.name + ": \"" + text.text.Replace( "\n", "\\n" ) + "\" " + ColourName( text.color )
+                lines.Add( "text " + go.name + ": \"" + text.text.Replace( "\n", "\\n" ) + "\" " + ColourName( text.color * go.renderer.material.color )
                     + ( go.renderer.material.name != "" ? " " + go.renderer.material.name : "" ) );
             }
             else if( button != null )
@@ -156,7 +157,8 @@ public static class StartScene
             }
             else if( text == null && tex != null )
             {
-                lines.Add( "object " + go.name + ": " + tex.name );
+                float fTurn = 2f * ( float )Math.Atan2( go.transform.rotation.z, go.transform.rotation.w ) * 180f / ( float )Math.PI;
+                lines.Add( "object " + go.name + ": " + tex.name + ( Math.Abs( fTurn ) >= 0.5f ? " turned " + Math.Round( fTurn ) : "" ) );
             }
         }
         return lines;
