@@ -126,7 +126,7 @@ public class CatchMeAndEvolutionTests : PlayTest
     private List<int[]> Creatures()
     {
         List<int> variants = Show().Where( line => line.StartsWith( "object m_PartPlanes" ) )
-            .Select( line => line[ line.Length - 2 ] - '0' ).ToList();
+            .Select( line => line[ line.IndexOf( "]", line.IndexOf( ": " ) ) - 1 ] - '0' ).ToList();
         return Enumerable.Range( 0, variants.Count / 6 ).Select( k => variants.Skip( 6 * k ).Take( 6 ).ToArray() ).ToList();
     }
 
