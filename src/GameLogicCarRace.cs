@@ -215,11 +215,7 @@ using UnityEngine;
 			m_bSoundFinish = false;
 			
 			//refill list with textures
-			if(lTexCars == null) {
-				lTexCars = new List<Texture>();
-			}
-			// Appends to whatever is left. Duplicates build up unless CleanupChallenge has cleared
-			// the list before the next challenge.
+			lTexCars = new List<Texture>();
 			for(int i = 0; i < m_CarTextures.Length; i ++) {
 				lTexCars.Add(m_CarTextures[i]);
 				
@@ -956,6 +952,7 @@ using UnityEngine;
 		
 		private void StartAnimationsAtHalfSlotTime() {
 			for(int i = 0; i < m_AnimationsAtHalfSlotTime.Count; i ++) {
+				m_AnimationsAtHalfSlotTime[i].renderer.enabled = true;
 				foreach(AnimationState state in m_AnimationsAtHalfSlotTime[i]) {
 							state.speed = m_CurrentDifficulty.m_fAnimFactor;
 						}

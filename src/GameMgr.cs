@@ -34,6 +34,7 @@ public class GameMgr : MonoBehaviour
             m_RightWrongIcon.Find( "Icon_TimeOut" ).renderer.enabled = false;
         }
         SetRightAnswer( "" );
+        DisplayChallengeCompleted( false, false );
     }
 
     void Update()
@@ -104,6 +105,10 @@ public class GameMgr : MonoBehaviour
 
     public void DisplayChallengeCompleted( bool bShow, bool bCorrect )
     {
+        if( m_RightAnswerDisplay != null )
+        {
+            m_RightAnswerDisplay.renderer.enabled = bShow;
+        }
         if( m_RightWrongIcon == null )
         {
             return;
@@ -145,7 +150,7 @@ public class GameMgr : MonoBehaviour
         return m_iQuantity;
     }
 
-    // Shows the right answer after a wrong one; "" clears it.
+    // The right answer to show with the right/wrong icon after a wrong one; "" clears it.
     public void SetRightAnswer( string strAnswer )
     {
         if( m_RightAnswerDisplay != null )

@@ -72,9 +72,7 @@ public class Mem_Unit_Tracker : GameLogicBase, UpdateMgr
 		m_GameManager = (GameMgr)GameObject.Find("GameRootPrefab").GetComponent("GameMgr");
         m_NumpadScript = (NumpadScript)m_NumPad.GetComponent("NumpadScript");
         // rotation init
-        m_qBasket.x = 16.0f;
-        m_qBasket.y = 180.0f;
-        m_qBasket.z = 10.0f;
+        m_qBasket = Quaternion.Euler(16.0f, 180.0f, 10.0f);
         // set up the look of the background
         NextChallenge();
     }
@@ -145,6 +143,7 @@ public class Mem_Unit_Tracker : GameLogicBase, UpdateMgr
 
         // Inserting adding Events
         List<float> times = CreateEventTimes(iNumberOfApples, (int)(iSeqTime - m_CurrentDifficulty.m_fAppleAddDurationMax), 0.5f);
+        iNumberOfApples = times.Count;
         for (int i = 0; i < times.Count; i++)
         {
             // Only the count of times returned by CreateEventTimes is kept. The values are
@@ -315,11 +314,10 @@ public class Mem_Unit_Tracker : GameLogicBase, UpdateMgr
 		
         // Reset that the first several test clicks are counted correct if not ...
         m_fTime = 0.0f;
-        // The numpad is cleared and unblocked for the new challenge. The count given here is the
-        // starting value 0; the real answer is only known once all events have run.
+        // The numpad is cleared and unblocked for the new challenge; the answer is only known once
+        // all events have run.
         m_NumpadScript.ResetInput();
         m_NumpadScript.SetBlock(false, 0);
-        m_NumpadScript.SetCorrectResult(m_iSearchedFruitCount, 2);
 
         // Finish animate
         m_Basket.transform.rotation = m_qBasket;
@@ -488,6 +486,7 @@ public class Mem_Unit_Tracker : GameLogicBase, UpdateMgr
                     if (m_NumPad != null)
                     {
                         m_bShowNumpad = true;
+                        m_NumpadScript.SetCorrectResult(m_iSearchedFruitCount, 2);
                         m_ButtonRestart.gameObject.active = false;
                         m_NumPad.gameObject.SetActiveRecursively(true);
                         SoundManager.Play("bg_sfx_15_ui_popup");
@@ -547,11 +546,9 @@ public class Mem_Unit_Tracker : GameLogicBase, UpdateMgr
         m_bPausedGame = true;
 
         m_BigBasket.PauseAnimation();
-        // uta refers only to the most recently spawned fruit, so that fruit is the only one paused
-        // and resumed here.
-        if (uta != null)
+        foreach (UnitTrackerApple fruit in m_UnitTrackerFruits)
         {
-            uta.PauseAnimation();
+            fruit.PauseAnimation();
         }
 
         // Pause and Resume both choose the alpha texture that matches the background currently
@@ -575,9 +572,9 @@ public class Mem_Unit_Tracker : GameLogicBase, UpdateMgr
         m_bPausedGame = false;
 
         m_BigBasket.ResumeAnimation();
-        if (uta != null)
+        foreach (UnitTrackerApple fruit in m_UnitTrackerFruits)
         {
-            uta.ResumeAnimation();
+            fruit.ResumeAnimation();
         }
 		
         if (m_bShowNumpad)

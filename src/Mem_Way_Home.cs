@@ -201,7 +201,7 @@ public class Mem_Way_Home : GameLogicBase
             // NextChallenge this is still 0.
             a.speed = m_fAnimationVelocity;
         }
-        m_bMoving = true;
+        m_bMoving = m_iCorrectAnswer == -1;
         if (m_TimerScript != null)
         {
             // The timer is only resumed if it had already been started for the question, so
@@ -260,8 +260,7 @@ public class Mem_Way_Home : GameLogicBase
         m_bTimerRunning = false;
 		m_bTimerDefaultStartUp = false;
         m_bWalkSound = false;
-        // Resume re-enables movement and restores clip speeds, in case the previous challenge
-        // ended while paused.
+        // Resume restores clip speeds, in case the previous challenge ended while paused.
         Resume();
 		// get help content for current challenge
         WS_ControlCenter WsCC = null;
@@ -405,9 +404,8 @@ public class Mem_Way_Home : GameLogicBase
         {
             iRanTexture = HelperFunctions.GetRandomNumber(1, m_ObstacleTexList.Count);
             int count = 0;
-            // Also keeps a colour from following the one drawn just before. After 1000 retries it
-            // gives up, and the waypoint is not added.
-            while (iRanTexture == m_iOldRandTexture)
+            // Also keeps a colour from following the one drawn just before.
+            while (m_ObstacleTexList[iRanTexture] == m_iOldRandTexture)
             {
                 iRanTexture = HelperFunctions.GetRandomNumber(1, m_ObstacleTexList.Count);
                 count++;
@@ -416,9 +414,9 @@ public class Mem_Way_Home : GameLogicBase
                     return;
                 }
             }
-            m_iOldRandTexture = iRanTexture;
+            m_iOldRandTexture = m_ObstacleTexList[iRanTexture];
             randTex = GetTex(m_ObstacleTexList[iRanTexture]);
-            randQstTex = m_QuestionTex[m_ObstacleTexList[iRanTexture - 1]];
+            randQstTex = m_QuestionTex[m_ObstacleTexList[iRanTexture] - 1];
             m_ObstacleTexList.RemoveAt(iRanTexture);
         }
         else if (m_iSimilarObstalces > 0 && iWaypoint < m_iMaxWaypoints)
@@ -437,7 +435,7 @@ public class Mem_Way_Home : GameLogicBase
                 {
                     iRanTexture = HelperFunctions.GetRandomNumber(1, m_ObstacleTexList.Count);
                     randTex = GetTex(m_ObstacleTexList[iRanTexture]);
-                    randQstTex = m_QuestionTex[m_ObstacleTexList[iRanTexture - 1]];
+                    randQstTex = m_QuestionTex[m_ObstacleTexList[iRanTexture] - 1];
                     m_ObstacleTexList.RemoveAt(iRanTexture);
                 }
                 else
@@ -480,6 +478,7 @@ public class Mem_Way_Home : GameLogicBase
                         randTex = m_SimilarTextureList[iRanTexture];
                         randQstTex = m_SimilarQuestionTextureList[iRanTexture];
                         m_SimilarTextureList.RemoveAt(iRanTexture);
+                        m_SimilarQuestionTextureList.RemoveAt(iRanTexture);
                     }
                 }
                 else
@@ -488,6 +487,7 @@ public class Mem_Way_Home : GameLogicBase
                     randTex = m_SimilarTextureList[iRanTexture];
                     randQstTex = m_SimilarQuestionTextureList[iRanTexture];
                     m_SimilarTextureList.RemoveAt(iRanTexture);
+                    m_SimilarQuestionTextureList.RemoveAt(iRanTexture);
                 }
             }
         }

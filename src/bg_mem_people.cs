@@ -460,7 +460,7 @@ public class Mem_People: GameLogicBase {
 		Texture tx = null;
 		int iNum = 0;
 		// The first attribute asked is random within the shown attributes. Later icons wrap from
-		// hat back to face.
+		// the last shown attribute back to face.
 		int iStart = HelperFunctions.GetRandomNumber(1, m_iNumAttribs+1); //Start is the ONLY variable holding the random attribute we want to ask. DO NOT CHANGE THIS!
 		for(int i = 0; i < 3; i++) {
 			//Set Question Texture
@@ -489,7 +489,7 @@ public class Mem_People: GameLogicBase {
 				break;
 			}
 			iStart++;
-			if(iStart > 5) {
+			if(iStart > m_iNumAttribs) {
 				iStart = 1;
 			}
 		}
@@ -649,7 +649,9 @@ public class Mem_People: GameLogicBase {
 			m_Buttons[i].SetNormalTex();
 		}
 		
-		m_Icons[0].renderer.enabled = false;
+		for(int i = 0; i < m_Icons.Length; i++) {
+			m_Icons[i].renderer.enabled = false;
+		}
 		
 		// Frees the figure objects; m_People itself is replaced on the next call to DisplayPeople.
 		for(int i = 0; i < m_People.Length; i++) {

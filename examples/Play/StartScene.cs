@@ -156,7 +156,7 @@ public static class StartScene
             }
             else if( text == null && tex != null )
             {
-                lines.Add( "object " + go.name + ": " + tex.name );
+                lines.Add( "object " + go.name + ": " + tex.name + Playing( go ) );
             }
         }
         return lines;
@@ -225,6 +225,22 @@ public static class StartScene
             ( ( AnimScaling )anim ).m_fScaleStart = 1f;
             ( ( AnimScaling )anim ).m_fScaleEnd = 0f;
         }
+    }
+
+    // " playing CLIP" while the object's animation plays a clip.
+    private static string Playing( GameObject go )
+    {
+        if( go.animation != null )
+        {
+            foreach( AnimationState state in go.animation )
+            {
+                if( state.enabled )
+                {
+                    return " playing " + state.name;
+                }
+            }
+        }
+        return "";
     }
 
     private static string ColourName( Color color )

@@ -77,6 +77,14 @@ namespace UnityEngine
             }
         }
 
+        public void Rewind()
+        {
+            foreach( AnimationState state in m_States )
+            {
+                state.time = 0f;
+            }
+        }
+
         public void Rewind( string strName )
         {
             AnimationState state = this[ strName ];
