@@ -1,0 +1,72 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The unit tracker (01_mem_unit_tracker), played through the start: the answer is how many of the
+/// asked fruit were thrown into the basket less how many of it fell out.
+/// </summary>
+public class UnitTrackerTests : FrameTest
+{
+    private int m_iAskedOut;
+
+    // Seed 5: one of the asked fruit falls out in the first challenge.
+    [Fact]
+    public void TheCountInLessOutIsRightAnotherWrong()
+    {
+        UnityEngine.Random.seed = 5;
+        StartGame( "01_mem_unit_tracker" );
+        Do( "click Key" + Throws(), "wait 0.2" );
+        Assert.True( ShowsIcon( true ) );
+        Assert.True( m_iAskedOut > 0 );
+
+        Do( "wait 1" );
+        int iCount = Throws();
+        Do( "click Key" + ( iCount + 1 ), "wait 0.2" );
+        Assert.True( ShowsIcon( false ) );
+        Assert.True( Shows( "text m_RightAnswerDisplay: \"" + iCount + "\"" ) );
+    }
+
+    [Fact]
+    public void AbortEndsTheChallengeWrongAndTheNextFollows()
+    {
+        StartGame( "01_mem_unit_tracker" );
+        Do( "wait 2", "click abort", "wait 0.2" );
+        Assert.True( ShowsIcon( false ) );
+        Assert.True( Shows( "\"1/10\"" ) );
+        Do( "wait 1" );
+        Do( "click Key" + Throws(), "wait 0.2" );
+        Assert.True( ShowsIcon( true ) );
+    }
+
+    // Watches the fruits thrown in and falling out up to the question, and counts the asked one;
+    // the answer waits until the question has grown in.
+    private int Throws()
+    {
+        HashSet<GameObject> seen = new HashSet<GameObject>();
+        List<string> fruits = new List<string>();
+        List<string> screen = Until( s =>
+        {
+            foreach( Transform fruit in GameObject.Find( "AllFruits" ).transform )
+            {
+                if( seen.Add( fruit.gameObject ) )
+                {
+                    fruits.Add( fruit.name + " " + fruit.renderer.material.mainTexture.name );
+                }
+            }
+            return s.Exists( l => l.StartsWith( "button Key1" ) );
+        } );
+        string strAsked = screen.Find( l => l.StartsWith( "object m_SearchedFruitTypeObj" ) ).Split( ' ' )[ 2 ];
+        int iCount = 0;
+        m_iAskedOut = 0;
+        foreach( string strFruit in fruits )
+        {
+            bool bOut = strFruit.StartsWith( "m_FruitDrop" );
+            int iAsked = strFruit.EndsWith( " " + strAsked ) ? 1 : 0;
+            iCount += bOut ? -iAsked : iAsked;
+            m_iAskedOut += bOut ? iAsked : 0;
+        }
+        Do( "wait 1" );
+        return iCount;
+    }
+}
