@@ -201,6 +201,7 @@ public class Mem_Way_Home : GameLogicBase
             // NextChallenge this is still 0.
             a.speed = m_fAnimationVelocity;
         }
+        // Only the walk moves on; once the question is set it stays as it is.
         m_bMoving = m_iCorrectAnswer == -1;
         if (m_TimerScript != null)
         {
