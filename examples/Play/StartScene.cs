@@ -215,7 +215,7 @@ public static class StartScene
             else if( text == null && tex != null )
             {
                 float fTurn = 2f * ( float )Math.Atan2( go.transform.rotation.z, go.transform.rotation.w ) * 180f / ( float )Math.PI;
-                lines.Add( "object " + go.name + ": " + tex.name + ( Math.Abs( fTurn ) >= 0.5f ? " turned " + Math.Round( fTurn ) : "" ) );
+                lines.Add( "object " + go.name + ": " + tex.name + ( Math.Abs( fTurn ) >= 0.5f ? " turned " + Math.Round( fTurn ) : "" ) + Playing( go ) );
             }
         }
         foreach( (Texture source, RenderTexture destination, Material material) blit in Graphics.s_Blits )
@@ -298,6 +298,22 @@ public static class StartScene
             ( ( AnimScaling )anim ).m_fScaleStart = 1f;
             ( ( AnimScaling )anim ).m_fScaleEnd = 0f;
         }
+    }
+
+    // " playing CLIP" while the object's animation plays a clip.
+    private static string Playing( GameObject go )
+    {
+        if( go.animation != null )
+        {
+            foreach( AnimationState state in go.animation )
+            {
+                if( state.enabled )
+                {
+                    return " playing " + state.name;
+                }
+            }
+        }
+        return "";
     }
 
     private static string ColourName( Color color )
