@@ -523,23 +523,23 @@ public class BrainstormGameLogic : GameLogicBase
         // reached wins: below 1000, from 1000, 2000, 3000 and 4000.
         if (m_Score < FINAL_MESSAGE_SCORE0)
         {
-            m_FinalMessageText.text = HelperFunctions.GetLocalization().GetLocalized(FINAL_MESSAGE4, "06_daily_counting_test");
+            m_FinalMessageText.text = HelperFunctions.GetLocalization().GetLocalized(FINAL_MESSAGE4, BRAINSTORM_IDENT);
         }
         if (m_Score >= FINAL_MESSAGE_SCORE0)
         {
-            m_FinalMessageText.text = HelperFunctions.GetLocalization().GetLocalized(FINAL_MESSAGE3, "06_daily_counting_test");
+            m_FinalMessageText.text = HelperFunctions.GetLocalization().GetLocalized(FINAL_MESSAGE3, BRAINSTORM_IDENT);
         }
         if (m_Score >= FINAL_MESSAGE_SCORE1)
         {
-            m_FinalMessageText.text = HelperFunctions.GetLocalization().GetLocalized(FINAL_MESSAGE2, "06_daily_counting_test");
+            m_FinalMessageText.text = HelperFunctions.GetLocalization().GetLocalized(FINAL_MESSAGE2, BRAINSTORM_IDENT);
         }
         if (m_Score >= TROPHY_GAMESCORE_BRONZE)
         {
-            m_FinalMessageText.text = HelperFunctions.GetLocalization().GetLocalized(FINAL_MESSAGE1, "06_daily_counting_test");
+            m_FinalMessageText.text = HelperFunctions.GetLocalization().GetLocalized(FINAL_MESSAGE1, BRAINSTORM_IDENT);
         }
         if (m_Score >= FINAL_MESSAGE_SCORE3)
         {
-            m_FinalMessageText.text = HelperFunctions.GetLocalization().GetLocalized(FINAL_MESSAGE0, "06_daily_counting_test");
+            m_FinalMessageText.text = HelperFunctions.GetLocalization().GetLocalized(FINAL_MESSAGE0, BRAINSTORM_IDENT);
         }
 
         m_AnimScaleInEnd.StartAnimation();
@@ -576,9 +576,9 @@ public class BrainstormGameLogic : GameLogicBase
         }
         else
         {
-            // A score that matches the second or third entry still shows the highscore icon, but
-            // it never awards a trophy.
-            if ((m_Score == topScore[1].score || m_Score == topScore[2].score) && m_Score > 0)
+            // A score stored as second or third (this game's entry, the newest of its scores)
+            // shows the highscore icon, but it never awards a trophy.
+            if (Array.IndexOf(topScore, m_pProfileHandler.GetScores(BRAINSTORM_IDENT)[0]) > 0 && m_Score > 0)
             {
                 m_HighscoreIcon.renderer.enabled = true;
                 m_HighscoreIcon.renderer.material.mainTexture = m_HighscoreTexture;

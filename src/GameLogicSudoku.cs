@@ -86,7 +86,7 @@ public class GameLogicSudoku : GameLogicBase {
 		
 		public ButtonScript m_NotesButtonScript;
 		private ButtonScript m_ButtonScript;
-		private List<int> lClickedNote = new List<int>();
+		public List<int> lClickedNote = new List<int>();
 		public FieldText m_FieldText;
 		
 		public int iDisabledNotes;
@@ -258,9 +258,9 @@ public class GameLogicSudoku : GameLogicBase {
 	}
 	
 	/**
-	 * Called by Unity3d on every frame where one or more Events occured since the last frame. 
+	 * Called by Unity3d for every GUI event, the only place where Event.current is set.
 	 */
-	private void Update () {
+	public override void OnGameGUI () {
 		// Event for the numberinput e.g. keyboard
 		Event e = Event.current;
 		if(e.type == EventType.KeyUp)
@@ -272,7 +272,12 @@ public class GameLogicSudoku : GameLogicBase {
 				break;
 			}
 		}
-		
+	}
+	
+	/**
+	 * Called by Unity3d on every frame.
+	 */
+	private void Update () {
 		// disabling mouse and closing game
 		if(m_bEndGame)
 		{
@@ -305,6 +310,9 @@ public class GameLogicSudoku : GameLogicBase {
 		int j = 0;
 		int fieldVektor = 0;
 		
+		// A given or hinted cell is not the active button and stays as it is.
+		if(!m_Field[iField].m_FieldText.m_bIsWritable)
+			return;
 		TextMesh textMesh = (TextMesh) m_ActiveButton.transform.Find("TextTransform").GetComponent("TextMesh");
 		// nur Wenn das Feld einen Wert hat dann wird auch der Decrement durchgeführt
 		// Decrement Counter um eins erniedrigen weil der Wert entfernt wird
@@ -335,6 +343,7 @@ public class GameLogicSudoku : GameLogicBase {
 		// Unblocking lets the notes reappear when the cell is selected again.
 		m_Field[fieldVektor].m_bIsBlocked = false;
 		m_Field[fieldVektor].iDisabledNotes = 0;
+		m_Field[fieldVektor].lClickedNote.Clear();
 		m_Field[fieldVektor].EnabledNotes(true);
 		m_Field[fieldVektor].EnabledNotesCollider(true);
 	}
@@ -454,13 +463,12 @@ public class GameLogicSudoku : GameLogicBase {
 	private void InstPuzzle(string strFileLine)
 	{
 		int iTmp = 0;
-		// The condition and the body each read a line, so only every second line is compared with
-		// the header. After 2000 tries the method returns without building the board.
+		// Every line is compared with the header. After 2000 lines the method returns without
+		// building the board.
 		while(m_TxtFile.ReadLine() != strFileLine)
 		{
 			if(iTmp >= 2000)
 				return;
-			m_TxtFile.ReadLine();
 			iTmp += 1;
 		}
 		// read unfilled numbers for every block from txt file
@@ -667,7 +675,7 @@ public class GameLogicSudoku : GameLogicBase {
 				Debug.Log("sec hang");
 				return;
 			}
-			iSec += 1;
+			iTries += 1;
 		}
 		
 		modulo = randomField % (MAX_FIELD * 3);
@@ -863,7 +871,7 @@ public class GameLogicSudoku : GameLogicBase {
 		int i = 0;
 		int tmpVektor = 0;
 		// A zero from the numpad means no digit was chosen; only the result check runs then.
-		if(m_bChooseButton && iNumberTyped != 0)
+		if(m_bChooseButton && iNumberTyped != 0 && m_Field[iField].m_FieldText.m_bIsWritable)
 		{
 			SoundManager.Play("bg_sfx_41_prof_scribble");
 			TextMesh textMesh = (TextMesh) m_ActiveButton.transform.Find("TextTransform").GetComponent("TextMesh");

@@ -15,6 +15,7 @@ public class WS_ControlCenter : TMControlCenter
     public MouseScript m_MouseScript;
     public WS_ResultScreen m_ResultScreen;
     public WS_ProfileHandler m_ProfileHandler;
+    public WS_CharacterManager m_CharacterManager;
     // Parent of the game list's buttons.
     public Transform m_GameList;
     // The text of the open screen, and of the tooltip under the pointer.

@@ -203,7 +203,8 @@ public static class StartScene
             Texture tex = go.renderer.material.mainTexture;
             if( text != null && text.text != "" )
             {
-                lines.Add( "text " + go.name + ": \"" + text.text.Replace( "\n", "\\n" ) + "\" " + ColourName( text.color )
+                // As drawn: the text's colour tinted by its material's.
+                lines.Add( "text " + go.name + ": \"" + text.text.Replace( "\n", "\\n" ) + "\" " + ColourName( text.color * go.renderer.material.color )
                     + ( go.renderer.material.name != "" ? " " + go.renderer.material.name : "" ) );
             }
             else if( button != null )
