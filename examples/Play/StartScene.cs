@@ -204,6 +204,7 @@ public static class StartScene
             Texture tex = go.renderer.material.mainTexture;
             if( text != null && text.text != "" )
             {
+                // As drawn: the text's colour tinted by its material's.
                 lines.Add( "text " + go.name + ": \"" + text.text.Replace( "\n", "\\n" ) + "\" " + ColourName( text.color * go.renderer.material.color )
                     + ( go.renderer.material.name != "" ? " " + go.renderer.material.name : "" ) );
             }
