@@ -3,12 +3,15 @@ using Neutron;
 
 /// <summary>
 /// A clickable menu figure: finds the control center, plays its idle clip (the first of its
-/// animation names), and takes the clicks on itself and its thought bubbles.
+/// animation names), and takes the clicks on itself and its thought bubbles: the menu's bubbles
+/// show outside a game, the game's bubbles during one.
 /// </summary>
 public abstract class CharacterControl : CBGInterface
 {
     public TMControlCenter m_ControlCenter;
     public CHARACTERSTATE m_eCharacterState = CHARACTERSTATE.CS_IDLE;
+    public ButtonScript[] m_MenuBubbles;
+    public ButtonScript[] m_GameBubbles;
 
     protected string[] m_strAnimationNames;
 
@@ -32,6 +35,19 @@ public abstract class CharacterControl : CBGInterface
         if( animation != null && m_strAnimationNames.Length > 0 )
         {
             animation.Play( m_strAnimationNames[ 0 ] );
+        }
+        ShowBubbles( false );
+    }
+
+    public void ShowBubbles( bool bInGame )
+    {
+        foreach( ButtonScript bubble in m_MenuBubbles )
+        {
+            bubble.SetVisible( !bInGame, !bInGame );
+        }
+        foreach( ButtonScript bubble in m_GameBubbles )
+        {
+            bubble.SetVisible( bInGame, bInGame );
         }
     }
 }

@@ -60,4 +60,16 @@ public static class GameConfigContainer
         XmlElement trophy = ( XmlElement )s_GameList.DocumentElement.SelectSingleNode( "trophy[@key='" + strKey + "']" );
         return new int[] { int.Parse( trophy.GetAttribute( "bronze" ) ), int.Parse( trophy.GetAttribute( "silver" ) ), int.Parse( trophy.GetAttribute( "gold" ) ) };
     }
+
+    // The keys of the trophies counted in the game list, in list order.
+    public static List<string> ReadTrophyKeys()
+    {
+        GetGame( "" );
+        List<string> keys = new List<string>();
+        foreach( XmlElement trophy in s_GameList.DocumentElement.SelectNodes( "trophy" ) )
+        {
+            keys.Add( trophy.GetAttribute( "key" ) );
+        }
+        return keys;
+    }
 }

@@ -26,6 +26,8 @@ public class GameMgr : MonoBehaviour
     private int m_iChallengesDone = 0;
     private int m_iProgression = 0;
     private bool m_bStartPending = false;
+    private bool m_bPaused = false;
+    private int m_iScore = 0;
 
     void Start()
     {
@@ -39,7 +41,7 @@ public class GameMgr : MonoBehaviour
 
     void Update()
     {
-        if( m_Game != null )
+        if( m_Game != null && !m_bPaused )
         {
             // The first challenge comes once the game's scripts have had their Start.
             if( m_bStartPending )
@@ -66,6 +68,8 @@ public class GameMgr : MonoBehaviour
         m_strGameIdent = strIdent;
         m_iQuantity = Convert.ToInt32( GameConfigContainer.GetGameInfo( strIdent, "challenges" ) );
         m_iChallengesDone = 0;
+        m_iScore = 0;
+        m_bPaused = false;
         m_iProgression = 0;
         UpdateProgressionDisplay( 0 );
 
@@ -77,6 +81,33 @@ public class GameMgr : MonoBehaviour
         m_Game.PrepareGame();
         m_bStartPending = true;
         return true;
+    }
+
+    // While paused, the game's challenge loop and its timer stand still.
+    public void PauseGame()
+    {
+        m_bPaused = true;
+        m_Game.Pause();
+        if( m_Game.m_TimerScript != null )
+        {
+            m_Game.m_TimerScript.PauseTimer();
+        }
+    }
+
+    public void ResumeGame()
+    {
+        m_bPaused = false;
+        if( m_Game.m_TimerScript != null )
+        {
+            m_Game.m_TimerScript.ResumeTimer();
+        }
+        m_Game.Resume();
+    }
+
+    // The total of the last game that showed its score.
+    public int GetScore()
+    {
+        return m_iScore;
     }
 
     public GameLogicBase GetGame()
@@ -142,13 +173,13 @@ public class GameMgr : MonoBehaviour
     public void DisplayScore()
     {
         bg_ScoreData score = new bg_ScoreData();
-        int iScore = m_Game.RetrieveHighscore( ref score );
+        m_iScore = m_Game.RetrieveHighscore( ref score );
         WS_ProfileHandler profile = m_ControlCenter.m_ProfileHandler;
-        profile.SetScore( m_strGameIdent, iScore );
+        profile.SetScore( m_strGameIdent, m_iScore );
         profile.SetDifficultyArea( m_strGameIdent, m_Game.GetDifficulty() );
         profile.SetHighestDA( m_strGameIdent, m_Game.m_iHighestDA );
         profile.SetGamePlayed( m_strGameIdent );
-        GetResultScreenScript().ShowScreen( iScore, m_strGameIdent );
+        GetResultScreenScript().ShowScreen( m_iScore, m_strGameIdent );
         m_Game.MarkForExit( false );
     }
 

@@ -31,5 +31,15 @@ namespace Neutron
         public abstract void EnterTrophyRoom();
         public abstract void EnterCasualGame();
         public abstract void EnterBuddyInvitationList();
+        public abstract void EnterStatisticScreen();
+        public abstract bool OnlineChallengeRunning();
+        public abstract void EnterOnlineChallenge();
+        public abstract void EnterDailyTest( int iFirstGame );
+        public abstract bool WSTutorialRunning();
+        public abstract void EnterWSTutorial();
+        public abstract void MovePropsOut();
+        public abstract void EnterMenuTutorial( string strTutorial );
+        public abstract void EnterTutorial();
+        public abstract void EnterScienceInfo();
     }
 }

@@ -72,11 +72,19 @@ public static class StartScene
         new GameObject( "a_whitespace_gamewindow" ).AddComponent( typeof( MeshRenderer ) );
         new GameObject( "Directional light" ).AddComponent( typeof( Light ) );
 
-        GameObject goRobo = new GameObject( "Robo" );
-        AddButton( goRobo, "Robo" );
-        Host.Blank( goRobo.AddComponent( typeof( RoboControl ) ), ( "m_SceneRoot", -1 ) );
-        AddButton( AddChild( goRobo.transform, "GAMESLIST" ), "GAMESLIST" );
-        AddButton( new GameObject( "Prof" ), "Prof" );
+        AddButton( m_ControlCenter.m_ScreenText.gameObject, "CLOSE" );
+        m_ControlCenter.m_ScreenText.renderer.enabled = false;
+
+        RoboControl robo = ( RoboControl )AddCharacter( "Robo", typeof( RoboControl ) );
+        robo.m_MenuBubbles = AddBubbles( robo, "GAMESLIST", "BUDDY", "TROPHY", "CASUAL", "INVITE", "DUELL" );
+        robo.m_GameBubbles = new ButtonScript[ 0 ];
+        robo.m_AnimationNames = new string[] { "idle", "RoboKlicked" };
+        ProfControl prof = ( ProfControl )AddCharacter( "Prof", typeof( ProfControl ) );
+        prof.m_MenuBubbles = AddBubbles( prof, "CHALLENGE", "DAILY", "HELP_WS", "HELP_TROPHY_CAT", "HELP_TROPHY_SUB",
+            "HELP_STAT_OVER", "HELP_STAT_DEV", "HELP_STAT_DAT", "HELP_STAT_CAP", "HELP_STAT_CAL", "HELP_HIGHSCORE", "HELP_GL_GAM",
+            "HELP_GL_CAT", "HELP_MULTIPLAYER", "HELP_BUDDY", "COMPARE_CAPACITY", "COMPARE_DEVELOPMENT", "COMPARE_HIGHSCORE" );
+        prof.m_GameBubbles = AddBubbles( prof, "HELP", "SCIENCE" );
+        prof.m_AnimationNames = new string[] { "idle", "ProfKlicked" };
 
         // The camera's image effects, off as the scene has them, each with a blank shader named as
         // the command effect calls it.
@@ -264,6 +272,32 @@ public static class StartScene
     public static bool IsVisible( GameObject go )
     {
         return go.activeInHierarchy && go.renderer != null && go.renderer.enabled && go.renderer.material.color.a > 0f;
+    }
+
+    // A menu figure: a button of its own name, with an idle clip and one for its click's event.
+    private static CharacterControl AddCharacter( string strName, Type type )
+    {
+        GameObject go = new GameObject( strName );
+        AddButton( go, strName );
+        Animation anim = ( Animation )go.AddComponent( typeof( Animation ) );
+        AnimationClip idle = new AnimationClip();
+        idle.length = float.MaxValue;
+        anim.AddClip( idle, "idle" );
+        anim.AddClip( new AnimationClip(), strName + "Klicked" );
+        CharacterControl character = ( CharacterControl )go.AddComponent( type );
+        Host.Blank( character, ( "m_SceneRoot", -1 ) );
+        return character;
+    }
+
+    // Thought bubbles hanging from a figure, buttons carrying the idents its clicks switch on.
+    private static ButtonScript[] AddBubbles( CharacterControl character, params string[] strIdents )
+    {
+        ButtonScript[] bubbles = new ButtonScript[ strIdents.Length ];
+        for( int i = 0; i < strIdents.Length; i++ )
+        {
+            bubbles[ i ] = AddButton( AddChild( character.transform, strIdents[ i ] ), strIdents[ i ] );
+        }
+        return bubbles;
     }
 
     public static GameObject AddChild( Transform parent, string strName )

@@ -81,6 +81,11 @@ namespace UnityEngine
             m_GameObject.SendMessage( strMethod, value );
         }
 
+        public void SendMessage( string strMethod, object value, SendMessageOptions options )
+        {
+            m_GameObject.SendMessage( strMethod, value, options );
+        }
+
         public void SendMessageUpwards( string strMethod, object value )
         {
             m_GameObject.SendMessageUpwards( strMethod, value );

@@ -223,7 +223,12 @@ namespace UnityEngine
         // Calls the named method on every script of this object; a message nobody takes is an error.
         public void SendMessage( string strMethod, object value )
         {
-            if( !Deliver( strMethod, value ) )
+            SendMessage( strMethod, value, SendMessageOptions.RequireReceiver );
+        }
+
+        public void SendMessage( string strMethod, object value, SendMessageOptions options )
+        {
+            if( !Deliver( strMethod, value ) && options == SendMessageOptions.RequireReceiver )
             {
                 Debug.LogError( "SendMessage " + strMethod + " has no receiver!" );
             }
