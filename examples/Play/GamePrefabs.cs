@@ -38,4 +38,17 @@ public static partial class GamePrefabs
         Host.Blank( game, all.ToArray() );
         return game;
     }
+
+    /// <summary>
+    /// A numpad as its prefab has it: its display and the key buttons "0" to "9" (Key0 to Key9).
+    /// </summary>
+    public static NumpadScript WireNumpad( NumpadScript numpad )
+    {
+        Host.Blank( numpad, ( "m_SceneRoot", -1 ) );
+        for( int i = 0; i < 10; i++ )
+        {
+            StartScene.AddButton( StartScene.AddChild( numpad.transform, "Key" + i ), i.ToString() );
+        }
+        return numpad;
+    }
 }

@@ -48,17 +48,11 @@ public static partial class GamePrefabs
     }
 
     /// <summary>
-    /// Makes an object a numpad: its script, its display and the key buttons "0" to "9".
+    /// Makes an object a numpad.
     /// </summary>
     private static NumpadScript NumpadOn( GameObject go )
     {
-        NumpadScript numpad = ( NumpadScript )go.AddComponent( typeof( NumpadScript ) );
-        Host.Blank( numpad, ( "m_SceneRoot", -1 ) );
-        for( int i = 0; i < 10; i++ )
-        {
-            StartScene.AddButton( StartScene.AddChild( go.transform, "Key" + i ), i.ToString() );
-        }
-        return numpad;
+        return WireNumpad( ( NumpadScript )go.AddComponent( typeof( NumpadScript ) ) );
     }
 
     // An Animation with clips of one length; the first is its default clip.

@@ -17,12 +17,7 @@ public static partial class GamePrefabs
         {
             anchor.renderer.enabled = false;
         }
-        game.m_NumpadScript = ( NumpadScript )game.m_Numpad.gameObject.AddComponent( typeof( NumpadScript ) );
-        Host.Blank( game.m_NumpadScript, ( "m_SceneRoot", -1 ) );
-        for( int i = 0; i <= 9; i++ )
-        {
-            StartScene.AddButton( StartScene.AddChild( game.m_Numpad, "Key" + i ), "" + i );
-        }
+        game.m_NumpadScript = NumpadOn( game.m_Numpad.gameObject );
         foreach( string strButton in new string[] { "ClearButton", "CheckButton", "HelpButton" } )
         {
             StartScene.AddButton( StartScene.AddChild( root.transform, strButton ), strButton );

@@ -7,11 +7,7 @@ public static partial class GamePrefabs
     private static void Logic_count_cubes( GameObject root )
     {
         Logic_count_cubes game = AddGame<Logic_count_cubes>( root );
-        Host.Blank( game.m_Numpad, ( "m_SceneRoot", -1 ) );
-        for( int i = 0; i < 10; i++ )
-        {
-            StartScene.AddButton( StartScene.AddChild( game.m_Numpad.transform, "Key" + i ), i.ToString() );
-        }
+        WireNumpad( game.m_Numpad );
         Color color = game.m_Cube.renderer.material.color;
         color.a = 0f;
         game.m_Cube.renderer.material.color = color;

@@ -22,11 +22,7 @@ public static partial class GamePrefabs
                 StartScene.AddChild( game.m_ObjectReference[ i ].transform, "Jump" ).AddComponent( typeof( AnimPosition ) );
             }
         }
-        Host.Blank( game.numpad_script, ( "m_SceneRoot", -1 ) );
-        for( int i = 0; i < 10; i++ )
-        {
-            StartScene.AddButton( StartScene.AddChild( game.numpad_script.transform, "Key" + i ), i.ToString() );
-        }
+        WireNumpad( game.numpad_script );
         Transform behaviours = StartScene.AddChild( root.transform, "Behaviours" ).transform;
         StartScene.WireAnim( game.m_PulsationScript, behaviours, false );
         StartScene.WireAnim( game.m_RotationScript, behaviours, false );
