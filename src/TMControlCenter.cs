@@ -3,20 +3,28 @@ using UnityEngine;
 namespace Neutron
 {
     /// <summary>
-    /// The control center as the menu characters see it: its state, and the screens their bubbles
-    /// open. CS_INQUEUE means waiting in an online queue.
+    /// The control center as the menu characters see it: the screen it shows, and the screens their
+    /// bubbles open. CS_INQUEUE means waiting in an online queue.
     /// </summary>
     public abstract class TMControlCenter : CBGInterface
     {
         public enum CONTROLCENTER_STATE
         {
-            CS_IDLE,
+            CS_MENU,
+            CS_CATEGORYLIST,
+            CS_GAME,
+            CS_STATISTICS,
+            CS_BUDDYLIST,
+            CS_TROPHYROOM,
+            CS_CASUAL,
+            CS_INVITATIONS,
+            CS_TUTORIAL,
             CS_INQUEUE
         }
 
         public WS_OnlineSession m_OnlineSession;
 
-        protected CONTROLCENTER_STATE m_eControlCenterState = CONTROLCENTER_STATE.CS_IDLE;
+        protected CONTROLCENTER_STATE m_eControlCenterState = CONTROLCENTER_STATE.CS_MENU;
 
         public CONTROLCENTER_STATE GetState()
         {

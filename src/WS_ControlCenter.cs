@@ -31,21 +31,18 @@ public class WS_ControlCenter : TMControlCenter
     // The menu's props, moved out during the app's tutorial.
     public Transform m_Props;
 
-    private WS_STATE m_eState = WS_STATE.WS_MENU;
-    private bool m_bOnlineSession = false;
+    private WS_STATE m_eSession = WS_STATE.WS_LOCAL_SESSION;
     private bool m_bWSTutorial = false;
     // A tutorial or science text over the paused game.
     private bool m_bGameTutorial = false;
-    // The ident of the online challenge being played, else null.
-    private string m_strOnlineChallenge = null;
-    // The daily test's games still to play, the one running first; null outside the test.
+    // The daily test's games still to play, the one running first.
     private List<string> m_DailyGames = null;
     private int m_iDailyTotal = 0;
 
-    // An online session lasts until its game has left.
+    // A session other than the local one lasts until its (last) game has left.
     public new WS_STATE GetState()
     {
-        return m_bOnlineSession ? WS_STATE.WS_ONLINE_SESSION : m_eState;
+        return m_eSession;
     }
 
     /// <summary>
@@ -84,12 +81,12 @@ public class WS_ControlCenter : TMControlCenter
 
     public override bool IsSequenceState()
     {
-        return m_DailyGames != null;
+        return m_eSession == WS_STATE.WS_DAILY_TEST;
     }
 
     public override bool OnlineChallengeRunning()
     {
-        return m_strOnlineChallenge != null;
+        return m_eSession == WS_STATE.WS_ONLINE_CHALLENGE;
     }
 
     public override bool WSTutorialRunning()
@@ -106,12 +103,12 @@ public class WS_ControlCenter : TMControlCenter
     public override void EnterCategorylist()
     {
         m_ProfileHandler.SectionEntered( "GAMESLIST" );
-        ShowGames( WS_STATE.WS_CATEGORYLIST, "" );
+        ShowGames( CONTROLCENTER_STATE.CS_CATEGORYLIST, "" );
     }
 
     public override void EnterCasualGame()
     {
-        ShowGames( WS_STATE.WS_CASUAL, "casual" );
+        ShowGames( CONTROLCENTER_STATE.CS_CASUAL, "casual" );
     }
 
     /// <summary>
@@ -125,7 +122,7 @@ public class WS_ControlCenter : TMControlCenter
         {
             strBest += ( i > 0 ? ", " : " " ) + m_ProfileHandler.GetDailyHighscore( i ).score;
         }
-        ShowScreen( WS_STATE.WS_STATISTICS, m_ProfileHandler.GetPlayerRankName()
+        ShowScreen( CONTROLCENTER_STATE.CS_STATISTICS, m_ProfileHandler.GetPlayerRankName()
             + "\n" + Localized( "stats_rank_score" ) + " " + m_ProfileHandler.GetRankScore()
             + "\n" + Localized( "stats_next_rank" ) + " " + m_ProfileHandler.GetScoresToNextRank()
             + "\n" + Localized( "stats_daily_best" ) + strBest );
@@ -155,7 +152,7 @@ public class WS_ControlCenter : TMControlCenter
                 strText += "\n" + Localized( "trophy_tier" + iTier ) + " " + date.ToString( "yyyy-MM-dd" );
             }
         }
-        ShowScreen( WS_STATE.WS_TROPHYROOM, strText );
+        ShowScreen( CONTROLCENTER_STATE.CS_TROPHYROOM, strText );
     }
 
     public override void EnterBuddyList()
@@ -165,7 +162,7 @@ public class WS_ControlCenter : TMControlCenter
         {
             strText += "\n" + m_ProfileHandler.GetBuddyName( i );
         }
-        ShowScreen( WS_STATE.WS_BUDDYLIST, strText );
+        ShowScreen( CONTROLCENTER_STATE.CS_BUDDYLIST, strText );
     }
 
     public override void EnterBuddyInvitationList()
@@ -175,7 +172,7 @@ public class WS_ControlCenter : TMControlCenter
         {
             strText += "\n" + m_ProfileHandler.GetBuddyListInvitationBuddyName( i ) + " " + m_ProfileHandler.GetBuddyListInvitationDate( i ).ToString( "yyyy-MM-dd" );
         }
-        ShowScreen( WS_STATE.WS_INVITATIONS, strText );
+        ShowScreen( CONTROLCENTER_STATE.CS_INVITATIONS, strText );
     }
 
     /// <summary>
@@ -184,8 +181,8 @@ public class WS_ControlCenter : TMControlCenter
     public void EnterOnlineSession()
     {
         m_ProfileHandler.SectionEntered( "MULTIPLAYER" );
-        ShowGames( WS_STATE.WS_CATEGORYLIST, "" );
-        m_bOnlineSession = true;
+        ShowGames( CONTROLCENTER_STATE.CS_CATEGORYLIST, "" );
+        m_eSession = WS_STATE.WS_ONLINE_SESSION;
     }
 
     /// <summary>
@@ -196,12 +193,12 @@ public class WS_ControlCenter : TMControlCenter
     {
         if( !m_ProfileHandler.isOnlineChallengeAvailable() )
         {
-            ShowScreen( WS_STATE.WS_MENU, Localized( "online_challenge_none" ) );
+            ShowScreen( CONTROLCENTER_STATE.CS_MENU, Localized( "online_challenge_none" ) );
             return;
         }
         m_ProfileHandler.SectionEntered( "MULTIPLAYER" );
-        m_strOnlineChallenge = m_ProfileHandler.getOnlineChallengeAvailableIdent();
-        StartGame( m_strOnlineChallenge );
+        m_eSession = WS_STATE.WS_ONLINE_CHALLENGE;
+        StartGame( m_ProfileHandler.getOnlineChallengeAvailableIdent() );
     }
 
     /// <summary>
@@ -213,6 +210,7 @@ public class WS_ControlCenter : TMControlCenter
         m_DailyGames = GameConfigContainer.ReadGameIdents( "daily" );
         m_DailyGames.RemoveRange( 0, System.Math.Max( iFirstGame, 0 ) );
         m_iDailyTotal = 0;
+        m_eSession = WS_STATE.WS_DAILY_TEST;
         StartGame( m_DailyGames[ 0 ] );
     }
 
@@ -256,7 +254,7 @@ public class WS_ControlCenter : TMControlCenter
 
     public void StartGame( string strIdent )
     {
-        ShowScreen( WS_STATE.WS_GAME, "" );
+        ShowScreen( CONTROLCENTER_STATE.CS_GAME, "" );
         // The last game's final challenge left the answer buttons off.
         m_MouseScript.SetAnswerButtonsActive( true );
         m_CharacterManager.ShowBubbles( true );
@@ -264,7 +262,7 @@ public class WS_ControlCenter : TMControlCenter
     }
 
     // One button per game of the category ("" all), ident = the game's ident.
-    private void ShowGames( WS_STATE eState, string strCategory )
+    private void ShowGames( CONTROLCENTER_STATE eState, string strCategory )
     {
         ShowScreen( eState, "" );
         foreach( string strIdent in GameConfigContainer.ReadGameIdents( strCategory ) )
@@ -280,7 +278,7 @@ public class WS_ControlCenter : TMControlCenter
     // A tutorial of the menu; Prof is occupied with it until it closes.
     private void ShowTutorial( string strTutorial )
     {
-        ShowScreen( WS_STATE.WS_TUTORIAL, HelperFunctions.GetLocalization().GetLocalized( strTutorial, TUTORIAL_SECTION ) );
+        ShowScreen( CONTROLCENTER_STATE.CS_TUTORIAL, HelperFunctions.GetLocalization().GetLocalized( strTutorial, TUTORIAL_SECTION ) );
         m_CharacterManager.SetTutorialMode( true );
     }
 
@@ -304,7 +302,7 @@ public class WS_ControlCenter : TMControlCenter
         }
         else
         {
-            ShowScreen( WS_STATE.WS_MENU, "" );
+            ShowScreen( CONTROLCENTER_STATE.CS_MENU, "" );
         }
     }
 
@@ -312,7 +310,7 @@ public class WS_ControlCenter : TMControlCenter
     /// Closes the open screen (the game list's buttons, the result, a tutorial) and shows the new
     /// one's text.
     /// </summary>
-    private void ShowScreen( WS_STATE eState, string strText )
+    private void ShowScreen( CONTROLCENTER_STATE eState, string strText )
     {
         foreach( Transform button in m_GameList )
         {
@@ -323,7 +321,7 @@ public class WS_ControlCenter : TMControlCenter
         m_bWSTutorial = false;
         m_CharacterManager.SetTutorialMode( false );
         SetScreenText( strText );
-        m_eState = eState;
+        m_eControlCenterState = eState;
     }
 
     private void SetScreenText( string strText )
@@ -342,18 +340,16 @@ public class WS_ControlCenter : TMControlCenter
     void LeaveGame( bool bRegular )
     {
         m_GameMgr.GameLeft();
-        m_bOnlineSession = false;
         m_CharacterManager.ShowBubbles( false );
-        m_eState = WS_STATE.WS_MENU;
-        if( m_strOnlineChallenge != null )
+        m_eControlCenterState = CONTROLCENTER_STATE.CS_MENU;
+        if( m_eSession == WS_STATE.WS_ONLINE_CHALLENGE )
         {
-            m_ProfileHandler.storeOnlineChallengeData( "ident", m_strOnlineChallenge );
+            m_ProfileHandler.storeOnlineChallengeData( "ident", m_GameMgr.m_strGameIdent );
             m_ProfileHandler.storeOnlineChallengeData( "score", m_GameMgr.GetScore().ToString() );
             m_ProfileHandler.incOnlineChallengePlayed();
             m_ProfileHandler.setOnlineChallengeAvailable( null );
-            m_strOnlineChallenge = null;
         }
-        if( m_DailyGames != null )
+        else if( m_eSession == WS_STATE.WS_DAILY_TEST )
         {
             m_iDailyTotal += m_GameMgr.GetScore();
             m_DailyGames.RemoveAt( 0 );
@@ -362,11 +358,11 @@ public class WS_ControlCenter : TMControlCenter
                 StartGame( m_DailyGames[ 0 ] );
                 return;
             }
-            m_DailyGames = null;
             m_ProfileHandler.SetDailyPlayed();
             m_ProfileHandler.SetDaily( m_iDailyTotal );
-            ShowScreen( WS_STATE.WS_MENU, Localized( "daily_total" ) + " " + m_iDailyTotal );
+            ShowScreen( CONTROLCENTER_STATE.CS_MENU, Localized( "daily_total" ) + " " + m_iDailyTotal );
         }
+        m_eSession = WS_STATE.WS_LOCAL_SESSION;
     }
 
     void LeaveGameAfterKill()

@@ -1,17 +1,11 @@
 /// <summary>
-/// The screens of the control center; in WS_ONLINE_SESSION a game scores double and steps up after
-/// three wins.
+/// How the games are played: one by one, as the daily test's sequence, as an online challenge, or
+/// in an online session, where a game scores double and steps up after three wins.
 /// </summary>
 public enum WS_STATE
 {
-    WS_MENU,
-    WS_CATEGORYLIST,
-    WS_GAME,
-    WS_STATISTICS,
-    WS_BUDDYLIST,
-    WS_TROPHYROOM,
-    WS_CASUAL,
-    WS_INVITATIONS,
-    WS_TUTORIAL,
+    WS_LOCAL_SESSION,
+    WS_DAILY_TEST,
+    WS_ONLINE_CHALLENGE,
     WS_ONLINE_SESSION
 }

@@ -200,7 +200,8 @@ public static class StartScene
     public static List<string> Show()
     {
         List<string> lines = new List<string>();
-        lines.Add( "state: " + m_ControlCenter.GetState() + ( m_ControlCenter.IsGameState() ? " (game " + m_GameMgr.m_strGameIdent + ")" : "" ) );
+        lines.Add( "state: " + ( ( Neutron.TMControlCenter )m_ControlCenter ).GetState() + " " + m_ControlCenter.GetState()
+            + ( m_ControlCenter.IsGameState() ? " (game " + m_GameMgr.m_strGameIdent + ")" : "" ) );
         foreach( GameObject go in UnityEngine.Object.FindObjectsOfType( typeof( GameObject ) ) )
         {
             if( !IsVisible( go ) )

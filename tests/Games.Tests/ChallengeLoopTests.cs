@@ -8,7 +8,7 @@ public class ChallengeLoopTests : PlayTest
     [Fact]
     public void StartShowsTheMenuWithProfAndRobo()
     {
-        Assert.Contains( "state: WS_MENU", Show() );
+        Assert.Contains( "state: CS_MENU WS_LOCAL_SESSION", Show() );
         Assert.True( Shows( "button Prof: ident=Prof" ) );
         Assert.True( Shows( "button Robo: ident=Robo" ) );
     }
@@ -21,7 +21,7 @@ public class ChallengeLoopTests : PlayTest
         Assert.True( Shows( "button 01_casual_sudoku" ) );
         Build();
         Do( "click GAMESLIST" );
-        Assert.Contains( "state: WS_CATEGORYLIST", Show() );
+        Assert.Contains( "state: CS_CATEGORYLIST WS_LOCAL_SESSION", Show() );
     }
 
     // Level 2: count to 15, threshold 4.5 s, curve_start 6.75 s, curve duration 5 thresholds.
@@ -43,7 +43,7 @@ public class ChallengeLoopTests : PlayTest
         // Points 2 x 60; bonus before curve_start 60 - 3/6.75 x 5 = 57, after it
         // 57 - 57/15.75 x 3.25 = 45; penalty 25; each scaled by 14/3 and truncated.
         Assert.True( Shows( "\"Score: " + ( ( int )( 120 * ( 14f / 3 ) ) + ( int )( 102 * ( 14f / 3 ) ) - ( int )( 25 * ( 14f / 3 ) ) ) + "\"" ) );
-        Assert.Contains( "state: WS_MENU", Show() );
+        Assert.Contains( "state: CS_MENU WS_LOCAL_SESSION", Show() );
     }
 
     [Fact]

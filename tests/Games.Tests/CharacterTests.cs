@@ -27,7 +27,7 @@ public class CharacterTests : PlayTest
         Profile.BuddyInvitationAccepted( "Eve", "eve1" );
         Do( "click BUDDY" );
         Assert.Equal( "Buddies:\\nEve", ScreenText() );
-        Assert.Contains( "state: WS_BUDDYLIST", Show() );
+        Assert.Contains( "state: CS_BUDDYLIST WS_LOCAL_SESSION", Show() );
     }
 
     [Fact]
@@ -46,7 +46,7 @@ public class CharacterTests : PlayTest
         Do( "click CASUAL" );
         Assert.Equal( 2, Show().Count( line => line.EndsWith( "callback=GAME" ) ) );
         Do( "click 01_casual_sudoku" );
-        Assert.Contains( "state: WS_GAME (game 01_casual_sudoku)", Show() );
+        Assert.Contains( "state: CS_GAME WS_LOCAL_SESSION (game 01_casual_sudoku)", Show() );
     }
 
     // An online session scores the game double, not 14 / challenge count.
@@ -54,12 +54,12 @@ public class CharacterTests : PlayTest
     public void DuellPlaysTheNextGameAsAnOnlineSession()
     {
         Do( "click DUELL" );
-        Assert.Contains( "state: WS_ONLINE_SESSION", Show() );
+        Assert.Contains( "state: CS_CATEGORYLIST WS_ONLINE_SESSION", Show() );
         Do( "click 06_daily_counting_test", "wait 5", "click Done", "wait 1.05", "wait 1", "click Done", "wait 1.05", "wait 10", "click Done" );
-        Assert.Contains( "state: WS_ONLINE_SESSION (game 06_daily_counting_test)", Show() );
+        Assert.Contains( "state: CS_GAME WS_ONLINE_SESSION (game 06_daily_counting_test)", Show() );
         Do( "wait 2" );
         Assert.True( Shows( "\"Score: " + ( 120 * 2 + 102 * 2 - 25 * 2 ) + "\"" ) );
-        Assert.Contains( "state: WS_MENU", Show() );
+        Assert.Contains( "state: CS_MENU WS_LOCAL_SESSION", Show() );
     }
 
     [Fact]
@@ -92,7 +92,7 @@ public class CharacterTests : PlayTest
     public void DailyPlaysTheSixDailyGamesAndBooksTheirTotal()
     {
         Do( "click DAILY" );
-        Assert.Contains( "state: WS_GAME (game 01_daily_stroop_test)", Show() );
+        Assert.Contains( "state: CS_GAME WS_DAILY_TEST (game 01_daily_stroop_test)", Show() );
         for( int i = 0; i < 300 && StartScene.m_ControlCenter.IsSequenceState(); i++ )
         {
             Do( "click red", "click 0", "click zero", "click Done", "click finish", "wait 0.5" );
@@ -129,7 +129,7 @@ public class CharacterTests : PlayTest
         for( int i = 0; i < strIdents.Length; i++ )
         {
             Do( "click " + strIdents[ i ] );
-            Assert.Contains( "state: WS_TUTORIAL", Show() );
+            Assert.Contains( "state: CS_TUTORIAL WS_LOCAL_SESSION", Show() );
             Assert.Equal( HelperFunctions.GetLocalization().GetLocalized( "Tutorial_" + strTutorials[ i ], "tutorial" ).Replace( "\n", "\\n" ), ScreenText() );
             Assert.NotEqual( "Tutorial_" + strTutorials[ i ], ScreenText() );
         }
@@ -153,7 +153,7 @@ public class CharacterTests : PlayTest
     {
         StartGame( "06_daily_counting_test" );
         Do( "click Robo", "click Prof" );
-        Assert.Contains( "state: WS_GAME (game 06_daily_counting_test)", Show() );
+        Assert.Contains( "state: CS_GAME WS_LOCAL_SESSION (game 06_daily_counting_test)", Show() );
         Assert.False( Shows( "callback=GAME" ) || Profile.HasEnteredSection( "PLAYERSTATS" ) );
 
         Build();
@@ -162,7 +162,7 @@ public class CharacterTests : PlayTest
         prof.ButtonRelease( "HELP", "" );
         prof.ButtonRelease( "SCIENCE", "" );
         Assert.Equal( "", ScreenText() );
-        Assert.Contains( "state: WS_MENU", Show() );
+        Assert.Contains( "state: CS_MENU WS_LOCAL_SESSION", Show() );
     }
 
     private void Build()

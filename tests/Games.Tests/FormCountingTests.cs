@@ -100,6 +100,6 @@ public class FormCountingTests : PlayTest
         Assert.True( Shows( "text m_RightAnswerDisplay: \"12\"" ) );
         Do( "wait 2" );
         Assert.True( Shows( "\"Score:" ) );
-        Assert.Contains( "state: WS_MENU", Show() );
+        Assert.Contains( "state: CS_MENU WS_LOCAL_SESSION", Show() );
     }
 }

@@ -35,6 +35,6 @@ public abstract class FrameTest : PlayTest
     {
         Do( "wait 3" );
         Assert.True( Shows( "text m_ResultScreen: \"Score: " ) );
-        Assert.Contains( "state: WS_MENU", Show() );
+        Assert.Contains( "state: CS_MENU WS_LOCAL_SESSION", Show() );
     }
 }

@@ -95,7 +95,7 @@ public class PosNegZeroTests : PlayTest
         Answer( false );
         Do( "wait 2" );
         Assert.True( Shows( "text m_ResultScreen: \"Score:" ) );
-        Assert.Contains( "state: WS_MENU", Show() );
+        Assert.Contains( "state: CS_MENU WS_LOCAL_SESSION", Show() );
 
         StartGame( IDENT );
         Answer( false );

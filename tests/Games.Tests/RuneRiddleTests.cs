@@ -99,6 +99,6 @@ public class RuneRiddleTests : PlayTest
         }
         Do( "wait 2" );
         Assert.True( Shows( "\"Score:" ) );
-        Assert.Contains( "state: WS_MENU", Show() );
+        Assert.Contains( "state: CS_MENU WS_LOCAL_SESSION", Show() );
     }
 }

@@ -33,7 +33,7 @@ public class ScalesTests : PlayTest
         // Points 60 + 50 + 50 + 60, bonus 58 + 48 + 48 + 58, penalty 25, scaled by 14/5.
         float fScale = 14f / 5;
         Assert.True( Shows( "\"Score: " + ( ( int )( 220 * fScale ) + ( int )( 212 * fScale ) - ( int )( 25 * fScale ) ) + "\"" ) );
-        Assert.Contains( "state: WS_MENU", Show() );
+        Assert.Contains( "state: CS_MENU WS_LOCAL_SESSION", Show() );
     }
 
     // Levels 2, 1, 3, 4 and 5 in turn: 3, 2 to 3, 4, 5 and 5 objects. Up to level 3 no scale holds

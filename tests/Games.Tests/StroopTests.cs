@@ -34,7 +34,7 @@ public class StroopTests : PlayTest
         // challenge less 5 % per curve_start: 478 + 628 + 958 + 1348; penalty 25; scaled by 14/45.
         float fScale = 14f / 45;
         Assert.True( Shows( "\"Score: " + ( ( int )( 3420 * fScale ) + ( int )( 3412 * fScale ) - ( int )( 25 * fScale ) ) + "\"" ) );
-        Assert.Contains( "state: WS_MENU", Show() );
+        Assert.Contains( "state: CS_MENU WS_LOCAL_SESSION", Show() );
     }
 
     [Fact]

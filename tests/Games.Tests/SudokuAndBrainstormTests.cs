@@ -89,7 +89,7 @@ public class SudokuAndBrainstormTests : PlayTest
         Assert.Equal( 2, H.GetTopScores( SUDOKU )[ 0 ].score );
         Assert.Equal( 1, H.getAchievedGameTrophy( SUDOKU ) );
         Do( "wait 3" );
-        Assert.Contains( "state: WS_MENU", Show() );
+        Assert.Contains( "state: CS_MENU WS_LOCAL_SESSION", Show() );
     }
 
     [Fact]
@@ -128,7 +128,7 @@ public class SudokuAndBrainstormTests : PlayTest
         Assert.Equal( 0, H.GetSudokuWonCnt() );
         Assert.Equal( 0, H.getAchievedGameTrophy( SUDOKU ) );
         Do( "wait 3" );
-        Assert.Contains( "state: WS_MENU", Show() );
+        Assert.Contains( "state: CS_MENU WS_LOCAL_SESSION", Show() );
     }
 
     // Tiles show as "button Box: ident=brainstormBox callback=x,y texture=m_ColorTextures[colour]";
@@ -196,7 +196,7 @@ public class SudokuAndBrainstormTests : PlayTest
         Assert.Equal( iScore, H.GetTopScores( BRAINSTORM )[ 0 ].score );
         Assert.Equal( 1, H.getAchievedGameTrophy( BRAINSTORM ) );
         Do( "wait 3" );
-        Assert.Contains( "state: WS_MENU", Show() );
+        Assert.Contains( "state: CS_MENU WS_LOCAL_SESSION", Show() );
     }
 
     // Clicking the bottom left tile until its column empties: the hovered group is the flood fill's

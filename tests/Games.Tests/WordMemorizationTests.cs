@@ -35,13 +35,13 @@ public class WordMemorizationTests : PlayTest
         Assert.True( Shows( "text Word: \"" + words[ 14 ] + "\" red" ) && Shows( "text Word: \"" + words[ 11 ] + "\" black" ) );
         // The final screen stays for the level's time.
         Do( "wait 74" );
-        Assert.Contains( "state: WS_GAME (game 05_daily_word_memorization)", Show() );
+        Assert.Contains( "state: CS_GAME WS_LOCAL_SESSION (game 05_daily_word_memorization)", Show() );
         Do( "wait 1.5" );
         // 12 words: points 12 x 60; bonus (int)(60 - 3/5 x 3.6 s / 12) = 59 per word; penalty 3 x 25;
         // scaled by 14/15.
         float fScale = 14f / 15;
         Assert.True( Shows( "\"Score: " + ( ( int )( 720 * fScale ) + ( int )( 708 * fScale ) - ( int )( 75 * fScale ) ) + "\"" ) );
-        Assert.Contains( "state: WS_MENU", Show() );
+        Assert.Contains( "state: CS_MENU WS_LOCAL_SESSION", Show() );
     }
 
     // Seed 15 lists carpet before car.
