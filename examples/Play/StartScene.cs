@@ -192,7 +192,8 @@ public static class StartScene
     }
 
     /// <summary>
-    /// What is on screen: the control center's state, each visible text with its colour (its own
+    /// What is on screen, in the scene tree's order (each object before its children): the
+    /// control center's state, each visible text with its colour (its own
     /// tinted by its material's, as the text shader draws it), each visible button with its ident
     /// and callback, each other visible object's texture, and the image effects of the last frame
     /// (their material, and a distortion's angle, center and radius).
@@ -202,7 +203,7 @@ public static class StartScene
         List<string> lines = new List<string>();
         lines.Add( "state: " + ( ( Neutron.TMControlCenter )m_ControlCenter ).GetState() + " " + m_ControlCenter.GetState()
             + ( m_ControlCenter.IsGameState() ? " (game " + m_GameMgr.m_strGameIdent + ")" : "" ) );
-        foreach( GameObject go in UnityEngine.Object.FindObjectsOfType( typeof( GameObject ) ) )
+        foreach( GameObject go in InTreeOrder() )
         {
             if( !IsVisible( go ) )
             {
@@ -224,7 +225,7 @@ public static class StartScene
             }
             else if( text == null && tex != null )
             {
-                float fTurn = 2f * ( float )Math.Atan2( go.transform.rotation.z, go.transform.rotation.w ) * 180f / ( float )Math.PI;
+                float fTurn = ( 2f * ( float )Math.Atan2( go.transform.rotation.z, go.transform.rotation.w ) * 180f / ( float )Math.PI + 540f ) % 360f - 180f;
                 lines.Add( "object " + go.name + ": " + tex.name + ( Math.Abs( fTurn ) >= 0.5f ? " turned " + Math.Round( fTurn ) : "" ) + Playing( go ) );
             }
         }
@@ -243,6 +244,29 @@ public static class StartScene
             lines.Add( strLine );
         }
         return lines;
+    }
+
+    // The scene's objects as its tree lists them: each object before its children, in their order.
+    private static List<GameObject> InTreeOrder()
+    {
+        List<GameObject> objects = new List<GameObject>();
+        foreach( GameObject go in UnityEngine.Object.FindObjectsOfType( typeof( GameObject ) ) )
+        {
+            if( go.transform.parent == null )
+            {
+                AddTree( go.transform, objects );
+            }
+        }
+        return objects;
+    }
+
+    private static void AddTree( Transform tf, List<GameObject> objects )
+    {
+        objects.Add( tf.gameObject );
+        foreach( Transform child in tf )
+        {
+            AddTree( child, objects );
+        }
     }
 
     /// <summary>

@@ -121,8 +121,8 @@ public class CatchMeAndEvolutionTests : PlayTest
         }
     }
 
-    // Each creature shows as six "object m_PartPlanes[c]: m_<Category>[variant]" lines; they come
-    // in the order made: father, mother, the true child, the wrong children.
+    // Each creature shows as six "object m_PartPlanes[c]: m_<Category>[variant]" lines: the father,
+    // the mother, then the candidates as they stand, each followed by its button.
     private List<int[]> Creatures()
     {
         List<int> variants = Show().Where( line => line.StartsWith( "object m_PartPlanes" ) )
@@ -157,7 +157,9 @@ public class CatchMeAndEvolutionTests : PlayTest
             List<int[]> creatures = Creatures();
             int[] father = creatures[ 0 ], mother = creatures[ 1 ];
             int[] newParts = creatures.Skip( 2 ).Select( c => Enumerable.Range( 0, 6 ).Count( k => c[ k ] != father[ k ] && c[ k ] != mother[ k ] ) ).ToArray();
-            Assert.Equal( new[] { 0, 2, 2 }, newParts );
+            Assert.Equal( new[] { 0, 2, 2 }, newParts.OrderBy( n => n ).ToArray() );
+            List<string> buttons = Show().FindAll( line => line.StartsWith( "button m_InstanzeButton" ) );
+            Assert.Contains( "callback=0 ", buttons[ System.Array.IndexOf( newParts, 0 ) ] );
             Do( "click 0", "wait 1" );
         }
     }

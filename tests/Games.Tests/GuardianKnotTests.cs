@@ -12,7 +12,9 @@ public class GuardianKnotTests : PlayTest
     // The ropes shown, in slot order.
     private List<string> Ropes()
     {
-        return Show().FindAll( line => line.StartsWith( "object m_aStrings[" ) );
+        List<string> ropes = Show().FindAll( line => line.StartsWith( "object m_aStrings[" ) );
+        ropes.Sort( string.CompareOrdinal );
+        return ropes;
     }
 
     private int CorrectButton()
