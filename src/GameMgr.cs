@@ -28,9 +28,12 @@ public class GameMgr : MonoBehaviour
     private bool m_bStartPending = false;
     private bool m_bPaused = false;
     private int m_iScore = 0;
+    // The icon as the scene has it; a game may take it away for a while.
+    private Transform m_Icon;
 
     void Start()
     {
+        m_Icon = m_RightWrongIcon;
         if( m_RightWrongIcon != null )
         {
             m_RightWrongIcon.Find( "Icon_TimeOut" ).renderer.enabled = false;
@@ -73,6 +76,10 @@ public class GameMgr : MonoBehaviour
         m_iProgression = 0;
         UpdateProgressionDisplay( 0 );
 
+        // What the last game took away is back for this one.
+        m_RightWrongIcon = m_Icon;
+        m_RightAnswerDisplay.gameObject.SetActiveRecursively( true );
+
         GameObject go = ( GameObject )Instantiate( prefab );
         m_Game = ( GameLogicBase )go.GetComponent( GameConfigContainer.GetGameInfo( strIdent, "class" ) );
         m_Game.SetGameMgr( this );
@@ -83,7 +90,7 @@ public class GameMgr : MonoBehaviour
         return true;
     }
 
-    // While paused, the game's challenge loop and its timer stand still.
+    // While paused, the game stands still, out of sight and out of reach, and so does its timer.
     public void PauseGame()
     {
         m_bPaused = true;
@@ -92,6 +99,7 @@ public class GameMgr : MonoBehaviour
         {
             m_Game.m_TimerScript.PauseTimer();
         }
+        m_Game.m_RootObj.SetActive( false );
     }
 
     public void ResumeGame()
@@ -101,6 +109,7 @@ public class GameMgr : MonoBehaviour
         {
             m_Game.m_TimerScript.ResumeTimer();
         }
+        m_Game.m_RootObj.SetActive( true );
         m_Game.Resume();
     }
 

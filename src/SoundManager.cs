@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Keeps which sounds play. There is no audio device: a sound plays from Play until StopSound,
-/// or, when not looped, until the next sound of the same name.
+/// Keeps which sounds play. There is no audio device: a sound plays from Play until StopSound.
 /// </summary>
 public static class SoundManager
 {
@@ -21,10 +20,5 @@ public static class SoundManager
     public static void StopSound( string strSound )
     {
         s_Playing.Remove( strSound );
-    }
-
-    public static bool IsPlaying( string strSound )
-    {
-        return s_Playing.Contains( strSound );
     }
 }

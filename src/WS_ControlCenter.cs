@@ -112,7 +112,7 @@ public class WS_ControlCenter : TMControlCenter
     }
 
     /// <summary>
-    /// The rank, its score, the score still missing to the next rank and the daily test's best three.
+    /// The player's name and rank, its score, the score still missing to the next rank and the daily test's best three.
     /// </summary>
     public override void EnterStatisticScreen()
     {
@@ -122,7 +122,7 @@ public class WS_ControlCenter : TMControlCenter
         {
             strBest += ( i > 0 ? ", " : " " ) + m_ProfileHandler.GetDailyHighscore( i ).score;
         }
-        ShowScreen( CONTROLCENTER_STATE.CS_STATISTICS, m_ProfileHandler.GetPlayerRankName()
+        ShowScreen( CONTROLCENTER_STATE.CS_STATISTICS, m_ProfileHandler.GetUserData( "name" ) + ": " + m_ProfileHandler.GetPlayerRankName()
             + "\n" + Localized( "stats_rank_score" ) + " " + m_ProfileHandler.GetRankScore()
             + "\n" + Localized( "stats_next_rank" ) + " " + m_ProfileHandler.GetScoresToNextRank()
             + "\n" + Localized( "stats_daily_best" ) + strBest );

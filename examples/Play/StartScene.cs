@@ -145,7 +145,12 @@ public static class StartScene
             Host.Frame( 0f );
             break;
         case "wait":
-            Wait( float.Parse( strArg, CultureInfo.InvariantCulture ) );
+            float fSeconds;
+            if( !float.TryParse( strArg, NumberStyles.Float, CultureInfo.InvariantCulture, out fSeconds ) )
+            {
+                goto default;
+            }
+            Wait( fSeconds );
             break;
         case "show":
             foreach( string strShown in Show() )
@@ -216,7 +221,7 @@ public static class StartScene
             {
                 // As drawn: the text's colour tinted by its material's.
                 lines.Add( "text " + go.name + ": \"" + text.text.Replace( "\n", "\\n" ) + "\" " + ColourName( text.color * go.renderer.material.color )
-                    + ( go.renderer.material.name != "" ? " " + go.renderer.material.name : "" ) );
+                    + ( go.renderer.material.name != "" ? " " + go.renderer.material.name : "" ) + ( button != null ? " (button " + button.m_strIdent + ")" : "" ) );
             }
             else if( button != null )
             {

@@ -206,8 +206,13 @@ namespace UnityEngine
             return list.ToArray();
         }
 
+        // Active objects only, as Unity does.
         private void CollectInChildren( Type type, List<Component> list )
         {
+            if( !activeInHierarchy )
+            {
+                return;
+            }
             list.AddRange( GetComponents( type ) );
             foreach( Transform child in transform.m_Children )
             {

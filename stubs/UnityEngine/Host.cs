@@ -10,6 +10,8 @@ namespace UnityEngine
     public static class Host
     {
         internal static List<Object> s_PendingDestroy = new List<Object>();
+        // The object under the pointer.
+        private static GameObject s_Pointed;
         internal static List<KeyValuePair<Object, float>> s_TimedDestroy = new List<KeyValuePair<Object, float>>();
 
         // An empty scene with no assets, at time 0.
@@ -22,6 +24,7 @@ namespace UnityEngine
             GameObject.s_Scene.Clear();
             Resources.s_Assets.Clear();
             s_PendingDestroy.Clear();
+            s_Pointed = null;
             Graphics.s_Blits.Clear();
             s_TimedDestroy.Clear();
             Time.time = 0f;
@@ -70,6 +73,7 @@ namespace UnityEngine
             {
                 return;
             }
+            PointAt( go );
             Input.s_MouseButtons[ 0 ] = true;
             Send( go, "OnMouseDown" );
             Input.s_MouseButtons[ 0 ] = false;
@@ -79,13 +83,25 @@ namespace UnityEngine
 
         public static void Hover( GameObject go )
         {
+            PointAt( go );
             Send( go, "OnMouseEnter" );
             Send( go, "OnMouseOver" );
         }
 
         public static void Leave( GameObject go )
         {
+            s_Pointed = null;
             Send( go, "OnMouseExit" );
+        }
+
+        // The pointer moving onto another object leaves the one it was on.
+        private static void PointAt( GameObject go )
+        {
+            if( s_Pointed != null && s_Pointed != go )
+            {
+                Send( s_Pointed, "OnMouseExit" );
+            }
+            s_Pointed = go;
         }
 
         // Each character as a key press and release to OnGUI; "\b" is Backspace, "\n" Return.

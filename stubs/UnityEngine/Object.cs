@@ -100,7 +100,10 @@ namespace UnityEngine
                     ( ( Component )pair.Value ).CopyFrom( ( Component )pair.Key, map );
                 }
             }
-            copy.transform.parent = null;
+            // The copy stands where the original stands in the world.
+            copy.transform.position = original.transform.position;
+            copy.transform.rotation = original.transform.rotation;
+            copy.transform.localScale = original.transform.lossyScale;
             copy.SetInScene( true );
             return copy;
         }

@@ -36,7 +36,7 @@ public class CharacterTests : PlayTest
         Profile.SetAchievedTrophy( "socialBuddyCnt", 2, true );
         Do( "click TROPHY" );
         string strDate = DateTime.Now.ToString( "yyyy-MM-dd" );
-        Assert.Equal( "Trophies: 2\\nBuddies: Silver\\nSilver " + strDate + "\\nBronze " + strDate, ScreenText() );
+        Assert.Equal( "Trophy tiers reached: 2\\nBuddies: Silver\\nSilver " + strDate + "\\nBronze " + strDate, ScreenText() );
         Assert.True( Profile.HasEnteredSection( "TROPHYROOM" ) );
     }
 
@@ -68,7 +68,7 @@ public class CharacterTests : PlayTest
         Profile.SetDailyPlayed();
         Profile.SetDaily( 1200 );
         Do( "click Prof" );
-        Assert.Equal( "Novice\\nRank score: 1200\\nPoints to the next rank: 800\\nDaily test best: 1200, 0, 0", ScreenText() );
+        Assert.Equal( "Player: Novice\\nRank score: 1200\\nPoints to the next rank: 800\\nDaily test best: 1200, 0, 0", ScreenText() );
         Assert.True( Profile.HasEnteredSection( "PLAYERSTATS" ) );
     }
 
@@ -91,14 +91,19 @@ public class CharacterTests : PlayTest
     [Fact]
     public void DailyPlaysTheSixDailyGamesAndBooksTheirTotal()
     {
+        UnityEngine.Random.seed = 3;
         Do( "click DAILY" );
         Assert.Contains( "state: CS_GAME WS_DAILY_TEST (game 01_daily_stroop_test)", Show() );
+        bool bIconAfterStroop = false;
         for( int i = 0; i < 300 && StartScene.m_ControlCenter.IsSequenceState(); i++ )
         {
             Do( "click red", "click 0", "click zero", "click Done", "click finish", "wait 0.5" );
+            bIconAfterStroop |= !Shows( "01_daily_stroop_test" ) && Shows( "object m_RightWrongIcon: " );
         }
-        string strTotal = ScreenText().Replace( "Daily test total: ", "" );
-        Assert.Equal( Profile.GetDailyHighscore( 0 ).score.ToString(), strTotal );
+        Assert.True( bIconAfterStroop );
+        int iTotal = int.Parse( ScreenText().Replace( "Daily test total: ", "" ) );
+        Assert.True( iTotal > 0 );
+        Assert.Equal( iTotal, Profile.GetDailyHighscore( 0 ).score );
         Assert.Equal( 1, Profile.GetDailyTestsPlayed() );
         Assert.Equal( 6, new[] { "01_daily_stroop_test", "02_daily_scales", "03_daily_pos_neg_zero", "04_daily_count_cubes",
             "05_daily_word_memorization", "06_daily_counting_test" }.Count( strIdent => Profile.GetGamePlayed( strIdent ) ) );
@@ -142,6 +147,7 @@ public class CharacterTests : PlayTest
         StartGame( "06_daily_counting_test" );
         Do( "wait 1", "click HELP" );
         Assert.Equal( "Count silently to the number shown, then press Done.", ScreenText() );
+        Assert.Contains( "nothing visible", Do( "click Done" ) );
         Do( "wait 3", "click CLOSE", "click SCIENCE" );
         Assert.StartsWith( "Keeping a steady count", ScreenText() );
         Do( "click CLOSE", "wait 1.05" );
@@ -156,11 +162,18 @@ public class CharacterTests : PlayTest
         Assert.Contains( "state: CS_GAME WS_LOCAL_SESSION (game 06_daily_counting_test)", Show() );
         Assert.False( Shows( "callback=GAME" ) || Profile.HasEnteredSection( "PLAYERSTATS" ) );
 
+        // Outside a game the bubbles are hidden; pressed anyway, they are refused with a log line.
         Build();
         Assert.Contains( "nothing visible", Do( "click HELP" ) );
         ProfControl prof = ( ProfControl )UnityEngine.GameObject.Find( "Prof" ).GetComponent( "ProfControl" );
+        System.IO.TextWriter error = System.Console.Error;
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        System.Console.SetError( log );
         prof.ButtonRelease( "HELP", "" );
         prof.ButtonRelease( "SCIENCE", "" );
+        System.Console.SetError( error );
+        Assert.Contains( "Thought Bubble HELP should not be accessible", log.ToString() );
+        Assert.Contains( "Thought Bubble SCIENCE should not be accessible", log.ToString() );
         Assert.Equal( "", ScreenText() );
         Assert.Contains( "state: CS_MENU WS_LOCAL_SESSION", Show() );
     }
