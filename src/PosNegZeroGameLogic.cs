@@ -370,7 +370,8 @@ public class PosNegZeroGameLogic : GameLogicBase
 	// ========================================
 	public override void OnGameGUI()
 	{
-		if(!m_bIsActive) {
+		// Keys answer only while buttons would, as a click would be refused otherwise.
+		if(!m_bIsActive || !IsInputEnabled()) {
 			return;
 		}
 		

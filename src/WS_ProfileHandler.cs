@@ -976,7 +976,8 @@ public class WS_ProfileHandler : UnityEngine.MonoBehaviour
 		// write the list xml gain
         WS_ProfileIO.WriteProfileXML(m_strProfileNamesList, m_LastPlayedList);
 
-        // no profile is active until one is selected or created
+        // the deleted profile is no longer active; the index points at the first entry until one is
+        // selected or created
         m_Profile = new Profile();
         m_iActiveProfileIndex = 0;
 	}

@@ -125,8 +125,13 @@ public static class WS_ProfileIO
         return doc == null ? null : ( Dictionary<string, string> )ReadValue( doc.DocumentElement, typeof( Dictionary<string, string> ) );
     }
 
+    // Nothing to store (none loaded or set in this run) leaves the stored ones as they are.
     public static void StoreGeneralSettings( Dictionary<string, string> settings )
     {
+        if( settings == null )
+        {
+            return;
+        }
         XmlDocument doc = new XmlDocument();
         WriteValue( doc, "settings", settings );
         Save( doc, WS_ProfileHelper.PROFILES_DIR + SETTINGS_FILE );

@@ -51,4 +51,13 @@ public static partial class GamePrefabs
         }
         return numpad;
     }
+
+    // Places the code reads positions from, not drawn.
+    public static void HideAnchors( params Transform[] anchors )
+    {
+        foreach( Transform anchor in anchors )
+        {
+            anchor.renderer.enabled = false;
+        }
+    }
 }

@@ -52,6 +52,7 @@ public class ChangeTests : PlayTest
     [Fact]
     public void RightAndWrongChangeFromTheStart()
     {
+        UnityEngine.Random.seed = 4;
         StartGame( IDENT );
         Click( FewestCoins() );
         Assert.True( Shows( "object m_RightWrongIcon: m_TexSuccess" ) );

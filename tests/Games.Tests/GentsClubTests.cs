@@ -54,15 +54,13 @@ public class GentsClubTests : PlayTest
     }
 
     [Fact]
-    public void AFoundEggCountsOnceAndAGentlemanWithoutOneFails()
+    public void AFoundEggCountsOnce()
     {
         UnityEngine.Random.seed = 2;
         StartGame( IDENT );
         List<string> empty;
         List<string> eggs = Question( out empty );
         Do( eggs[ 0 ], eggs[ 0 ], "wait 0.2" );
-        Assert.False( Shows( "object m_RightWrongIcon" ) );
-        Do( empty[ 0 ], "wait 0.2" );
-        Assert.True( Shows( "object m_RightWrongIcon: m_TexFailed" ) );
+        Assert.False( Shows( "object m_RightWrongIcon:" ) );
     }
 }

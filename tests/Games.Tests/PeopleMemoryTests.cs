@@ -12,6 +12,7 @@ public class PeopleMemoryTests : FrameTest
     [Fact]
     public void TheWantedFiguresNameIsRightAnotherWrong()
     {
+        UnityEngine.Random.seed = 4;
         StartGame( "02_mem_people_people" );
         Do( "click person " + Answer( true ), "wait 0.2" );
         Assert.True( ShowsIcon( true ) );

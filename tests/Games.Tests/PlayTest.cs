@@ -13,7 +13,14 @@ public abstract class PlayTest : System.IDisposable
     protected PlayTest()
     {
         WS_ProfileHelper.PROFILES_DIR = Directory.CreateTempSubdirectory( "profiles" ).FullName + "/";
+        ForgetGeneralSettings();
         StartScene.Build( new string[ 0 ] );
+    }
+
+    // The general settings as a new run has them: not yet read from the profiles folder.
+    protected static void ForgetGeneralSettings()
+    {
+        typeof( WS_ProfileHandler ).GetField( "m_GeneralSettings", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static ).SetValue( null, null );
     }
 
     public void Dispose()

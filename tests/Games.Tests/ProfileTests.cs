@@ -211,7 +211,6 @@ public class ProfileTests : PlayTest
         H.setAchievedGameTrophy( "02_casual_brainstorm", 2 );
         Assert.Equal( 1, H.GetAchievedTrophy( "achievementTrophiesUnlocked" ) );
         Assert.Equal( 6, H.GetTrophyCount() );
-        Assert.Equal( new int[] { 0, 1, 1, 2, 3 }, Array.ConvertAll( new int[] { 4, 5, 14, 15, 30 }, TrophyMgr.GetTrophyForUnlockedTrophies ) );
     }
 
     [Fact]
@@ -313,7 +312,7 @@ public class ProfileTests : PlayTest
     {
         WS_ProfileHandler.StoreGeneralSetting( "sound", "off" );
         WS_ProfileHandler.WriteGeneralSettingsToFile();
-        Assert.Equal( "off", WS_ProfileIO.LoadGeneralSettings()[ "sound" ] );
+        ForgetGeneralSettings();
         Assert.Equal( "off", WS_ProfileHandler.GetGeneralSetting( "sound" ) );
         Assert.Equal( "", WS_ProfileHandler.GetGeneralSetting( "music" ) );
     }

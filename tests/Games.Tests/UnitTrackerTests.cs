@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -30,6 +29,7 @@ public class UnitTrackerTests : FrameTest
     [Fact]
     public void AbortEndsTheChallengeWrongAndTheNextFollows()
     {
+        UnityEngine.Random.seed = 6;
         StartGame( "01_mem_unit_tracker" );
         Do( "wait 2", "click abort", "wait 0.2" );
         Assert.True( ShowsIcon( false ) );
@@ -39,21 +39,25 @@ public class UnitTrackerTests : FrameTest
         Assert.True( ShowsIcon( true ) );
     }
 
-    // Watches the fruits thrown in and falling out up to the question, and counts the asked one;
-    // the answer waits until the question has grown in.
+    // Watches the fruits thrown in ("playing fall") and falling out ("playing drop") up to the
+    // question, each counted when its line appears, and counts the asked one; the answer waits
+    // until the question has grown in.
     private int Throws()
     {
-        HashSet<GameObject> seen = new HashSet<GameObject>();
+        Dictionary<string, int> shown = new Dictionary<string, int>();
         List<string> fruits = new List<string>();
         List<string> screen = Until( s =>
         {
-            foreach( Transform fruit in GameObject.Find( "AllFruits" ).transform )
+            Dictionary<string, int> now = new Dictionary<string, int>();
+            foreach( string strLine in s.FindAll( l => l.EndsWith( " playing fall" ) || l.EndsWith( " playing drop" ) ) )
             {
-                if( seen.Add( fruit.gameObject ) )
+                now[ strLine ] = ( now.ContainsKey( strLine ) ? now[ strLine ] : 0 ) + 1;
+                if( now[ strLine ] > ( shown.ContainsKey( strLine ) ? shown[ strLine ] : 0 ) )
                 {
-                    fruits.Add( fruit.name + " " + fruit.renderer.material.mainTexture.name );
+                    fruits.Add( strLine );
                 }
             }
+            shown = now;
             return s.Exists( l => l.StartsWith( "button Key1" ) );
         } );
         string strAsked = screen.Find( l => l.StartsWith( "object m_SearchedFruitTypeObj" ) ).Split( ' ' )[ 2 ];
@@ -61,8 +65,8 @@ public class UnitTrackerTests : FrameTest
         m_iAskedOut = 0;
         foreach( string strFruit in fruits )
         {
-            bool bOut = strFruit.StartsWith( "m_FruitDrop" );
-            int iAsked = strFruit.EndsWith( " " + strAsked ) ? 1 : 0;
+            bool bOut = strFruit.EndsWith( "drop" );
+            int iAsked = strFruit.Split( ' ' )[ 2 ] == strAsked ? 1 : 0;
             iCount += bOut ? -iAsked : iAsked;
             m_iAskedOut += bOut ? iAsked : 0;
         }

@@ -12,6 +12,7 @@ public class WayHomeTests : FrameTest
     [Fact]
     public void TheWayAtTheAskedLandmarkIsRightAnotherWrong()
     {
+        UnityEngine.Random.seed = 4;
         StartGame( "05_mem_way_home" );
         Do( "click " + Walk(), "wait 0.2" );
         Assert.True( ShowsIcon( true ) );

@@ -15,6 +15,7 @@ public static partial class GamePrefabs
             game.m_PayButtonAnchor[ i ].localPosition = new Vector3( i * 50, -200, 0 );
         }
         game.m_TexEuro5.name = "note_5.00";
+        HideAnchors( game.m_PayButtonAnchor );
 
         ButtonScript button = ( ButtonScript )game.m_PayButton.gameObject.AddComponent( typeof( ButtonScript ) );
         button.m_IconPlane = StartScene.AddChild( game.m_PayButton, "Coin" ).AddComponent( typeof( MeshRenderer ) ).transform;

@@ -35,5 +35,8 @@ public static partial class GamePrefabs
                 game.m_AnchorButtonsEven[ i ].localPosition = new Vector3( 20, -40 * i, 0 );
             }
         }
+        HideAnchors( game.m_AnchorButtonsOdd );
+        HideAnchors( game.m_AnchorButtonsEven );
+        HideAnchors( game.m_AnchorBoxes );
     }
 }

@@ -45,6 +45,7 @@ public static partial class GamePrefabs
         }
         StartScene.WireAnim( game.m_PlayerCarAnim, game.m_PlayerCar.transform, false );
         game.m_PlayerCarAnim.m_fDuration = 1.3f;
+        HideAnchors( game.m_tStartPositionPlayerCar );
     }
 
     /// <summary>

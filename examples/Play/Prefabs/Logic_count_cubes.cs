@@ -13,5 +13,6 @@ public static partial class GamePrefabs
         game.m_Cube.renderer.material.color = color;
         StartScene.WireAnim( ( AnimFading )StartScene.AddChild( game.m_Cube, "AnimFade_In" ).AddComponent( typeof( AnimFading ) ), game.m_Cube, false );
         game.m_AncorRight.localPosition = new Vector3( 200, -100, 0 );
+        HideAnchors( game.m_AncorDown, game.m_AncorTop, game.m_AncorLeft, game.m_AncorRight, game.m_Root );
     }
 }

@@ -40,5 +40,7 @@ public static partial class GamePrefabs
         StartScene.WireAnim( game.m_FadeOutTimer, game.m_Timer.transform, true );
         game.m_ScaleInTimer.m_fDuration = 1f;
         game.m_FadeOutTimer.m_fDuration = 1f;
+        HideAnchors( game.m_PersonPositions );
+        HideAnchors( game.m_ButtonPos );
     }
 }

@@ -13,7 +13,7 @@ public static partial class GamePrefabs
         goTemplates.SetActive( false );
         foreach( GameObject fruit in game.m_FruitFall )
         {
-            ClipsOn( fruit, 1f, "fall" ).transform.parent = goTemplates.transform;
+            ClipsOn( fruit, 1.3f, "fall" ).transform.parent = goTemplates.transform;
         }
         foreach( GameObject fruit in game.m_FruitDrop )
         {
@@ -32,5 +32,6 @@ public static partial class GamePrefabs
         StartScene.WireAnim( game.m_AniScaleFruitIn, game.m_SearchedFruitTypeObj.transform, false );
         StartScene.WireAnim( game.m_AniFadeFruitIn, game.m_SearchedFruitTypeObj.transform, false );
         StartScene.WireAnim( game.m_AniFadeFruitOut, game.m_SearchedFruitTypeObj.transform, true );
+        HideAnchors( game.m_StartPos );
     }
 }
