@@ -42,7 +42,7 @@ public class CatchMeAndEvolutionTests : PlayTest
 
     private void Draw( List<string> cells )
     {
-        // Moving off a tile ends the press that completed the last challenge.
+        // The press that completed the last challenge holds until the pointer moves off a tile.
         Do( "leave " + cells[ 0 ] );
         Do( cells.Select( cell => "click " + cell ).ToArray() );
         Do( "wait 0.1" );
