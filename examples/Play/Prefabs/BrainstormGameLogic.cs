@@ -11,10 +11,7 @@ public static partial class GamePrefabs
         BrainstormGameLogic game = AddGame<BrainstormGameLogic>( root, ( "m_GamePositions", 100 ), ( "m_ColorTextures", 4 ),
             ( "m_TrophyTextures", 3 ), ( "m_InstanceBox", -1 ) );
         game.m_SceneRoot = StartScene.AddChild( root.transform, "SceneRoot" );
-        foreach( Transform position in game.m_GamePositions )
-        {
-            position.renderer.enabled = false;
-        }
+        HideAnchors( game.m_GamePositions );
         StartScene.WireAnim( game.m_AnimScaleInCombo, game.m_DisplayCombo.transform, false );
         StartScene.WireAnim( game.m_AnimScaleOutCombo, game.m_DisplayCombo.transform, true );
         StartScene.WireAnim( game.m_AnimRotateScoreChange, game.m_DisplayScore.transform, false );

@@ -11,10 +11,7 @@ public static partial class GamePrefabs
         DisplayRenderer display = ( DisplayRenderer )root.AddComponent( typeof( DisplayRenderer ) );
         Host.Blank( display, ( "m_Heads", 6 ), ( "m_Extensions", 6 ), ( "m_Bodys", 6 ), ( "m_Legs", 6 ), ( "m_Tails", 6 ),
             ( "m_Skins", 6 ), ( "m_InstanzeAnimal", -1 ) );
-        foreach( Transform tf in new Transform[] { display.m_Root, display.m_Button1, display.m_Button2, display.m_Button3, display.m_Button4 } )
-        {
-            tf.renderer.enabled = false;
-        }
+        HideAnchors( display.m_Root, display.m_Button1, display.m_Button2, display.m_Button3, display.m_Button4 );
         StartScene.AddButton( display.m_InstanzeButton, "Child" );
         Host.Blank( display.m_InstanzeButton.GetComponent( "ButtonScript" ), ( "m_IconPlane", -1 ) );
         display.m_InstanzeButton.renderer.material.color = new Color( 1f, 1f, 1f, 0f );

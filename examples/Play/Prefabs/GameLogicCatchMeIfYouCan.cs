@@ -18,15 +18,9 @@ public static partial class GamePrefabs
         root.name = "GameLogic";
         GameLogicCatchMeIfYouCan game = AddGame<GameLogicCatchMeIfYouCan>( root, ( "m_AnchorsOdd", 4 ), ( "m_AnchorsEven", 4 ),
             ( "m_tTile", -1 ), ( "m_tField", -1 ), ( "m_tRoboMoveStartPos", -1 ) );
-        foreach( Transform anchor in game.m_AnchorsOdd )
-        {
-            anchor.renderer.enabled = false;
-        }
-        foreach( Transform anchor in game.m_AnchorsEven )
-        {
-            anchor.renderer.enabled = false;
-        }
-        game.m_tRoboMoveEndPos.renderer.enabled = false;
+        HideAnchors( game.m_AnchorsOdd );
+        HideAnchors( game.m_AnchorsEven );
+        HideAnchors( game.m_tRoboMoveEndPos );
 
         GameObject goTileRoot = StartScene.AddChild( root.transform, "TileRoot" );
         TileScript tile = ( TileScript )goTileRoot.AddComponent( typeof( TileScript ) );

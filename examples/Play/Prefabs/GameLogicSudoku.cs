@@ -13,10 +13,7 @@ public static partial class GamePrefabs
         game.m_cBlue = Color.blue;
         game.m_cGreen = Color.green;
         game.m_cRed = Color.red;
-        foreach( Transform anchor in game.m_Anchors )
-        {
-            anchor.renderer.enabled = false;
-        }
+        HideAnchors( game.m_Anchors );
         game.m_NumpadScript = NumpadOn( game.m_Numpad.gameObject );
         foreach( string strButton in new string[] { "ClearButton", "CheckButton", "HelpButton" } )
         {

@@ -31,10 +31,7 @@ public static partial class GamePrefabs
         StartScene.WireAnim( game.m_ScaleOutText, game.m_Text.transform, true );
         foreach( Transform[] anchors in new Transform[][] { game.m_AncorGents2, game.m_AncorGents3, game.m_AncorGents4, game.m_AncorGents5, game.m_AncorGents6 } )
         {
-            foreach( Transform anchor in anchors )
-            {
-                anchor.renderer.enabled = false;
-            }
+            HideAnchors( anchors );
         }
     }
 }

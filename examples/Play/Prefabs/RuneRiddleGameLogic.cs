@@ -26,11 +26,8 @@ public static partial class GamePrefabs
         StartScene.WireAnim( game.FadeOutScript, game.m_Root, true );
         StartScene.WireAnim( game.ScaleOutScript, game.m_Root, true );
         game.m_RuneReference.renderer.enabled = false;
-        foreach( Transform tf in new Transform[] { game.m_Root, game.m_Anchor_Map_BR, game.m_Anchor_Map_UL, game.m_Anchor_Answer_BR,
-            game.m_Anchor_Answer_UL, game.m_AnchorNumbers } )
-        {
-            tf.renderer.enabled = false;
-        }
+        HideAnchors( game.m_Root, game.m_Anchor_Map_BR, game.m_Anchor_Map_UL, game.m_Anchor_Answer_BR, game.m_Anchor_Answer_UL,
+            game.m_AnchorNumbers );
         for( int i = 0; i < 5; i++ )
         {
             game.m_ButtonSlots[ i ].renderer.enabled = false;

@@ -33,10 +33,7 @@ public static partial class GamePrefabs
         StartScene.WireAnim( ( AnimBase )StartScene.AddChild( button, "AnimScaleOut_Button" ).AddComponent( typeof( AnimScaling ) ), button, true );
         foreach( Transform[] anchors in new Transform[][] { game.m_AncorButton, game.m_AncorButtonThree, game.m_AncorButtonFour } )
         {
-            foreach( Transform anchor in anchors )
-            {
-                anchor.renderer.enabled = false;
-            }
+            HideAnchors( anchors );
         }
     }
 }

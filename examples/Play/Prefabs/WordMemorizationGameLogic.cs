@@ -41,10 +41,6 @@ public static partial class GamePrefabs
         StartScene.WireAnim( game.m_BoxPulsateScript, root.transform, false );
         game.m_BoxPulsateScript.m_fScaleStart = 1.2f;
 
-        foreach( Transform anchor in new Transform[] { game.InputAnchors[ 0 ], game.InputAnchors[ 1 ], game.InputAnchors[ 2 ],
-            game.m_TimerAnimationAnchor, game.TimerToolTip } )
-        {
-            anchor.renderer.enabled = false;
-        }
+        HideAnchors( game.InputAnchors[ 0 ], game.InputAnchors[ 1 ], game.InputAnchors[ 2 ], game.m_TimerAnimationAnchor, game.TimerToolTip );
     }
 }

@@ -30,9 +30,6 @@ public static partial class GamePrefabs
         StartScene.WireAnim( game.m_ScaleOutScriptObject, root.transform, true );
         StartScene.WireAnim( game.m_TextMoveInScript, game.m_Text.transform, false );
         StartScene.WireAnim( game.m_TextMoveOutScript, game.m_Text.transform, true );
-        foreach( Transform tf in new Transform[] { game.m_AnchorUpperLeft, game.m_AnchorBottomRight, game.m_TextPoint1, game.m_TextPoint2 } )
-        {
-            tf.renderer.enabled = false;
-        }
+        HideAnchors( game.m_AnchorUpperLeft, game.m_AnchorBottomRight, game.m_TextPoint1, game.m_TextPoint2 );
     }
 }
