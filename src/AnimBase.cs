@@ -16,6 +16,7 @@ public abstract class AnimBase : MonoBehaviour
     private List<bool> m_WithChildren = new List<bool>();
     private float m_fTime = 0f;
     private bool m_bAnimating = false;
+    private float m_fStepTime = -1f;
 
     public void AddAnimObj( Transform obj, bool bWithChildren )
     {
@@ -55,6 +56,28 @@ public abstract class AnimBase : MonoBehaviour
         return m_bAnimating;
     }
 
+    /// <summary>
+    /// Whether the animation moves obj, running or with its last step made in this frame: obj is
+    /// what it changes, or hangs below it.
+    /// </summary>
+    public bool IsMoving( Transform obj )
+    {
+        for( ; ( m_bAnimating || m_fStepTime == Time.time ) && obj != null; obj = obj.parent )
+        {
+            if( IsTarget( obj ) )
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    // Whether a step changes obj: one of its objects, else the object it hangs from.
+    protected virtual bool IsTarget( Transform obj )
+    {
+        return m_AnimObjs.Count == 0 ? obj == transform.parent : m_AnimObjs.Contains( obj );
+    }
+
     void Update()
     {
         if( !m_bAnimating )
@@ -76,6 +99,7 @@ public abstract class AnimBase : MonoBehaviour
 
     private void Step( float fProgress )
     {
+        m_fStepTime = Time.time;
         if( m_AnimObjs.Count == 0 )
         {
             if( transform.parent != null )

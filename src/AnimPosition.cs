@@ -17,6 +17,11 @@ public class AnimPosition : AnimBase
         m_AnimationObject = obj;
     }
 
+    protected override bool IsTarget( Transform obj )
+    {
+        return m_EndPos != null && ( m_AnimationObject != null ? obj == m_AnimationObject : base.IsTarget( obj ) );
+    }
+
     protected override void BeginAnimation()
     {
         m_vStart = m_StartPos != null ? m_StartPos.position : ( m_AnimationObject != null ? m_AnimationObject.position : transform.position );

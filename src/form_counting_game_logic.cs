@@ -113,10 +113,10 @@ public class form_counting_game_logic : GameLogicBase
 			}
 		}
 		
-		// The fade, pulse and rotation groups are rebuilt only once a cycle has finished. Fade and
-		// pulse are not cleared first, unlike rotation.
+		// The fade, pulse and rotation groups are rebuilt only once a cycle has finished.
 		if(!m_JumpScriptFadeObject.IsAnimating())
 		{
+			m_JumpScriptFadeObject.ClearList();
 			for(int i=0; i < m_iNumObjects; ++i)
 			{
 				if(m_ObjectAttrib[i].m_iBehaviour1 == 1 || m_ObjectAttrib[i].m_iBehaviour2 == 1)
@@ -131,6 +131,7 @@ public class form_counting_game_logic : GameLogicBase
 		if(!m_PulsationScript.IsAnimating())
 		{
 			int g=0;
+			m_PulsationScript.ClearList();
 			for(int i=0; i < m_iNumObjects; ++i)
 			{
 				if(m_ObjectAttrib[i].m_iBehaviour1 == 2 || m_ObjectAttrib[i].m_iBehaviour2 == 2)
@@ -367,7 +368,7 @@ public class form_counting_game_logic : GameLogicBase
 					else
 					{
 						// Behaviour2 is set to -1 in InitObjects, so this branch gives item -1,
-						// which no object matches in that category.
+						// which is drawn again below like "no behaviour".
 						m_iQuestItem[j] = m_ObjectAttrib[iObjectNr].m_iBehaviour2;
 					}
 				}
@@ -397,7 +398,7 @@ public class form_counting_game_logic : GameLogicBase
 		}
 		
 		//no shape behaviours questions
-		if((m_iQuestCat[0] == 2 && m_iQuestItem[0] == 0) || (m_iQuestCat[1] == 2 && m_iQuestItem[1] == 0))
+		if((m_iQuestCat[0] == 2 && m_iQuestItem[0] <= 0) || (m_iQuestCat[1] == 2 && m_iQuestItem[1] <= 0))
 		{
 			InitQuestions();
 		}

@@ -12,6 +12,8 @@ using UnityEngine;
 public static class StartScene
 {
     public const float FRAME_TIME = 0.05f;
+    // The motions a behaviour animation plays, as show names them.
+    public static readonly string[] MOTIONS = { "jumping", "pulsing", "turning" };
 
     public static WS_ControlCenter m_ControlCenter;
     public static GameMgr m_GameMgr;
@@ -200,12 +202,13 @@ public static class StartScene
     /// What is on screen, in the scene tree's order (each object before its children): the
     /// control center's state, each visible text with its colour (its own
     /// tinted by its material's, as the text shader draws it), each visible button with its ident
-    /// and callback, each other visible object's texture, and the image effects of the last frame
-    /// (their material, and a distortion's angle, center and radius).
+    /// and callback, each other visible object's texture (with its turn, clip and motion), and the
+    /// image effects of the last frame (their material, and a distortion's angle, center and radius).
     /// </summary>
     public static List<string> Show()
     {
         List<string> lines = new List<string>();
+        UnityEngine.Object[] anims = UnityEngine.Object.FindObjectsOfType( typeof( AnimBase ) );
         lines.Add( "state: " + ( ( Neutron.TMControlCenter )m_ControlCenter ).GetState() + " " + m_ControlCenter.GetState()
             + ( m_ControlCenter.IsGameState() ? " (game " + m_GameMgr.m_strGameIdent + ")" : "" ) );
         foreach( GameObject go in InTreeOrder() )
@@ -231,7 +234,7 @@ public static class StartScene
             else if( text == null && tex != null )
             {
                 float fTurn = ( 2f * ( float )Math.Atan2( go.transform.rotation.z, go.transform.rotation.w ) * 180f / ( float )Math.PI + 540f ) % 360f - 180f;
-                lines.Add( "object " + go.name + ": " + tex.name + ( Math.Abs( fTurn ) >= 0.5f ? " turned " + Math.Round( fTurn ) : "" ) + Playing( go ) );
+                lines.Add( "object " + go.name + ": " + tex.name + ( Math.Abs( fTurn ) >= 0.5f ? " turned " + Math.Round( fTurn ) : "" ) + Playing( go ) + Moving( go, anims ) );
             }
         }
         foreach( (Texture source, RenderTexture destination, Material material) blit in Graphics.s_Blits )
@@ -379,6 +382,21 @@ public static class StartScene
             }
         }
         return "";
+    }
+
+    // " MOTION" for each behaviour animation (a prefab names it after its motion) moving the
+    // object now.
+    private static string Moving( GameObject go, UnityEngine.Object[] anims )
+    {
+        string strMoving = "";
+        foreach( AnimBase anim in anims )
+        {
+            if( Array.IndexOf( MOTIONS, anim.name ) >= 0 && anim.IsMoving( go.transform ) )
+            {
+                strMoving += " " + anim.name;
+            }
+        }
+        return strMoving;
     }
 
     private static string ColourName( Color color )

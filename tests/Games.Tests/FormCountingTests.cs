@@ -19,7 +19,7 @@ public class FormCountingTests : PlayTest
         strQuestion = strQuestion.Substring( strQuestion.IndexOf( " are " ) + 5 ).Split( '?' )[ 0 ];
         bool bBoth = strQuestion.StartsWith( "both " );
         string[] strAttribs = strQuestion.Replace( "both ", "" ).Replace( "triangular", "triangle" ).Replace( "round", "circle" )
-            .Replace( "star-shaped", "star" ).Split( new string[] { " or ", " and " }, System.StringSplitOptions.None );
+            .Replace( "star-shaped", "star" ).Replace( "rotating", "turning" ).Split( new string[] { " or ", " and " }, System.StringSplitOptions.None );
         int iCount = 0;
         iSum = 0;
         foreach( string strLine in shown.FindAll( line => line.StartsWith( "object m_ObjectReference[0]: " ) ) )
@@ -59,6 +59,36 @@ public class FormCountingTests : PlayTest
         Assert.True( Shows( "text m_RightAnswerDisplay: \"" + iRight + "\"" ) );
     }
 
+    // A whole game: from level 3 on, objects jump, pulse or turn, and each question is judged by
+    // what show names; at the second question on a motion, a count one off fails.
+    [Fact]
+    public void AMotionQuestionIsJudgedByTheMotionsShown()
+    {
+        UnityEngine.Random.seed = 16;
+        StartGame( IDENT );
+        int iSum;
+        int iMotionQuestions = 0;
+        for( int i = 0; i < 10; i++ )
+        {
+            Do( "wait 1" );
+            bool bMotion = System.Text.RegularExpressions.Regex.IsMatch( Show().Find( line => line.Contains( "How many objects are " ) ), "jumping|pulsing|rotating" );
+            int iRight = Count( out iSum );
+            if( bMotion && ++iMotionQuestions == 2 )
+            {
+                Type( iRight + 1 );
+                Assert.True( Shows( "object m_RightWrongIcon: m_TexFailed" ) );
+                Assert.True( Shows( "text m_RightAnswerDisplay: \"" + iRight + "\"" ) );
+            }
+            else
+            {
+                Type( iRight );
+                Assert.True( Shows( "object m_RightWrongIcon: m_TexSuccess" ) );
+            }
+            Do( "wait 0.5" );
+        }
+        Assert.True( iMotionQuestions >= 2 );
+    }
+
     // A red circle asked "red or round" counts once.
     [Fact]
     public void AnObjectWithBothAttributesCountsOnce()
@@ -73,12 +103,12 @@ public class FormCountingTests : PlayTest
         Assert.True( Shows( "object m_RightWrongIcon: m_TexSuccess" ) );
     }
 
-    // Nine wins reach level 5, whose last challenge here asks for 12: a first digit is not judged,
+    // Nine wins reach level 5, whose last challenge here asks for 10: a first digit is not judged,
     // a second that makes another number fails. From level 4 on, some questions ask for both.
     [Fact]
     public void ATwoDigitAnswerIsJudgedAtItsSecondDigit()
     {
-        UnityEngine.Random.seed = 37;
+        UnityEngine.Random.seed = 69;
         StartGame( IDENT );
         int iSum;
         bool bBoth = false;
@@ -92,12 +122,12 @@ public class FormCountingTests : PlayTest
         }
         Do( "wait 1" );
         Assert.True( bBoth );
-        Assert.Equal( 12, Count( out iSum ) );
+        Assert.Equal( 10, Count( out iSum ) );
         Do( "click 1", "wait 0.2" );
         Assert.False( Shows( "object m_RightWrongIcon" ) );
         Do( "click 3", "wait 0.2" );
         Assert.True( Shows( "object m_RightWrongIcon: m_TexFailed" ) );
-        Assert.True( Shows( "text m_RightAnswerDisplay: \"12\"" ) );
+        Assert.True( Shows( "text m_RightAnswerDisplay: \"10\"" ) );
         Do( "wait 2" );
         Assert.True( Shows( "\"Score:" ) );
         Assert.Contains( "state: CS_MENU WS_LOCAL_SESSION", Show() );
