@@ -229,6 +229,8 @@ using UnityEngine;
 					go.renderer.enabled = false;
 				}
 			}
+			// A race aborted early can leave second cars queued. They belong to that race.
+			m_AnimationsAtHalfSlotTime.Clear();
 			
 			for(int i = 0; i < m_OvertakersLeftS.Length; i ++) {
 				allCars.Add(m_OvertakersLeftS[i]);

@@ -43,6 +43,23 @@ public class CarRaceTests : FrameTest
         AssertScoredAndBackInMenu();
     }
 
+    // Six wins reach level 4; seed 2 has a second car queued in the first slot of the seventh
+    // race, aborted as that slot begins. The next race shows only its own cars.
+    [Fact]
+    public void AfterAnEarlyAbortTheNextRaceShowsOnlyItsOwnCars()
+    {
+        UnityEngine.Random.seed = 2;
+        StartGame( "01_vis_car_race" );
+        for( int i = 0; i < 6; i++ )
+        {
+            Do( "click Key" + Race(), "wait 1.2" );
+        }
+        Until( screen => screen.Exists( l => l.Contains( "pass" ) ) );
+        Do( "click abort", "wait 1.2" );
+        Do( "click Key" + Race(), "wait 0.2" );
+        Assert.True( ShowsIcon( true ) );
+    }
+
     // Watches one race to the numpad and gives the finishing place.
     private int Race()
     {
