@@ -697,6 +697,9 @@ public class Mem_Unit_Tracker : GameLogicBase, UpdateMgr
     }
     private void NumpadInputHandling(int iNumberTyped)
     {
+        // An answer given before the asked fruit has grown in keeps EnableTimer from starting a
+        // countdown after it.
+        m_AniScaleFruitIn.m_CallbackScript = null;
         // is the point correct or not
         if (iNumberTyped == m_iSearchedFruitCount)
         {

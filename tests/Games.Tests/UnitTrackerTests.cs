@@ -39,10 +39,24 @@ public class UnitTrackerTests : FrameTest
         Assert.True( ShowsIcon( true ) );
     }
 
+    // An answer in the frame the question appears, before the asked fruit has grown in, leaves no
+    // countdown behind to fail the next challenge.
+    [Fact]
+    public void AQuickAnswerLeavesNoCountdownForTheNextChallenge()
+    {
+        UnityEngine.Random.seed = 5;
+        StartGame( "01_mem_unit_tracker" );
+        Do( "click Key" + Throws( false ), "wait 0.2" );
+        Assert.True( ShowsIcon( true ) );
+        Do( "wait 1" );
+        Do( "click Key" + Throws(), "wait 0.2" );
+        Assert.True( ShowsIcon( true ) );
+    }
+
     // Watches the fruits thrown in ("playing fall") and falling out ("playing drop") up to the
-    // question, each counted when its line appears, and counts the asked one; the answer waits
-    // until the question has grown in.
-    private int Throws()
+    // question, each counted when its line appears, and counts the asked one; with bGrownIn, the
+    // answer waits until the question has grown in.
+    private int Throws( bool bGrownIn = true )
     {
         Dictionary<string, int> shown = new Dictionary<string, int>();
         List<string> fruits = new List<string>();
@@ -70,7 +84,10 @@ public class UnitTrackerTests : FrameTest
             iCount += bOut ? -iAsked : iAsked;
             m_iAskedOut += bOut ? iAsked : 0;
         }
-        Do( "wait 1" );
+        if( bGrownIn )
+        {
+            Do( "wait 1" );
+        }
         return iCount;
     }
 }
