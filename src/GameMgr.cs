@@ -188,6 +188,8 @@ public class GameMgr : MonoBehaviour
         profile.SetDifficultyArea( m_strGameIdent, m_Game.GetDifficulty() );
         profile.SetHighestDA( m_strGameIdent, m_Game.m_iHighestDA );
         profile.SetGamePlayed( m_strGameIdent );
+        profile.IncExercisesPlayed();
+        profile.GamePlayed();
         GetResultScreenScript().ShowScreen( m_iScore, m_strGameIdent );
         m_Game.MarkForExit( false );
     }

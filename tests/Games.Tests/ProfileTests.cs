@@ -61,6 +61,22 @@ public class ProfileTests : PlayTest
         Assert.Equal( 2, H.GetScores( COUNTING ).Length );
     }
 
+    // Each game played to its result counts: ten earn the bronze trophy for exercises.
+    [Fact]
+    public void TenGamesPlayedEarnTheExercisesTrophy()
+    {
+        for( int i = 0; i < 10; i++ )
+        {
+            StartGame( COUNTING );
+            Do( "wait 0.5", "click Done", "wait 1.5", "click Done", "wait 1.5", "click Done", "wait 2" );
+        }
+        Do( "click TROPHY" );
+        Assert.True( Shows( "Exercises played: Bronze" ) );
+        Profile saved = WS_ProfileIO.LoadProfile( "Player" );
+        Assert.Equal( 10, saved.m_exercisesPlayed );
+        Assert.Equal( 10, saved.m_GamePlayed.Count );
+    }
+
     [Fact]
     public void GameDataIsSetAndGamesUnlock()
     {
