@@ -54,7 +54,7 @@ public static class StartScene
         m_GameMgr = ( GameMgr )goGameRoot.AddComponent( typeof( GameMgr ) );
         m_GameMgr.m_ControlCenter = m_ControlCenter;
         Host.Blank( m_GameMgr );
-        AddChild( m_GameMgr.m_RightWrongIcon, "Icon_TimeOut" ).AddComponent( typeof( MeshRenderer ) );
+        AddChild( m_GameMgr.m_RightWrongIcon, "Icon_TimeOut" ).AddComponent( typeof( MeshRenderer ) ).renderer.material.mainTexture = Host.BlankTexture( "Icon_TimeOut" );
         m_GameMgr.m_RightAnswerDisplay.gameObject.AddComponent( typeof( TextMesh ) );
         AddChild( m_GameMgr.transform, "TextProgression" ).AddComponent( typeof( TextMesh ) );
         WireAnim( m_GameMgr.m_FadeInScript, m_GameMgr.m_RightWrongIcon, false );

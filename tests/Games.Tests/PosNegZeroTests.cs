@@ -43,6 +43,17 @@ public class PosNegZeroTests : PlayTest
         Answer( RightAnswer() == "zero" ? "neg" : "zero", false );
     }
 
+    // Level 2 counts down 10 s: the failed icon carries the time-out mark until the next challenge.
+    [Fact]
+    public void TimeOutMarksTheFailedIcon()
+    {
+        StartGame( IDENT );
+        Do( "wait 10.2" );
+        Assert.True( Shows( "object m_RightWrongIcon: m_TexFailed" ) && Shows( "object Icon_TimeOut: Icon_TimeOut" ) );
+        Do( "wait 1" );
+        Assert.False( Shows( "Icon_TimeOut" ) );
+    }
+
     // Answered by the sign of the shown sum, every challenge is right; the numbers are distinct,
     // nonzero and within the level's range (9 at levels 2, 15 at level 3).
     [Fact]
