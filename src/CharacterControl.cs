@@ -43,7 +43,9 @@ public abstract class CharacterControl : CBGInterface
     {
         foreach( ButtonScript bubble in m_MenuBubbles )
         {
-            bubble.SetVisible( !bInGame, !bInGame );
+            // The daily test is offered once a day.
+            bool bShow = !bInGame && ( bubble.m_strIdent != "DAILY" || ( ( WS_ControlCenter )m_ControlCenter ).m_ProfileHandler.IsDailyAvailable() );
+            bubble.SetVisible( bShow, bShow );
         }
         foreach( ButtonScript bubble in m_GameBubbles )
         {

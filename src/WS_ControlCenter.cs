@@ -47,7 +47,7 @@ public class WS_ControlCenter : TMControlCenter
 
     /// <summary>
     /// Logs the player in: the named profile (created when it does not exist), else the one played
-    /// last, else a new one.
+    /// last, else a new one; the bubbles follow its daily test.
     /// </summary>
     public void LogIn( string strName )
     {
@@ -72,6 +72,7 @@ public class WS_ControlCenter : TMControlCenter
             m_ProfileHandler.CreateProfile( strName );
         }
         m_ProfileHandler.UserLoggedIn();
+        m_CharacterManager.ShowBubbles( false );
     }
 
     public override bool IsGameState()
@@ -340,7 +341,6 @@ public class WS_ControlCenter : TMControlCenter
     void LeaveGame( bool bRegular )
     {
         m_GameMgr.GameLeft();
-        m_CharacterManager.ShowBubbles( false );
         m_eControlCenterState = CONTROLCENTER_STATE.CS_MENU;
         if( m_eSession == WS_STATE.WS_ONLINE_CHALLENGE )
         {
@@ -362,6 +362,8 @@ public class WS_ControlCenter : TMControlCenter
             m_ProfileHandler.SetDaily( m_iDailyTotal );
             ShowScreen( CONTROLCENTER_STATE.CS_MENU, Localized( "daily_total" ) + " " + m_iDailyTotal );
         }
+        // Once the daily test is booked, so that Prof offers it no more today.
+        m_CharacterManager.ShowBubbles( false );
         m_eSession = WS_STATE.WS_LOCAL_SESSION;
     }
 

@@ -179,6 +179,28 @@ public class ProfileTests : PlayTest
         Assert.Equal( 1, SavedStreak() );
     }
 
+    // Prof offers the daily test once a day, after a restart too; played the next day, the streak
+    // goes on.
+    [Fact]
+    public void DailyTestIsOfferedOnceADay()
+    {
+        UnityEngine.Random.seed = 3;
+        for( int iDay = 1; iDay <= 2; iDay++ )
+        {
+            Do( "click DAILY" );
+            for( int i = 0; i < 300 && StartScene.m_ControlCenter.IsSequenceState(); i++ )
+            {
+                Do( "click red", "click 0", "click zero", "click Done", "click finish", "wait 0.5" );
+            }
+            Assert.Contains( "nothing visible", Do( "click DAILY" ) );
+            Restart();
+            Assert.Contains( "nothing visible", Do( "click DAILY" ) );
+            Assert.Equal( iDay, SavedStreak() );
+            SetSavedDate( "m_lastDailyPlayed", DateTime.Now.AddDays( -1 ) );
+            Restart();
+        }
+    }
+
     [Fact]
     public void TopThreeTakeOnlyAStrictlyGreaterScore()
     {
