@@ -61,6 +61,22 @@ public class ProfileTests : PlayTest
         Assert.Equal( 2, H.GetScores( COUNTING ).Length );
     }
 
+    // Each game played to its result counts: ten earn the bronze trophy for exercises.
+    [Fact]
+    public void TenGamesPlayedEarnTheExercisesTrophy()
+    {
+        for( int i = 0; i < 10; i++ )
+        {
+            StartGame( COUNTING );
+            Do( "wait 0.5", "click Done", "wait 1.5", "click Done", "wait 1.5", "click Done", "wait 2" );
+        }
+        Do( "click TROPHY" );
+        Assert.True( Shows( "Exercises played: Bronze" ) );
+        Profile saved = WS_ProfileIO.LoadProfile( "Player" );
+        Assert.Equal( 10, saved.m_exercisesPlayed );
+        Assert.Equal( 10, saved.m_GamePlayed.Count );
+    }
+
     [Fact]
     public void GameDataIsSetAndGamesUnlock()
     {
@@ -161,6 +177,28 @@ public class ProfileTests : PlayTest
         H.SetDailyPlayed();
         H.SetDaily( 100 );
         Assert.Equal( 1, SavedStreak() );
+    }
+
+    // Prof offers the daily test once a day, after a restart too; played the next day, the streak
+    // goes on.
+    [Fact]
+    public void DailyTestIsOfferedOnceADay()
+    {
+        UnityEngine.Random.seed = 3;
+        for( int iDay = 1; iDay <= 2; iDay++ )
+        {
+            Do( "click DAILY" );
+            for( int i = 0; i < 300 && StartScene.m_ControlCenter.IsSequenceState(); i++ )
+            {
+                Do( "click red", "click 0", "click zero", "click Done", "click finish", "wait 0.5" );
+            }
+            Assert.Contains( "nothing visible", Do( "click DAILY" ) );
+            Restart();
+            Assert.Contains( "nothing visible", Do( "click DAILY" ) );
+            Assert.Equal( iDay, SavedStreak() );
+            SetSavedDate( "m_lastDailyPlayed", DateTime.Now.AddDays( -1 ) );
+            Restart();
+        }
     }
 
     [Fact]
