@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: key codes.
+// Stand-in for the Unity engine: key codes. The host types a letter, digit, '+', '-' or space as
+// its own (lower case) character code, as Unity's codes are.
 namespace UnityEngine
 {
     public enum KeyCode
@@ -6,17 +7,7 @@ namespace UnityEngine
         None = 0,
         Backspace = 8,
         Return = 13,
-        Space = 32,
-        Plus = 43,
-        Minus = 45,
-        Alpha0 = 48,
-        Alpha9 = 57,
-        A = 97,
-        Z = 122,
         Keypad0 = 256,
-        Keypad9 = 265,
-        KeypadMinus = 269,
-        KeypadPlus = 270,
         KeypadEnter = 271
     }
 }
