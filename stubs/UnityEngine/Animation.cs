@@ -21,12 +21,6 @@ namespace UnityEngine
             get { return m_States.Exists( s => s.enabled ); }
         }
 
-        public bool IsPlaying( string strName )
-        {
-            AnimationState state = this[ strName ];
-            return state != null && state.enabled;
-        }
-
         public void AddClip( AnimationClip newClip, string strName )
         {
             AnimationState state = new AnimationState();

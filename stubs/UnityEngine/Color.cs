@@ -29,7 +29,6 @@ namespace UnityEngine
         public static Color blue { get { return new Color( 0f, 0f, 1f, 1f ); } }
         public static Color yellow { get { return new Color( 1f, 0.92f, 0.016f, 1f ); } }
         public static Color grey { get { return new Color( 0.5f, 0.5f, 0.5f, 1f ); } }
-        public static Color clear { get { return new Color( 0f, 0f, 0f, 0f ); } }
 
         public static Color operator *( Color x, Color y ) { return new Color( x.r * y.r, x.g * y.g, x.b * y.b, x.a * y.a ); }
         public static bool operator ==( Color x, Color y ) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }

@@ -30,16 +30,6 @@ namespace UnityEngine
             get { return m_GameObject.animation; }
         }
 
-        public Camera camera
-        {
-            get { return m_GameObject.camera; }
-        }
-
-        public Light light
-        {
-            get { return m_GameObject.light; }
-        }
-
         public override string name
         {
             get { return m_GameObject.name; }

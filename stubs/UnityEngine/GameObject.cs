@@ -53,21 +53,6 @@ namespace UnityEngine
             get { return ( Animation )GetComponent( typeof( Animation ) ); }
         }
 
-        public Camera camera
-        {
-            get { return ( Camera )GetComponent( typeof( Camera ) ); }
-        }
-
-        public Light light
-        {
-            get { return ( Light )GetComponent( typeof( Light ) ); }
-        }
-
-        public bool activeSelf
-        {
-            get { return m_bActiveSelf; }
-        }
-
         public bool activeInHierarchy
         {
             get

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: a shader's values (textures, colours, floats, vectors, matrices);
+// Stand-in for the Unity engine: a shader's values (textures, colours, vectors, matrices);
 // draws nothing.
 using System.Collections.Generic;
 
@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         private Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
         private Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
-        private Dictionary<string, float> m_Floats = new Dictionary<string, float>();
         private Dictionary<string, Vector4> m_Vectors = new Dictionary<string, Vector4>();
         private Dictionary<string, Matrix4x4> m_Matrices = new Dictionary<string, Matrix4x4>();
 
@@ -41,8 +40,6 @@ namespace UnityEngine
         public Texture GetTexture( string strName ) { Texture tex; return m_Textures.TryGetValue( strName, out tex ) ? tex : null; }
         public void SetColor( string strName, Color c ) { m_Colors[ strName ] = c; }
         public Color GetColor( string strName ) { Color c; return m_Colors.TryGetValue( strName, out c ) ? c : Color.white; }
-        public void SetFloat( string strName, float f ) { m_Floats[ strName ] = f; }
-        public float GetFloat( string strName ) { float f; return m_Floats.TryGetValue( strName, out f ) ? f : 0f; }
         public void SetVector( string strName, Vector4 v ) { m_Vectors[ strName ] = v; }
         public Vector4 GetVector( string strName ) { Vector4 v; return m_Vectors.TryGetValue( strName, out v ) ? v : new Vector4(); }
         public void SetMatrix( string strName, Matrix4x4 m ) { m_Matrices[ strName ] = m; }
@@ -51,8 +48,8 @@ namespace UnityEngine
         // Whether the material holds a value of that name (it has no shader to ask).
         public bool HasProperty( string strName )
         {
-            return m_Textures.ContainsKey( strName ) || m_Colors.ContainsKey( strName ) || m_Floats.ContainsKey( strName )
-                || m_Vectors.ContainsKey( strName ) || m_Matrices.ContainsKey( strName );
+            return m_Textures.ContainsKey( strName ) || m_Colors.ContainsKey( strName ) || m_Vectors.ContainsKey( strName )
+                || m_Matrices.ContainsKey( strName );
         }
 
         internal override Object CloneObject()
@@ -68,7 +65,6 @@ namespace UnityEngine
             hideFlags = source.hideFlags;
             m_Textures = new Dictionary<string, Texture>( source.m_Textures );
             m_Colors = new Dictionary<string, Color>( source.m_Colors );
-            m_Floats = new Dictionary<string, float>( source.m_Floats );
             m_Vectors = new Dictionary<string, Vector4>( source.m_Vectors );
             m_Matrices = new Dictionary<string, Matrix4x4>( source.m_Matrices );
         }

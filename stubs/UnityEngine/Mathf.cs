@@ -11,7 +11,6 @@ namespace UnityEngine
         public static float Max( float a, float b ) { return a > b ? a : b; }
         public static int Max( int a, int b ) { return a > b ? a : b; }
         public static float Ceil( float f ) { return ( float )Math.Ceiling( f ); }
-        public static float Abs( float f ) { return Math.Abs( f ); }
         public static float Clamp01( float f ) { return f < 0f ? 0f : ( f > 1f ? 1f : f ); }
         public static float Lerp( float a, float b, float t ) { return a + ( b - a ) * Clamp01( t ); }
     }

@@ -9,11 +9,6 @@ namespace UnityEngine
     {
         internal bool m_bStarted = false;
 
-        public static void print( object message )
-        {
-            Debug.Log( message );
-        }
-
         // Calls a message method of this script by name, public or not; false when it has none.
         internal bool Invoke( string strMethod, object value )
         {

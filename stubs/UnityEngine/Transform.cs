@@ -39,21 +39,6 @@ namespace UnityEngine
             }
         }
 
-        public Transform root
-        {
-            get { return m_Parent == null ? this : m_Parent.root; }
-        }
-
-        public int childCount
-        {
-            get { return m_Children.Count; }
-        }
-
-        public Transform GetChild( int index )
-        {
-            return m_Children[ index ];
-        }
-
         public Vector3 position
         {
             get { return m_Parent == null ? localPosition : m_Parent.TransformPoint( localPosition ); }
