@@ -52,6 +52,18 @@ public static partial class GamePrefabs
         return numpad;
     }
 
+    /// <summary>
+    /// An object's four animations in and out: fading and scaling in, fading and scaling out, each
+    /// under the object (StartScene.WireAnim).
+    /// </summary>
+    public static void WireInOut( AnimFading fadeIn, AnimScaling scaleIn, AnimFading fadeOut, AnimScaling scaleOut, Transform target )
+    {
+        StartScene.WireAnim( fadeIn, target, false );
+        StartScene.WireAnim( scaleIn, target, false );
+        StartScene.WireAnim( fadeOut, target, true );
+        StartScene.WireAnim( scaleOut, target, true );
+    }
+
     // Places the code reads positions from, not drawn.
     public static void HideAnchors( params Transform[] anchors )
     {

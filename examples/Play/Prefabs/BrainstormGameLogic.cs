@@ -15,10 +15,7 @@ public static partial class GamePrefabs
         StartScene.WireAnim( game.m_AnimScaleInCombo, game.m_DisplayCombo.transform, false );
         StartScene.WireAnim( game.m_AnimScaleOutCombo, game.m_DisplayCombo.transform, true );
         StartScene.WireAnim( game.m_AnimRotateScoreChange, game.m_DisplayScore.transform, false );
-        StartScene.WireAnim( game.m_AnimFadeInEnd, game.m_FinalMessageBox.transform, false );
-        StartScene.WireAnim( game.m_AnimScaleInEnd, game.m_FinalMessageBox.transform, false );
-        StartScene.WireAnim( game.m_AnimFadeOutEnd, game.m_FinalMessageBox.transform, true );
-        StartScene.WireAnim( game.m_AnimScaleOutEnd, game.m_FinalMessageBox.transform, true );
+        WireInOut( game.m_AnimFadeInEnd, game.m_AnimScaleInEnd, game.m_AnimFadeOutEnd, game.m_AnimScaleOutEnd, game.m_FinalMessageBox.transform );
         StartScene.WireAnim( game.m_AnimScaleInHighscore, game.m_HighscoreIcon.transform, false );
         StartScene.WireAnim( game.m_AnimFadeInHighscore, game.m_HighscoreIcon.transform, false );
         StartScene.WireAnim( game.m_AnimRotateHighscore, game.m_HighscoreIcon.transform, false );

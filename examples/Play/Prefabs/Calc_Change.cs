@@ -26,10 +26,7 @@ public static partial class GamePrefabs
         {
             tf.parent = given;
         }
-        StartScene.WireAnim( game.m_FadeInGiven, given, false );
-        StartScene.WireAnim( game.m_ScaleInGiven, given, false );
-        StartScene.WireAnim( game.m_FadeOutGiven, given, true );
-        StartScene.WireAnim( game.m_ScaleOutGiven, given, true );
+        WireInOut( game.m_FadeInGiven, game.m_ScaleInGiven, game.m_FadeOutGiven, game.m_ScaleOutGiven, given );
 
         Transform change = StartScene.AddChild( root.transform, "Change" ).transform;
         for( int i = 0; i < 9; i++ )

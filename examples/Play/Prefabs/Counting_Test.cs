@@ -12,9 +12,6 @@ public static partial class GamePrefabs
         StartScene.WireAnim( game.m_CounterPulsating, game.m_Timer.transform, false );
         StartScene.WireAnim( game.m_CounterScaleIn, game.m_Timer.transform, false );
         StartScene.WireAnim( game.m_CounterScaleOut, game.m_Timer.transform, true );
-        StartScene.WireAnim( game.m_ButtonScaleIn, game.m_DoneButton.transform, false );
-        StartScene.WireAnim( game.m_ButtonFadingIn, game.m_DoneButton.transform, false );
-        StartScene.WireAnim( game.m_ButtonScaleOut, game.m_DoneButton.transform, true );
-        StartScene.WireAnim( game.m_ButtonFadingOut, game.m_DoneButton.transform, true );
+        WireInOut( game.m_ButtonFadingIn, game.m_ButtonScaleIn, game.m_ButtonFadingOut, game.m_ButtonScaleOut, game.m_DoneButton.transform );
     }
 }

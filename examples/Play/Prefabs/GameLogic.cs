@@ -15,14 +15,8 @@ public static partial class GamePrefabs
         StartScene.AddButton( display.m_InstanzeButton, "Child" );
         Host.Blank( display.m_InstanzeButton.GetComponent( "ButtonScript" ), ( "m_IconPlane", -1 ) );
         display.m_InstanzeButton.renderer.material.color = new Color( 1f, 1f, 1f, 0f );
-        StartScene.WireAnim( display.m_IconFadeIn, display.m_PlusIcon.transform, false );
-        StartScene.WireAnim( display.m_IconScaleIn, display.m_PlusIcon.transform, false );
-        StartScene.WireAnim( display.m_IconFadeOut, display.m_PlusIcon.transform, true );
-        StartScene.WireAnim( display.m_IconScaleOut, display.m_PlusIcon.transform, true );
-        StartScene.WireAnim( display.m_ButtonFadeIn, display.m_Root, false );
-        StartScene.WireAnim( display.m_ButtonScaleIn, display.m_Root, false );
-        StartScene.WireAnim( display.m_ButtonFadeOut, display.m_Root, true );
-        StartScene.WireAnim( display.m_ButtonScaleOut, display.m_Root, true );
+        WireInOut( display.m_IconFadeIn, display.m_IconScaleIn, display.m_IconFadeOut, display.m_IconScaleOut, display.m_PlusIcon.transform );
+        WireInOut( display.m_ButtonFadeIn, display.m_ButtonScaleIn, display.m_ButtonFadeOut, display.m_ButtonScaleOut, display.m_Root );
 
         GameObject goAnimal = StartScene.AddChild( root.transform, "Animal" );
         Animal animal = ( Animal )goAnimal.AddComponent( typeof( Animal ) );

@@ -25,10 +25,7 @@ public static partial class GamePrefabs
         Host.Register( "Games/Gentleman", gent );
         game.m_goReference = gent;
 
-        StartScene.WireAnim( game.m_FadeInText, game.m_Text.transform, false );
-        StartScene.WireAnim( game.m_ScaleInText, game.m_Text.transform, false );
-        StartScene.WireAnim( game.m_FadeOutText, game.m_Text.transform, true );
-        StartScene.WireAnim( game.m_ScaleOutText, game.m_Text.transform, true );
+        WireInOut( game.m_FadeInText, game.m_ScaleInText, game.m_FadeOutText, game.m_ScaleOutText, game.m_Text.transform );
         foreach( Transform[] anchors in new Transform[][] { game.m_AncorGents2, game.m_AncorGents3, game.m_AncorGents4, game.m_AncorGents5, game.m_AncorGents6 } )
         {
             HideAnchors( anchors );

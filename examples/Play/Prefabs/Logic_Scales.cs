@@ -36,10 +36,7 @@ public static partial class GamePrefabs
         button.parent = null;
         Host.Register( "Games/02_daily_scales/ObjectButton", button.gameObject );
 
-        StartScene.WireAnim( game.m_AnimFadingOut, game.m_ParentOfButton, true );
-        StartScene.WireAnim( game.m_AnimScalingOut, game.m_ParentOfButton, true );
-        StartScene.WireAnim( game.m_AnimFadingIn, game.m_ParentOfButton, false );
-        StartScene.WireAnim( game.m_AnimScalingIn, game.m_ParentOfButton, false );
+        WireInOut( game.m_AnimFadingIn, game.m_AnimScalingIn, game.m_AnimFadingOut, game.m_AnimScalingOut, game.m_ParentOfButton );
         foreach( Transform anchor in new Transform[] { game.m_AnchorScales[ 0 ], game.m_AnchorScales[ 1 ], game.m_AnchorScales[ 2 ],
             game.m_AnchorScales[ 3 ], game.m_AnchorScalesMiddle[ 0 ], game.m_AnchorScalesMiddle[ 1 ], game.m_AnchorScalesCenter,
             game.m_AnchorButtonLeft, game.m_AnchorButtonRight, game.m_ParentOfButton } )

@@ -30,10 +30,7 @@ public static partial class GamePrefabs
         StartScene.WireAnim( game.m_FadeOutPersons, root.transform, true );
         StartScene.WireAnim( game.m_FadeOutButtons, root.transform, true );
         StartScene.WireAnim( game.m_ScaleOutButtons, root.transform, true );
-        StartScene.WireAnim( game.m_FadeInIcons, game.m_Icons[ 0 ], false );
-        StartScene.WireAnim( game.m_ScaleInIcons, game.m_Icons[ 0 ], false );
-        StartScene.WireAnim( game.m_FadeOutIcons, game.m_Icons[ 0 ], true );
-        StartScene.WireAnim( game.m_ScaleOutIcons, game.m_Icons[ 0 ], true );
+        WireInOut( game.m_FadeInIcons, game.m_ScaleInIcons, game.m_FadeOutIcons, game.m_ScaleOutIcons, game.m_Icons[ 0 ] );
         StartScene.WireAnim( game.m_TransInQuestion, game.m_QuestionText[ 0 ].transform, false );
         StartScene.WireAnim( game.m_ScaleInTimer, game.m_Timer.transform, false );
         StartScene.WireAnim( game.m_FadeInTimer, game.m_Timer.transform, false );

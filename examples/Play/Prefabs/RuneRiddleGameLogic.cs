@@ -21,10 +21,7 @@ public static partial class GamePrefabs
         {
             Host.Blank( go.AddComponent( typeof( ButtonScript ) ), ( "m_IconPlane", -1 ) );
         }
-        StartScene.WireAnim( game.FadeInScript, game.m_Root, false );
-        StartScene.WireAnim( game.ScaleInScript, game.m_Root, false );
-        StartScene.WireAnim( game.FadeOutScript, game.m_Root, true );
-        StartScene.WireAnim( game.ScaleOutScript, game.m_Root, true );
+        WireInOut( game.FadeInScript, game.ScaleInScript, game.FadeOutScript, game.ScaleOutScript, game.m_Root );
         game.m_RuneReference.renderer.enabled = false;
         HideAnchors( game.m_Root, game.m_Anchor_Map_BR, game.m_Anchor_Map_UL, game.m_Anchor_Answer_BR, game.m_Anchor_Answer_UL,
             game.m_AnchorNumbers );

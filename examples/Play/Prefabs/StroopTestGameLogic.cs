@@ -28,10 +28,7 @@ public static partial class GamePrefabs
             button.transform.parent = buttons;
             StartScene.AddChild( button.transform, "Text" ).AddComponent( typeof( TextMesh ) );
         }
-        StartScene.WireAnim( game.m_ButtonFadeInScript, buttons, false );
-        StartScene.WireAnim( game.m_ButtonScaleInScript, buttons, false );
-        StartScene.WireAnim( game.m_ButtonFadeOutScript, buttons, true );
-        StartScene.WireAnim( game.m_ButtonScaleOutScript, buttons, true );
+        WireInOut( game.m_ButtonFadeInScript, game.m_ButtonScaleInScript, game.m_ButtonFadeOutScript, game.m_ButtonScaleOutScript, buttons );
         StartScene.WireAnim( game.m_BoxesFadeOutScript, root.transform, true );
         StartScene.WireAnim( game.m_BoxesScaleOutScript, root.transform, true );
         StartScene.WireAnim( game.m_ShadowFadeInScript, game.m_Shadow, false );

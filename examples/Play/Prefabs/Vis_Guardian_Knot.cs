@@ -12,25 +12,19 @@ public static partial class GamePrefabs
             ( "m_Slot5RopesCorrect", 6 ), ( "m_Slot5RopesFalse", 6 ),
             ( "m_AncorButton", 5 ), ( "m_AncorButtonThree", 3 ), ( "m_AncorButtonFour", 4 ), ( "m_aStrings", 5 ) );
         Transform strings = StartScene.AddChild( root.transform, "Strings" ).transform;
-        StartScene.WireAnim( game.m_FadeIn_Strings, strings, false );
-        StartScene.WireAnim( game.m_ScaleIn_Strings, strings, false );
-        StartScene.WireAnim( game.m_FadeOut_Strings, strings, true );
-        StartScene.WireAnim( game.m_ScaleOut_Strings, strings, true );
+        WireInOut( game.m_FadeIn_Strings, game.m_ScaleIn_Strings, game.m_FadeOut_Strings, game.m_ScaleOut_Strings, strings );
         GameObject goal = StartScene.AddChild( root.transform, "Goal" );
         goal.AddComponent( typeof( MeshRenderer ) ).renderer.material.mainTexture = Host.BlankTexture( "Goal" );
-        StartScene.WireAnim( game.m_FadeIn_Goal, goal.transform, false );
-        StartScene.WireAnim( game.m_ScaleIn_Goal, goal.transform, false );
-        StartScene.WireAnim( game.m_FadeOut_Goal, goal.transform, true );
-        StartScene.WireAnim( game.m_ScaleOut_Goal, goal.transform, true );
+        WireInOut( game.m_FadeIn_Goal, game.m_ScaleIn_Goal, game.m_FadeOut_Goal, game.m_ScaleOut_Goal, goal.transform );
 
         Transform button = game.m_ButtonPrefab;
         button.renderer.enabled = false;
         Host.Blank( button.gameObject.AddComponent( typeof( ButtonScript ) ), ( "m_IconPlane", -1 ) );
         StartScene.AddChild( button, "TextTransform" ).AddComponent( typeof( TextMesh ) ).renderer.enabled = false;
-        StartScene.WireAnim( ( AnimBase )StartScene.AddChild( button, "AnimFadeIn_Button" ).AddComponent( typeof( AnimFading ) ), button, false );
-        StartScene.WireAnim( ( AnimBase )StartScene.AddChild( button, "AnimScaleIn_Button" ).AddComponent( typeof( AnimScaling ) ), button, false );
-        StartScene.WireAnim( ( AnimBase )StartScene.AddChild( button, "AnimFadeOut_Button" ).AddComponent( typeof( AnimFading ) ), button, true );
-        StartScene.WireAnim( ( AnimBase )StartScene.AddChild( button, "AnimScaleOut_Button" ).AddComponent( typeof( AnimScaling ) ), button, true );
+        WireInOut( ( AnimFading )StartScene.AddChild( button, "AnimFadeIn_Button" ).AddComponent( typeof( AnimFading ) ),
+            ( AnimScaling )StartScene.AddChild( button, "AnimScaleIn_Button" ).AddComponent( typeof( AnimScaling ) ),
+            ( AnimFading )StartScene.AddChild( button, "AnimFadeOut_Button" ).AddComponent( typeof( AnimFading ) ),
+            ( AnimScaling )StartScene.AddChild( button, "AnimScaleOut_Button" ).AddComponent( typeof( AnimScaling ) ), button );
         foreach( Transform[] anchors in new Transform[][] { game.m_AncorButton, game.m_AncorButtonThree, game.m_AncorButtonFour } )
         {
             HideAnchors( anchors );

@@ -30,10 +30,7 @@ public static partial class GamePrefabs
         StartScene.WireAnim( game.m_TimerVibrationScript, timer, false );
         StartScene.WireAnim( game.m_TimerPulsateScript, timer, false );
         game.m_TimerPulsateScript.m_fScaleStart = 1.2f;
-        StartScene.WireAnim( game.m_TimerScaleInScript, timer, false );
-        StartScene.WireAnim( game.m_TimerScaleOutScript, timer, true );
-        StartScene.WireAnim( game.m_TimerFadeInScript, timer, false );
-        StartScene.WireAnim( game.m_TimerFadeOutScript, timer, true );
+        WireInOut( game.m_TimerFadeInScript, game.m_TimerScaleInScript, game.m_TimerFadeOutScript, game.m_TimerScaleOutScript, timer );
         StartScene.WireAnim( game.m_BoxesScaleOutScript, root.transform, true );
         StartScene.WireAnim( game.m_BoxesFadeOutScript, root.transform, true );
         StartScene.WireAnim( game.m_ShadowsFadeInScript, game.m_ShadowObj, false );
