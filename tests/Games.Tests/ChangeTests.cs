@@ -40,15 +40,6 @@ public class ChangeTests : PlayTest
         return coins;
     }
 
-    private void Click( IEnumerable<int> coins )
-    {
-        foreach( int i in coins )
-        {
-            Do( "click " + i );
-        }
-        Do( "wait 0.1" );
-    }
-
     [Fact]
     public void RightAndWrongChangeFromTheStart()
     {

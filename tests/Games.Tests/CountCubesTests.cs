@@ -15,24 +15,15 @@ public class CountCubesTests : PlayTest
         return Show().Count( l => l.StartsWith( "object m_Cube:" ) );
     }
 
-    private void Key( int iNumber )
-    {
-        foreach( char c in iNumber.ToString() )
-        {
-            Do( "click " + c );
-        }
-        Do( "wait 0.1" );
-    }
-
     [Fact]
     public void RightAndWrongCountFromTheStart()
     {
         StartGame( IDENT );
-        Key( Cubes() );
+        Type( Cubes() );
         Assert.True( Shows( "object m_RightWrongIcon: m_TexSuccess" ) );
         Do( "wait 1" );
         int iCubes = Cubes();
-        Key( iCubes % 9 + 1 );
+        Type( iCubes % 9 + 1 );
         Assert.True( Shows( "object m_RightWrongIcon: m_TexFailed" ) );
         Assert.True( Shows( "text m_RightAnswerDisplay: \"" + iCubes + "\"" ) );
     }
@@ -46,7 +37,7 @@ public class CountCubesTests : PlayTest
         StartGame( IDENT );
         for( int i = 0; i < 3; i++ )
         {
-            Key( Cubes() );
+            Type( Cubes() );
             Do( "wait 1" );
         }
         int iCubes = Cubes();

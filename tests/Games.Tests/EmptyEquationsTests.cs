@@ -41,15 +41,6 @@ public class EmptyEquationsTests : PlayTest
         return iSlots == 0 && iSum == 0 ? new List<int>() : null;
     }
 
-    private void Click( IEnumerable<int> numbers )
-    {
-        foreach( int i in numbers )
-        {
-            Do( "click " + i );
-        }
-        Do( "wait 0.1" );
-    }
-
     [Fact]
     public void RightAndWrongSumFromTheStart()
     {

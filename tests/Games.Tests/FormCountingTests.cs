@@ -32,15 +32,6 @@ public class FormCountingTests : PlayTest
         return iCount;
     }
 
-    private void Type( int iAnswer )
-    {
-        foreach( char cDigit in iAnswer.ToString() )
-        {
-            Do( "click " + cDigit );
-        }
-        Do( "wait 0.2" );
-    }
-
     [Fact]
     public void TheRightCountWinsAnotherOfItsDigitsLoses()
     {

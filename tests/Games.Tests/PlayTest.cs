@@ -52,4 +52,24 @@ public abstract class PlayTest : System.IDisposable
     {
         Do( "click Robo", "click " + strIdent );
     }
+
+    // A number typed on a game's numpad: the buttons of its digits clicked in turn.
+    protected void Type( int iAnswer )
+    {
+        foreach( char cDigit in iAnswer.ToString() )
+        {
+            Do( "click " + cDigit );
+        }
+        Do( "wait 0.2" );
+    }
+
+    // The buttons the numbers name (as click finds them), clicked in turn.
+    protected void Click( IEnumerable<int> numbers )
+    {
+        foreach( int i in numbers )
+        {
+            Do( "click " + i );
+        }
+        Do( "wait 0.1" );
+    }
 }
