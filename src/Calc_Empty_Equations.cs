@@ -405,7 +405,7 @@ public class Calc_Empty_Equations : GameLogicBase
             if(i == (iFieldCnt-2))
             {
                 // Turning off the box mesh leaves only the sign text visible.
-                m_EquationBoxes[i].m_Field.GetComponent("MeshRenderer").gameObject.active = false;
+                m_EquationBoxes[i].m_Field.GetComponent("MeshRenderer").renderer.enabled = false;
                 TextMesh tMiddle = (TextMesh)m_EquationBoxes[i].m_Field.Find("Number").GetComponent("TextMesh");
                 tMiddle.text = "=";
                 // Fields that are filled from the start count towards m_iFilledFields, so the win
@@ -425,7 +425,7 @@ public class Calc_Empty_Equations : GameLogicBase
             {
                 if(i % 2 != 0)
                 {
-                    m_EquationBoxes[i].m_Field.GetComponent("MeshRenderer").gameObject.active = false;
+                    m_EquationBoxes[i].m_Field.GetComponent("MeshRenderer").renderer.enabled = false;
                     TextMesh tMiddle = (TextMesh)m_EquationBoxes[i].m_Field.Find("Number").GetComponent("TextMesh");
                     tMiddle.text = "+";
                     m_iFilledFields ++;

@@ -46,6 +46,7 @@ public class EmptyEquationsTests : PlayTest
     {
         StartGame( IDENT );
         List<int> numbers = Numbers( true );
+        Assert.True( Shows( "text Number: \"+\"" ) && Shows( "text Number: \"=\"" ) );
         Click( numbers.Take( 1 ) );
         Assert.False( Shows( "m_RightWrongIcon" ) );
         Click( numbers.Skip( 1 ) );
@@ -56,14 +57,14 @@ public class EmptyEquationsTests : PlayTest
         Assert.True( Shows( "object m_RightWrongIcon: m_TexFailed" ) );
     }
 
-    // A used button takes no second entry (one box and the result hold numbers); delete ("0")
+    // A used button takes no second entry (one box, the signs and the result hold text); delete ("0")
     // empties the last box and frees its button. Level 2 has two boxes and results from 5.
     [Fact]
     public void DeleteFreesTheButton()
     {
         StartGame( IDENT );
         Do( "wait 0.6", "click 4", "click 4" );
-        Assert.Equal( 2, Show().Count( l => l.StartsWith( "text Number" ) ) );
+        Assert.Equal( 4, Show().Count( l => l.StartsWith( "text Number" ) ) );
         Assert.True( Shows( "button m_Button: ident=4 callback=4 texture=m_TexPressed" ) );
         Do( "click 0" );
         Assert.Equal( new string[] { "object m_NumberBox: m_EquationHighlight", "object m_NumberBox: m_EquationQuestionmark", "object m_NumberBox: m_TextureDone" }, Boxes() );
