@@ -1402,7 +1402,7 @@ public class Logic_Scales : GameLogicBase
 			btnScript = (ButtonScript)m_arrButtons[m_iHeaviestObjIdx].GetComponent("ButtonScript");
 			btnScript.SetTrueFalseTex(true);
 		}
-		else
+		else if(m_bFailure)
 		{
 			btnScript = (ButtonScript)m_arrButtons[Convert.ToInt32(strCallback)].GetComponent("ButtonScript");
 			btnScript.SetTrueFalseTex(false);
@@ -1423,8 +1423,7 @@ public class Logic_Scales : GameLogicBase
 	/*============================================================================*/
 	void OnObjectSelected(string strObj)
     {
-		// Once input is closed, neither flag is set, so ButtonDown treats the press as not
-		// successful.
+		// Once input is closed, neither flag is set, so ButtonDown ignores the press.
 		if (!m_bAllowInput) { return; }
 
         int iObjSelect = Convert.ToInt32(strObj);
