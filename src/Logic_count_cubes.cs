@@ -305,7 +305,7 @@ public class Logic_count_cubes : GameLogicBase {
 		{
 		iNumStones = HelperFunctions.GetRandomNumber(m_iMinStones, m_iMaxStones+1);				
 		}
-		while (iNumStones == m_iCountStoneLastGame);
+		while (iNumStones == m_iCountStoneLastGame && m_iMaxStones > m_iMinStones);
 		m_iCountStoneLastGame = iNumStones;
 		
 		int randomPercentOfGrouping = HelperFunctions.GetRandomNumber(m_iMinPercentOfGrouping, m_iMaxPercentOfGrouping+1);
