@@ -370,7 +370,7 @@ public class GameLogicCatchMeIfYouCan : GameLogicBase
 
 				fAnchors[0].localPosition += Vector3.right * fSize;
 
-				iChildCounter = m_iCurrentTileX + iGridsize * m_iCurrentTileX;
+				iChildCounter = m_iCurrentTileY + iGridsize * m_iCurrentTileX;
 				m_Fields[iChildCounter] = g.transform;
 
 				// send start coords
