@@ -141,8 +141,8 @@ public class UnitTrackerApple : UpdateReceiver {
 		{
 			
 			Object.Destroy(m_GameObject);
-			// The timer is reset after the destroy, so the call repeats every two seconds on an
-			// object that may already be gone.
+			// The instance then leaves the update manager, so the destroy runs only once.
+			m_UpdateMgr.RemoveUpdateReceiver(this);
 			m_fDestroyTime = 0.0f;
 		}
 	}
