@@ -819,10 +819,10 @@ public class Mem_Unit_Tracker : GameLogicBase, UpdateMgr
             m_fAppleAddDurationMin = fAppleAddDurationMin;
             m_fAppleAddDurationMax = fAppleAddDurationMax;
             m_iDifferentFruits = iDifferentFruits;
-            m_ifruitsPerThrow = HelperFunctions.GetRandomNumber(iFruitsPerThrowMin, iFruitsPerThrowMax);
+            m_ifruitsPerThrow = HelperFunctions.GetRandomNumber(iFruitsPerThrowMin, iFruitsPerThrowMax + 1);
             // The drop chance is jittered by up to 10 points around the configured percentage.
             m_iChanceOfDrop = HelperFunctions.GetRandomNumber(iChanceOfDrop - 10, iChanceOfDrop + 10);
-            m_ifruitsPerDrops = HelperFunctions.GetRandomNumber(iFruitPerDropMin, iFruitPerDropMax);
+            m_ifruitsPerDrops = HelperFunctions.GetRandomNumber(iFruitPerDropMin, iFruitPerDropMax + 1);
             m_iUsedFallSlots = iUsedFallSlots;
             fChanceOfDrop = m_iChanceOfDrop * 0.01f;
             m_iApplesLeaveMin = iMinLeaveApples;
