@@ -578,6 +578,7 @@ using UnityEngine;
 			m_NumpadScript.SetBlock(false, 0);
 			m_BtnAbort.gameObject.active = true;
 			m_Numpad.gameObject.SetActiveRecursively(false);	
+			m_bShowNumpad = false;
 			m_NumpadScript.SetCorrectResult(m_iCorrectAnswer, 2);
 			SetRightAnswer(m_iCorrectAnswer.ToString());
 				
@@ -855,6 +856,7 @@ using UnityEngine;
 						m_BtnAbort.gameObject.active = false;
 						m_NumpadScript.ResetInput();
 						m_Numpad.gameObject.SetActiveRecursively(true);
+						m_bShowNumpad = true;
 		 				m_NumpadScript.SetBlock(false, 1);
 						m_State = GameState.STATE_WAITING_FOR_INPUT;
 						m_fCurrentStateTime = 0;
