@@ -267,7 +267,10 @@ public abstract class GameLogicBase : CBGInterface
 	    
 	    if( m_bExitGame )
 	    {
-            m_TimerScript.FadeTimerOut();
+            if( m_TimerScript != null )
+            {
+                m_TimerScript.FadeTimerOut();
+            }
 
             Exit(true);
             return ;
