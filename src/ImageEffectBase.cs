@@ -36,7 +36,7 @@ public class ImageEffectBase : MonoBehaviour {
 			return;
 		}
 		
-		if (!shader.isSupported)
+		if (!shader || !shader.isSupported)
 		{
 			enabled = false;
 		}
