@@ -897,8 +897,8 @@ public abstract class GameLogicBase : CBGInterface
 
 		m_fTimerValue = m_fTimerStartValue;
 			
-		// A timer duration of zero or less starts no countdown, but the curve duration and
-		// challenge time are still reset below.
+		// A timer duration of zero or less starts no countdown and keeps the game's curve duration,
+		// but the challenge time is still reset below.
 		if ( m_fTimerValue >0 )
 		{
 
@@ -919,7 +919,10 @@ public abstract class GameLogicBase : CBGInterface
 
        // The timer duration replaces any curve duration set by the game, so for timed games the
        // scoring curve ends when the countdown does.
-       m_fCurveDuration = m_fTimerStartValue;
+       if( m_fTimerStartValue > 0 )
+       {
+           m_fCurveDuration = m_fTimerStartValue;
+       }
        m_fChallengeTime = 0;
 
 	}
