@@ -1368,9 +1368,7 @@ public class WS_ProfileHandler : UnityEngine.MonoBehaviour
 
                 if( aq.repeatAlways == false )
                 {
-                    // Adds 30 days to the previous askNextTime, not to now. A question overdue by
-                    // more than 30 days can come up again straight away.
-                    aq.askNextTime = aq.askNextTime.Add( new System.TimeSpan(30, 0, 0, 0) ); // retry in 30 days
+                    aq.askNextTime = System.DateTime.Now.Add( new System.TimeSpan(30, 0, 0, 0) ); // retry in 30 days
                 }
             }
         }
