@@ -834,13 +834,13 @@ public class GameLogicSudoku : GameLogicBase {
 		}
 		
 		// --silver---
-		 if(iScore >= TROPHY_GAMESCORE_SILVER && m_ProfileHandler.getAchievedGameTrophy(SUDOKU_IDENT) < 2)
+		else if(iScore >= TROPHY_GAMESCORE_SILVER && m_ProfileHandler.getAchievedGameTrophy(SUDOKU_IDENT) < 2)
 		{
 			iTrophy = 2;
 		}
 			
 		// --bronze---
-		 if((iScore >= TROPHY_GAMESCORE_BRONZE) && m_ProfileHandler.getAchievedGameTrophy(SUDOKU_IDENT ) < 1)
+		else if((iScore >= TROPHY_GAMESCORE_BRONZE) && m_ProfileHandler.getAchievedGameTrophy(SUDOKU_IDENT ) < 1)
 		{
 			iTrophy = 1;
 		}
