@@ -355,7 +355,7 @@ public class GameLogicSudoku : GameLogicBase {
 	public override void PrepareGame()
 	{
 		// The puzzle file stays open as a reader for InstPuzzle, which scans forward from its
-		// current position.
+		// current position, and is closed once NextChallenge has read the puzzle.
 		m_TxtFile			= File.OpenText("Assets/Games/Config_Files/BG_sudoku_pocket.txt");
 		
 		// Blocks
@@ -393,6 +393,7 @@ public class GameLogicSudoku : GameLogicBase {
 		txtSolvedCnt.text = txtSolvedCnt.text.Replace("[puzzles_solved]", m_ProfileHandler.GetSudokuWonCnt().ToString());
 		
 		NextChallenge();
+		m_TxtFile.Close();
 	}
 	
 	/**
