@@ -355,7 +355,7 @@ public class GameLogicSudoku : GameLogicBase {
 	public override void PrepareGame()
 	{
 		// The puzzle file stays open as a reader for InstPuzzle, which scans forward from its
-		// current position.
+		// current position, and is closed once NextChallenge has read the puzzle.
 		m_TxtFile			= File.OpenText("Assets/Games/Config_Files/BG_sudoku_pocket.txt");
 		
 		// Blocks
@@ -393,6 +393,7 @@ public class GameLogicSudoku : GameLogicBase {
 		txtSolvedCnt.text = txtSolvedCnt.text.Replace("[puzzles_solved]", m_ProfileHandler.GetSudokuWonCnt().ToString());
 		
 		NextChallenge();
+		m_TxtFile.Close();
 	}
 	
 	/**
@@ -834,13 +835,13 @@ public class GameLogicSudoku : GameLogicBase {
 		}
 		
 		// --silver---
-		 if(iScore >= TROPHY_GAMESCORE_SILVER && m_ProfileHandler.getAchievedGameTrophy(SUDOKU_IDENT) < 2)
+		else if(iScore >= TROPHY_GAMESCORE_SILVER && m_ProfileHandler.getAchievedGameTrophy(SUDOKU_IDENT) < 2)
 		{
 			iTrophy = 2;
 		}
 			
 		// --bronze---
-		 if((iScore >= TROPHY_GAMESCORE_BRONZE) && m_ProfileHandler.getAchievedGameTrophy(SUDOKU_IDENT ) < 1)
+		else if((iScore >= TROPHY_GAMESCORE_BRONZE) && m_ProfileHandler.getAchievedGameTrophy(SUDOKU_IDENT ) < 1)
 		{
 			iTrophy = 1;
 		}
