@@ -469,7 +469,7 @@ public class Logic_Scales : GameLogicBase
 		int[] aLeftSide;
 		bool bBalanced = false;     // Pass this to force double
 
-		bool bNoBalance;
+		bool bIsBalanced;
 
 		// Cycle through all the possibilities and evaluate if two scales can be built with this guidelines
 
@@ -490,15 +490,15 @@ public class Logic_Scales : GameLogicBase
                 case 2: // 1d and 1d
                     do
                     {
-                        bNoBalance = HelperFunctions.GetRandomNumber(0, 2) == 1;
-                        if (bNoBalance)
+                        bIsBalanced = HelperFunctions.GetRandomNumber(0, 2) == 1;
+                        if (bIsBalanced)
                         {
                             // This is a coin toss. On heads, the three drawn objects must form a
                             // balanced double-plus-one group.
                             bBalanced = true;   // When not balanced, set all the same (never identical scales)
                         }
-                        aRightSide = TakeFromPool(3, aPoolIdx, bNoBalance, bBalanced);
-                        aLeftSide = PlaceObjectsOnScale(0, aRightSide, bNoBalance, null); // Left one is always balanced
+                        aRightSide = TakeFromPool(3, aPoolIdx, bIsBalanced, bBalanced);
+                        aLeftSide = PlaceObjectsOnScale(0, aRightSide, bIsBalanced, null); // Left one is always balanced
 
                         // A balanced first scale returns two indices, which are both reused as the
                         // whole second scale.
@@ -517,16 +517,16 @@ public class Logic_Scales : GameLogicBase
                     break;
                 case 3: // 3d or 3s
                     int sum = 3;
-                    bNoBalance = false;
-                    if (bNoBalance || sum == 4) 
+                    bIsBalanced = false;
+                    if (bIsBalanced || sum == 4) 
                         bBalanced = true;   // When not balanced, set all the same
 
-                    aRightSide = TakeFromPool(sum, aPoolIdx, bNoBalance, bBalanced); // Create a pool
-                    aLeftSide = PlaceObjectsOnScale(0, aRightSide, bNoBalance, null); // So we can reassign later
+                    aRightSide = TakeFromPool(sum, aPoolIdx, bIsBalanced, bBalanced); // Create a pool
+                    aLeftSide = PlaceObjectsOnScale(0, aRightSide, bIsBalanced, null); // So we can reassign later
 
                     // The right side takes just enough new objects to reach three together with
                     // the indices returned from scale 0.
-                    aRightSide = TakeFromPool(3 - aLeftSide.Length, aPoolIdx, bNoBalance, bBalanced, aLeftSide);
+                    aRightSide = TakeFromPool(3 - aLeftSide.Length, aPoolIdx, bIsBalanced, bBalanced, aLeftSide);
                     PlaceObjectsOnScale(1, aRightSide, false, aLeftSide);
                     break;
             }
