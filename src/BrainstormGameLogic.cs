@@ -533,7 +533,7 @@ public class BrainstormGameLogic : GameLogicBase
         {
             m_FinalMessageText.text = HelperFunctions.GetLocalization().GetLocalized(FINAL_MESSAGE2, BRAINSTORM_IDENT);
         }
-        if (m_Score >= TROPHY_GAMESCORE_BRONZE)
+        if (m_Score >= FINAL_MESSAGE_SCORE2)
         {
             m_FinalMessageText.text = HelperFunctions.GetLocalization().GetLocalized(FINAL_MESSAGE1, BRAINSTORM_IDENT);
         }
