@@ -385,7 +385,7 @@ public class BrainstormGameLogic : GameLogicBase
 
             // The field holds at most 100 tiles, so a queue longer than that stops the search.
             if (q.Count > 101) return;  //worst case
-            if (count > FINAL_MESSAGE_SCORE0) return; //can never reach higher value
+            if (count > 1000) return; //can never reach higher value
         }
     }
 
