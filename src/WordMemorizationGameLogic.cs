@@ -582,8 +582,8 @@ public class WordMemorizationGameLogic : GameLogicBase
 
 	private void SetGridPos()
 	{
-		float fDiffX = 5.4f;
-		float fDiffY = 11.7f;
+		float fDiffY = 5.4f;
+		float fDiffX = 11.7f;
 
 		// Rows are filled five words at a time, so only GridSize/5 full rows get placed. The
 		// configured "words" value should therefore be a multiple of 5 and at most m_iMaxGridSize
@@ -596,7 +596,7 @@ public class WordMemorizationGameLogic : GameLogicBase
 				// Rows are centred vertically around the middle row, then shifted up by 1.7 row
 				// heights. For example, with 4 rows the centre offset is 1.5, so row 0 sits at
 				// (-1.5 + 1.7) * 5.4 = 1.08.
-				Vector3 pos = new Vector3(((j - 2) * fDiffY), (((i - ((GridSize/5 - 1)/2f)) * fDiffX) + fDiffX*1.7f), 0);
+				Vector3 pos = new Vector3(((j - 2) * fDiffX), (((i - ((GridSize/5 - 1)/2f)) * fDiffY) + fDiffY*1.7f), 0);
 				currElem.localPosition = pos;
 
 				// Set corners
@@ -628,7 +628,7 @@ public class WordMemorizationGameLogic : GameLogicBase
 
 		// The shadow is placed one row height below the last row, using the same centring formula
 		// as the boxes.
-		m_ShadowObj.localPosition = new Vector3(0, (((GridSize / 5) - ((GridSize / 5 - 1) / 2f)) * -fDiffX - fDiffX), 0);
+		m_ShadowObj.localPosition = new Vector3(0, (((GridSize / 5) - ((GridSize / 5 - 1) / 2f)) * -fDiffY - fDiffY), 0);
 	}
 
 	private void InitGrid()
