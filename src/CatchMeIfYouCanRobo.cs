@@ -61,7 +61,7 @@ public class CatchMeIfYouCanRobo
         AnimMoveRobo = (AnimPosition)m_RoboGameObj.transform.Find("Robo/AnimMove_Robo").GetComponent("AnimPosition");
         AnimMoveRobo.m_fDuration = fRoboAniDuration;
         
-        Component TileScript = (Component)m_RoboGameObj.GetComponent("TileScript");
+        Component TileScript = m_RoboGameObj.GetComponent("TileScript");
         TileScript.SendMessage("SetState", "robo");
 	}
 	
@@ -105,7 +105,7 @@ public class CatchMeIfYouCanRobo
 					
 					m_Tiles[m_Path[m_iNextPathIdx].m_Y][m_Path[m_iNextPathIdx].m_X].transform.position = tmpPos;
 					
-				    Component TileScript = (Component)m_Tiles[m_Path[m_iNextPathIdx].m_Y][m_Path[m_iNextPathIdx].m_X].GetComponent("TileScript");
+				    Component TileScript = m_Tiles[m_Path[m_iNextPathIdx].m_Y][m_Path[m_iNextPathIdx].m_X].GetComponent("TileScript");
 				    
 				    AnimMoveRobo.m_StartPos = m_RoboGameObj.transform;
 				    AnimMoveRobo.m_EndPos.position = tEndPos.localPosition;
