@@ -498,7 +498,7 @@ public abstract class GameLogicBase : CBGInterface
 				else
 				{
 
-					iQ = (int)( GetQuantity() / 4);
+					iQ = GetQuantity() / 4;
 
 				    if( iQ < 3 )
 				    {
@@ -558,7 +558,7 @@ public abstract class GameLogicBase : CBGInterface
 
 			m_iStroopTotal += 1;
 			
-			if( ( int )( m_iStroopTotal ) == ( ( StroopTestGameLogic )( this ) ).m_iMaxItems )
+			if( m_iStroopTotal == ( ( StroopTestGameLogic )( this ) ).m_iMaxItems )
 			{
 			
 				//Check for time bonus!
@@ -702,8 +702,8 @@ public abstract class GameLogicBase : CBGInterface
                  
                     // Past curve_start the bonus falls with the square root of the time, from 95%
                     // of the points down to 1% at the curve duration.
-                    m_fCurveParam = ( ( float )( fLimit ) ) / ( Mathf.Pow( ( float )( m_fCurveDuration - m_fCurveBegin ), 0.5f ) );
-                    float fTimeBonus = m_fCurveParam * ( Mathf.Pow( ( float )( fMeanTimeInterval - m_fCurveBegin ), 0.5f ) ) + fUpper ;
+                    m_fCurveParam = fLimit / ( Mathf.Pow( m_fCurveDuration - m_fCurveBegin, 0.5f ) );
+                    float fTimeBonus = m_fCurveParam * ( Mathf.Pow( fMeanTimeInterval - m_fCurveBegin, 0.5f ) ) + fUpper ;
 
                     if( fTimeBonus <= 0 )
                     {
