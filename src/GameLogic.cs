@@ -89,11 +89,11 @@ public class GameLogic : GameLogicBase {
 			
 			if(fatherMotherSwitch == 0)
 			{
-				AnimalScript.AddAnimalPart(FatherAnimal.GetAnimalPart(type),(int)type);
+				AnimalScript.AddAnimalPart(FatherAnimal.GetAnimalPart(type),type);
 			}
 			else
 			{
-				AnimalScript.AddAnimalPart(MotherAnimal.GetAnimalPart(type),(int)type);
+				AnimalScript.AddAnimalPart(MotherAnimal.GetAnimalPart(type),type);
 			}
 			 
 			CategorysIndex.RemoveAt(randomIndex);
@@ -196,7 +196,7 @@ public class GameLogic : GameLogicBase {
 		int randomDifAttributes = HelperFunctions.GetRandomNumber(iDifAttributesMin,iDifAttributesMax);
 		 
 		// iChildCount includes the true child, so this adds iChildCount − 1 wrong children.
-		for (int i = 0; i < (int)iChildCount - 1; i++)
+		for (int i = 0; i < iChildCount - 1; i++)
 		{			
 			AnimalsToRender.Add(MakeWrongChild(FatherAnimalScript,MotherAnimalScript,randomDifAttributes));
 		}
