@@ -186,7 +186,7 @@ public class DisplayRenderer : MonoBehaviour {
 		if(bIn)
 		{
 			// Indices 0 and 1 are the parents. Candidates start at index 2.
-			for(int i =(int) 2; i < m_CurAnimals.Count; i++)
+			for(int i = 2; i < m_CurAnimals.Count; i++)
 			{
 				if(i < m_CurAnimals.Count)
 				{
@@ -205,7 +205,7 @@ public class DisplayRenderer : MonoBehaviour {
 		}
 		else
 		{
-			for(int i =(int) 2; i < m_CurAnimals.Count; i++)
+			for(int i = 2; i < m_CurAnimals.Count; i++)
 			{
 				if(i < m_CurAnimals.Count)
 				{
@@ -229,7 +229,7 @@ public class DisplayRenderer : MonoBehaviour {
 		{
 			// Only the first two entries are treated as parents: index 0 animates in from the left
 			// and index 1 from the right.
-			for(int i =(int) 0; i < 2; i++)
+			for(int i = 0; i < 2; i++)
 			{			
 				GameObject animal = m_CurAnimals[i]; 
 				
@@ -261,7 +261,7 @@ public class DisplayRenderer : MonoBehaviour {
 		}
 		else
 		{
-			for(int i =(int) 0; i < 2; i++)
+			for(int i = 0; i < 2; i++)
 			{			
 				GameObject animal = m_CurAnimals[i]; 
 				
