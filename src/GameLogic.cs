@@ -25,7 +25,7 @@ public class GameLogic : GameLogicBase {
 	
 	private bool m_bInputAllowed;
 	
-	private int m_iCorrectIndex;
+	private int m_iClickedIndex;
 		
 	public override void ButtonRelease(String strIdent, String strCallbackParam)
 	{	 
@@ -123,9 +123,9 @@ public class GameLogic : GameLogicBase {
 			
 			// The parameter must be numeric, which holds for the "0", "1", … values
 			// DisplayRenderer assigns.
-			m_iCorrectIndex = Convert.ToInt32(strParam);	
+			m_iClickedIndex = Convert.ToInt32(strParam);	
 			
-			m_DispRenderer.ShowRightChild(m_iCorrectIndex);	
+			m_DispRenderer.ShowRightChild(m_iClickedIndex);	
 		}
 		
 	}
