@@ -814,7 +814,7 @@ public class form_counting_game_logic : GameLogicBase
 			return;
 		
 		// Shows the correct count once the round has failed.
-		SetRightAnswer(Convert.ToString(CountQuestionItems().ToString()));
+		SetRightAnswer(CountQuestionItems().ToString());
 		numpad_script.ResetInput();
 		numpad_script.SetBlock(true, 2);
 		ChallengeCompleted(false, true);
