@@ -25,7 +25,7 @@ public class GameLogic : GameLogicBase {
 	
 	private bool m_bInputAllowed;
 	
-	private int m_iCorrectIndex;
+	private int m_iClickedIndex;
 		
 	public override void ButtonRelease(String strIdent, String strCallbackParam)
 	{	 
@@ -89,11 +89,11 @@ public class GameLogic : GameLogicBase {
 			
 			if(fatherMotherSwitch == 0)
 			{
-				AnimalScript.AddAnimalPart(FatherAnimal.GetAnimalPart(type),(int)type);
+				AnimalScript.AddAnimalPart(FatherAnimal.GetAnimalPart(type),type);
 			}
 			else
 			{
-				AnimalScript.AddAnimalPart(MotherAnimal.GetAnimalPart(type),(int)type);
+				AnimalScript.AddAnimalPart(MotherAnimal.GetAnimalPart(type),type);
 			}
 			 
 			CategorysIndex.RemoveAt(randomIndex);
@@ -123,9 +123,9 @@ public class GameLogic : GameLogicBase {
 			
 			// The parameter must be numeric, which holds for the "0", "1", … values
 			// DisplayRenderer assigns.
-			m_iCorrectIndex = Convert.ToInt32(strParam);	
+			m_iClickedIndex = Convert.ToInt32(strParam);	
 			
-			m_DispRenderer.ShowRightChild(m_iCorrectIndex);	
+			m_DispRenderer.ShowRightChild(m_iClickedIndex);	
 		}
 		
 	}
@@ -196,7 +196,7 @@ public class GameLogic : GameLogicBase {
 		int randomDifAttributes = HelperFunctions.GetRandomNumber(iDifAttributesMin,iDifAttributesMax);
 		 
 		// iChildCount includes the true child, so this adds iChildCount − 1 wrong children.
-		for (int i = 0; i < (int)iChildCount - 1; i++)
+		for (int i = 0; i < iChildCount - 1; i++)
 		{			
 			AnimalsToRender.Add(MakeWrongChild(FatherAnimalScript,MotherAnimalScript,randomDifAttributes));
 		}
