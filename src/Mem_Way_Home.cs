@@ -496,7 +496,7 @@ public class Mem_Way_Home : GameLogicBase
         // remove.
         if (iWaypoint == m_iMaxWaypoints)
         {
-            randTex = (Texture)GetTex(m_ObstacleTexList[0]);
+            randTex = GetTex(m_ObstacleTexList[0]);
         }
 
 		//Here we generate the waypoint objects
