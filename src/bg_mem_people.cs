@@ -25,8 +25,8 @@ public class bg_Person {
 /// </summary>
 public class Mem_People: GameLogicBase {
 	public Texture[] m_TexSilhouette = new Texture[5];
-	public Texture[] m_TexDisplay = new Texture[25];
-	private ButtonScript[] m_Buttons = new ButtonScript[7];
+	public Texture[] m_TexDisplay = new Texture[MAX_TEXTURES];
+	private ButtonScript[] m_Buttons = new ButtonScript[MAX_BUTTONS];
 	
 	public Transform[] m_Icons;
 	public TextMesh[] m_QuestionText;
@@ -547,7 +547,7 @@ public class Mem_People: GameLogicBase {
 		
 		bool bFound = false;
 		//Assign textures and visibility
-		for(int i = 0; i < 7; i++) {
+		for(int i = 0; i < MAX_BUTTONS; i++) {
 			if(i < iSkip || i > iStop) {
 				m_Buttons[i].SetButtonText("");
 				m_Buttons[i].SetVisible(false, false);
@@ -643,7 +643,7 @@ public class Mem_People: GameLogicBase {
 		for(int i = 0; i < m_QuestionText.Length; i++) {
 			m_QuestionText[i].text = "";
 		}
-		for(int i = 0; i < 7; i++) {
+		for(int i = 0; i < MAX_BUTTONS; i++) {
 			m_Buttons[i].SetVisible(false, false);
 			m_Buttons[i].SetButtonText("");
 			m_Buttons[i].SetNormalTex();
@@ -662,7 +662,7 @@ public class Mem_People: GameLogicBase {
 	private void CreateButtons()
 	{
 		//Loop for each
-		for(int i = 0; i < 7; i++) {
+		for(int i = 0; i < MAX_BUTTONS; i++) {
 			//Spawn
 			Transform button = (Transform)Instantiate(m_ButtonRef, m_ButtonPos[i].position, m_ButtonPos[i].rotation);
 			//Organize
