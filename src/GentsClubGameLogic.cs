@@ -504,7 +504,7 @@ public class GentsClubGameLogic : GameLogicBase
 
         // These are the slot numbers used for each figure count, in the order of the matching
         // anchor array. A count outside 2 to 6 adds no slots and leaves the figures unset, which
-        // then fails at line 520.
+        // then fails in the loop below.
         switch(m_iNumGents)
         {
         case 2:
