@@ -163,9 +163,8 @@ public class Calc_Empty_Equations : GameLogicBase
         {
             iRndNumberField = HelperFunctions.GetRandomNumber(iMinRndNumber,iMaxRndNumber);
         } while(iRndNumberField == m_iOldAnswer);
-        int iGetterSetterClash=iRndNumberField;
-        m_iCorrectAnswer = iGetterSetterClash;
-        m_iOldAnswer = iGetterSetterClash;
+        m_iCorrectAnswer = iRndNumberField;
+        m_iOldAnswer = iRndNumberField;
         BuildEquation(m_iEquationFields, iRndNumberField);
         BuildButtons(m_iButtons);
         m_AnimFadeInButton.StartAnimation();
