@@ -47,8 +47,8 @@ public class Calc_Change : GameLogicBase
 	
 	private MouseScript m_MouseScriptOwn = null;
 	
-	private int[] m_fPriceMin = new int[5];
-	private int[] m_fPriceMax = new int[5];
+	private int[] m_iPriceMin = new int[5];
+	private int[] m_iPriceMax = new int[5];
 	private int[] m_iMultiplier = new int[5];
 	private int[] m_iNumCoins = new int[5];
 	private int[] m_aValues = new int[9] { 1, 2, 5, 10, 20, 50, 100, 200, 500 };
@@ -104,8 +104,8 @@ public class Calc_Change : GameLogicBase
 		//DifficultyParams
 		for( int i=0; i<5; i++ )
 		{
-			m_fPriceMin[i] = System.Convert.ToInt32( HelperFunctions.GetGameplayParam( m_strGameIdent, i+1, "price_min" ) );
-			m_fPriceMax[i] = System.Convert.ToInt32( HelperFunctions.GetGameplayParam( m_strGameIdent, i+1, "price_max" ) );
+			m_iPriceMin[i] = System.Convert.ToInt32( HelperFunctions.GetGameplayParam( m_strGameIdent, i+1, "price_min" ) );
+			m_iPriceMax[i] = System.Convert.ToInt32( HelperFunctions.GetGameplayParam( m_strGameIdent, i+1, "price_max" ) );
 			m_iMultiplier[i] = System.Convert.ToInt32( HelperFunctions.GetGameplayParam( m_strGameIdent, i+1, "multiplier" ) );
 			m_iNumCoins[i] = System.Convert.ToInt32( HelperFunctions.GetGameplayParam( m_strGameIdent, i+1, "num_coins" ) );
 		}
@@ -178,23 +178,23 @@ public class Calc_Change : GameLogicBase
 		switch( m_iDifficulty )
 		{
 		case 1:
-			Rand = HelperFunctions.GetRandomNumber( m_fPriceMin[m_iDifficulty-1], m_fPriceMax[m_iDifficulty-1] );
+			Rand = HelperFunctions.GetRandomNumber( m_iPriceMin[m_iDifficulty-1], m_iPriceMax[m_iDifficulty-1] );
 			break;
 		case 2:
-			Rand = HelperFunctions.GetRandomNumber( m_fPriceMin[m_iDifficulty-1], m_fPriceMax[m_iDifficulty-1] );
+			Rand = HelperFunctions.GetRandomNumber( m_iPriceMin[m_iDifficulty-1], m_iPriceMax[m_iDifficulty-1] );
 			break;
 		case 3:
 			
 			while( Rand%20 == 0 )
-				Rand = HelperFunctions.GetRandomNumber( m_fPriceMin[m_iDifficulty-1], m_fPriceMax[m_iDifficulty-1] );
+				Rand = HelperFunctions.GetRandomNumber( m_iPriceMin[m_iDifficulty-1], m_iPriceMax[m_iDifficulty-1] );
    			break; 
    		case 4:
    			while( Rand%5 == 0 )
-				Rand = HelperFunctions.GetRandomNumber( m_fPriceMin[m_iDifficulty-1], m_fPriceMax[m_iDifficulty-1] );
+				Rand = HelperFunctions.GetRandomNumber( m_iPriceMin[m_iDifficulty-1], m_iPriceMax[m_iDifficulty-1] );
    			break;
    		case 5:
 			while( Rand%5 == 0 )
-				Rand = HelperFunctions.GetRandomNumber( m_fPriceMin[m_iDifficulty-1], m_fPriceMax[m_iDifficulty-1] );
+				Rand = HelperFunctions.GetRandomNumber( m_iPriceMin[m_iDifficulty-1], m_iPriceMax[m_iDifficulty-1] );
    			break;
 		}
 		
