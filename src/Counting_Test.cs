@@ -257,7 +257,7 @@ public class Counting_Test : GameLogicBase
 			// The ratings step by multiples of the threshold: with a threshold of 2 s, under 3 s
 			// gives message 0, under 4 s message 1, under 6 s message 2, under 8 s message 3 and
 			// anything later message 4.
-			if( m_fChallengeTime < ( m_fTreshold * TEXT_DISPLAY_TIME ) )
+			if( m_fChallengeTime < ( m_fTreshold * 1.5f ) )
 			{
 				m_ResultText.text = HelperFunctions.GetLocalization().GetLocalized( "final_msg_0", m_strGameIdent );
 			}
